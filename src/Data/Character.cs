@@ -312,3 +312,34 @@ namespace Fenratro.Data
         public float SkinColor;
     }
 }
+
+namespace Fenratro.Data
+{
+    public partial class Character : Fenratro.Data.ICharacter
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string SurName { get; set; }
+        public string Description { get; set; }
+        public int Level { get; set; }
+        public int Exp { get; set; }
+        public int MaxExp { get; set; }
+        public int MaxWeight { get; set; }
+        public Sprite HeadSprite { get; set; }
+        public NicknameItem Nickname { get; set; }
+        public SkillNodeItem CurrentNeiGong { get; set; }
+        public string CurrentNeiGongID { get; set; }
+        public ILearningSkillNode LearningSkillNode { get; set; }
+        public EventBasedEnumArray<CharacterProperty, Property> Data { get; set; }
+        public EventBasedDictionary<EquipType, InventoryEx> Equip { get; set; }
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public Inventory Inventory { get; set; }
+        public CharacterSkillTree SkillTree { get; set; }
+        public TalentData TalentData { get; set; }
+        public void AddProperty(CharacterProperty type, int value, bool arg) { }
+        public void PropertiesAdd(Dictionary<CharacterProperty, int> values, bool arg) { }
+        public void EquipNickName(string id) { }
+        public (int min, int max) GetExpDistrubuteRange() { return default; }
+        public void AddExp(int exp, bool a, bool b) { }
+    }
+}

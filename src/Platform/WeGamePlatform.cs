@@ -41,7 +41,7 @@ namespace Fenratro.Platform
                 return false;
             }
 
-            Object.DontDestroyOnLoad(this.gameObject);
+            UnityEngine.Object.DontDestroyOnLoad(this.gameObject);
 
             string[] errMsg = new string[1] { string.Empty };
             if (rail_api.RailNeedRestartAppForCheckingEnvironment(new RailGameID(2000494), 1, errMsg))

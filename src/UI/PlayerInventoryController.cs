@@ -28,6 +28,10 @@ namespace Fenratro.UI
 
         protected StringTableController stringTableController;
 
+        public PlayerInventoryController(Inventory model, params IView<Inventory>[] view) : base(model, view)
+        {
+        }
+
         public void OnCharacterChange(ICharacter character)
         {
             this.currentCharacter = character;

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using System.ComponentModel;
+using System.Threading.Tasks;
+using Artemis;
+using Artemis.Blackboard;
+using Fenratro.Data;
+using Fenratro.Data.Graph;
+using Fenratro.Battle;
+using Fenratro.Resource;
+using Fenratro.Utility;
+using Fenratro.Features;
+using Fenratro.Flow;
+using Fenratro.FlowScript;
+using Fenratro.Events;
+using Fenratro.FSM.Main;
+using Fenratro.FSM.Player;
+using Fenratro.UI;
+using Fenratro.Platform;
+using Fenratro.Audio;
+using Fenratro.GameInput;
+using Fenratro.Flow.Battle;
+using Ninject;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace Fenratro.Battle
+{
+    public partial class BattleUnit : Fenratro.Battle.IBattleComponent
+    {
+        public BattleUnit(object model) { }
+        public int AP { get; set; }
+        public int HP { get; set; }
+        public bool IsEnemy(IBattleComponent other) { return default; }
+        public int MP { get; set; }
+        public int MaxAP { get; set; }
+        public int MaxHP { get; set; }
+        public int MaxMP { get; set; }
+        public Vector3 Forward { get; set; }
+        public Vector3 Position { get; set; }
+        public float Radius { get; set; }
+        public float MaxMoveRange { get; set; }
+        public float MoveRangePerAP { get; set; }
+        public float PercentageHP { get; set; }
+        public float SkillRangeAdd { get; set; }
+        public IList<ISkillNode> Skills { get; set; }
+        public bool WeaponCheck(HurtType type) { return default; }
+        public Inventory Inventory { get; set; }
+        public List<BattleBuffer> Buffer { get; set; }
+        public void OnEvent(BattleEventType type, params object[] args) { }
+        public int this[BattleProperty p] { get => default; set { } }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for Ninject, which no registry serves: only the names the game uses.
+using System;
+using System.Collections.Generic;
+
+namespace Ninject
+{
+    public interface IKernel
+    {
+    }
+
+    public partial class InjectAttribute : System.Attribute
+    {
+    }
+
+    public partial class OptionalAttribute : System.Attribute
+    {
+    }
+}
