@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Artemis
 {
-    public sealed partial class Entity
+    public sealed class Entity
     {
         public void AddComponent(object component) { }
         public T GetComponent<T>() { return default; }

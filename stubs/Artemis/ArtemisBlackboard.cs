@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Artemis.Blackboard
 {
-    public partial class BlackBoard
+    public class BlackBoard
     {
         public void AddTrigger(Trigger trigger, bool fireImmediately) { }
         public T GetEntry<T>(string name) { return default; }
@@ -14,12 +14,12 @@ namespace Artemis.Blackboard
         public Dictionary<string, object> EntryList() { return default; }
     }
 
-    public partial class Trigger
+    public class Trigger
     {
         public void RemoveThisTrigger() { }
     }
 
-    public partial class TriggerMultiCondition : Artemis.Blackboard.Trigger
+    public class TriggerMultiCondition : Artemis.Blackboard.Trigger
     {
         public TriggerMultiCondition(Func<BlackBoard, TriggerStateType, bool> condition, Action<TriggerStateType> onFire, params string[] names) { }
     }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public static partial class DOTween
+    public static class DOTween
     {
         public static Sequence Sequence() { return default; }
     }
@@ -16,37 +16,37 @@ namespace DG.Tweening
         Yoyo
     }
 
-    public sealed partial class Sequence : DG.Tweening.Tween
+    public sealed class Sequence : DG.Tweening.Tween
     {
     }
 
-    public static partial class ShortcutExtensions
+    public static class ShortcutExtensions
     {
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) { return default; }
         public static Tweener DOScale(this Transform target, float endValue, float duration) { return default; }
     }
 
-    public static partial class ShortcutExtensions46
+    public static class ShortcutExtensions46
     {
         public static Tweener DOFade(this Image target, float endValue, float duration) { return default; }
     }
 
-    public partial class Tween
+    public class Tween
     {
     }
 
-    public partial class Tweener : DG.Tweening.Tween
+    public class Tweener : DG.Tweening.Tween
     {
     }
 
-    public static partial class TweenExtensions
+    public static class TweenExtensions
     {
         public static void Complete(this Tween t) { }
         public static void Kill(this Tween t, bool complete = false) { }
         public static T Play<T>(this T t) where T : Tween { return default; }
     }
 
-    public static partial class TweenSettingsExtensions
+    public static class TweenSettingsExtensions
     {
         public static T SetAutoKill<T>(this T t) where T : Tween { return default; }
         public static T OnComplete<T>(this T t, Action action) where T : Tween { return default; }

@@ -8,11 +8,11 @@ namespace Ninject
     {
     }
 
-    public partial class InjectAttribute : System.Attribute
+    public class InjectAttribute : System.Attribute
     {
     }
 
-    public partial class OptionalAttribute : System.Attribute
+    public class OptionalAttribute : System.Attribute
     {
     }
 }

@@ -4,35 +4,35 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed partial class AnimationClip : UnityEngine.Object
+    public sealed class AnimationClip : UnityEngine.Object
     {
     }
 
-    public partial class Animator : UnityEngine.Behaviour
+    public class Animator : UnityEngine.Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
     }
 
-    public partial class AnimatorOverrideController : UnityEngine.RuntimeAnimatorController
+    public class AnimatorOverrideController : UnityEngine.RuntimeAnimatorController
     {
     }
 
-    public static partial class Application
+    public static class Application
     {
         public static bool isPlaying { get; }
         public static void Quit() { }
     }
 
-    public sealed partial class AudioClip : UnityEngine.Object
+    public sealed class AudioClip : UnityEngine.Object
     {
     }
 
-    public partial class Behaviour : UnityEngine.Component
+    public class Behaviour : UnityEngine.Component
     {
         public bool enabled { get; set; }
     }
 
-    public partial struct Color
+    public struct Color
     {
         public Color(float r, float g, float b) { }
         public Color(float r, float g, float b, float a) { }
@@ -44,7 +44,7 @@ namespace UnityEngine
         public static bool operator !=(Color a, Color b) { return !Equals(a, b); }
     }
 
-    public partial class Component : UnityEngine.Object
+    public class Component : UnityEngine.Object
     {
         public GameObject gameObject { get; }
         public Transform transform { get; }
@@ -54,16 +54,16 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return default; }
     }
 
-    public sealed partial class Coroutine
+    public sealed class Coroutine
     {
     }
 
-    public static partial class Debug
+    public static class Debug
     {
         public static void DrawLine(Vector3 start, Vector3 end) { }
     }
 
-    public sealed partial class GameObject : UnityEngine.Object
+    public sealed class GameObject : UnityEngine.Object
     {
         public Transform transform { get; }
         public T GetComponent<T>() { return default; }
@@ -72,12 +72,12 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) { return default; }
     }
 
-    public static partial class Input
+    public static class Input
     {
         public static Vector3 mousePosition { get; }
     }
 
-    public static partial class Mathf
+    public static class Mathf
     {
         public static float Abs(float f) { return default; }
         public static int Abs(int v) { return default; }
@@ -90,12 +90,12 @@ namespace UnityEngine
         public static float Max(float a, float b) { return default; }
     }
 
-    public partial class MonoBehaviour : UnityEngine.Behaviour
+    public class MonoBehaviour : UnityEngine.Behaviour
     {
         public void StopCoroutine(Coroutine routine) { }
     }
 
-    public partial class Object
+    public class Object
     {
         public string name { get; set; }
         public static T Instantiate<T>(T original) where T : Object { return default; }
@@ -104,12 +104,12 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return default; }
     }
 
-    public static partial class Physics
+    public static class Physics
     {
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q) { hitInfo = default; return false; }
     }
 
-    public partial struct Quaternion
+    public struct Quaternion
     {
         public static Quaternion Euler(float x, float y, float z) { return default; }
         public static Vector3 operator *(Quaternion rotation, Vector3 point) { return default; }
@@ -120,41 +120,41 @@ namespace UnityEngine
         Ignore
     }
 
-    public static partial class Random
+    public static class Random
     {
         public static void InitState(int seed) { }
         public static int Range(int min, int max) { return default; }
     }
 
-    public partial struct RaycastHit
+    public struct RaycastHit
     {
         public Vector3 point { get; }
     }
 
-    public partial struct Rect
+    public struct Rect
     {
         public float height { get; }
     }
 
-    public sealed partial class RectTransform : UnityEngine.Transform
+    public sealed class RectTransform : UnityEngine.Transform
     {
         public Vector2 sizeDelta { get; set; }
         public Rect rect { get; }
     }
 
-    public partial class RuntimeAnimatorController : UnityEngine.Object
+    public class RuntimeAnimatorController : UnityEngine.Object
     {
     }
 
-    public sealed partial class SerializeFieldAttribute : System.Attribute
+    public sealed class SerializeFieldAttribute : System.Attribute
     {
     }
 
-    public sealed partial class Sprite : UnityEngine.Object
+    public sealed class Sprite : UnityEngine.Object
     {
     }
 
-    public partial class Transform : UnityEngine.Component
+    public class Transform : UnityEngine.Component
     {
         public Vector3 position { get; set; }
         public Vector3 localPosition { get; set; }
@@ -168,7 +168,7 @@ namespace UnityEngine
         public void Translate(float x, float y, float z) { }
     }
 
-    public partial struct Vector2
+    public struct Vector2
     {
         public float x;
         public Vector2(float x, float y) { }
@@ -178,7 +178,7 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) { return default; }
     }
 
-    public partial struct Vector3
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -201,7 +201,7 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) { return !Equals(a, b); }
     }
 
-    public partial class WaitForEndOfFrame
+    public class WaitForEndOfFrame
     {
     }
 }

@@ -5,19 +5,19 @@ using UnityEngine;
 
 namespace UnityEngine.AI
 {
-    public static partial class NavMesh
+    public static class NavMesh
     {
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask) { hit = default; return default; }
         public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask) { hit = default; return default; }
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path) { return default; }
     }
 
-    public partial struct NavMeshHit
+    public struct NavMeshHit
     {
         public Vector3 position { get; }
     }
 
-    public sealed partial class NavMeshPath
+    public sealed class NavMeshPath
     {
         public Vector3[] corners { get; }
         public NavMeshPathStatus status { get; }

@@ -13,7 +13,7 @@ namespace UnityEngine.EventSystems
     {
     }
 
-    public partial class PointerEventData
+    public class PointerEventData
     {
         public Vector2 delta { get; set; }
     }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace UnityEngine.Events
 {
-    public partial class UnityEvent
+    public class UnityEvent
     {
         public void AddListener(Action a) { }
         public void RemoveListener(Action a) { }

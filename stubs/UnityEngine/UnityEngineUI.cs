@@ -5,25 +5,25 @@ using UnityEngine;
 
 namespace UnityEngine.UI
 {
-    public partial class Image : UnityEngine.MonoBehaviour
+    public class Image : UnityEngine.MonoBehaviour
     {
         public Sprite sprite { get; set; }
         public Sprite overrideSprite { get; set; }
         public Color color { get; set; }
     }
 
-    public partial class Slider : UnityEngine.MonoBehaviour
+    public class Slider : UnityEngine.MonoBehaviour
     {
         public float value { get; set; }
     }
 
-    public partial class Text : UnityEngine.MonoBehaviour
+    public class Text : UnityEngine.MonoBehaviour
     {
         public string text { get; set; }
         public Color color { get; set; }
     }
 
-    public partial class VerticalLayoutGroup : UnityEngine.Behaviour
+    public class VerticalLayoutGroup : UnityEngine.Behaviour
     {
     }
 }

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 
 namespace rail
 {
-    public partial class AsyncGetMySubscribedWorksResult : rail.EventBase
+    public class AsyncGetMySubscribedWorksResult : rail.EventBase
     {
         public List<RailSpaceWorkDescriptor> spacework_descriptors;
     }
 
-    public partial class AsyncUpdateMetadataResult : rail.EventBase
+    public class AsyncUpdateMetadataResult : rail.EventBase
     {
     }
 
@@ -28,7 +28,7 @@ namespace rail
         kRailSpaceWorkTypeMod
     }
 
-    public partial class EventBase
+    public class EventBase
     {
         public RailGameID game_id;
         public RailID rail_id;
@@ -118,12 +118,12 @@ namespace rail
         RailResult DirtyWordsFilter(string words, bool replace_sensitive, RailDirtyWordsCheckResult check_result);
     }
 
-    public partial class QueryMySubscribedSpaceWorksResult
+    public class QueryMySubscribedSpaceWorksResult
     {
         public List<RailSpaceWorkDescriptor> spacework_descriptors;
     }
 
-    public static partial class rail_api
+    public static class rail_api
     {
         public static IRailFactory RailFactory() { return default; }
         public static bool RailNeedRestartAppForCheckingEnvironment(RailGameID game_id, int argc, string[] argv) { return default; }
@@ -132,7 +132,7 @@ namespace rail
         public static void RailFinalize() { }
     }
 
-    public partial class RailCallBackHelper
+    public class RailCallBackHelper
     {
         public static RailCallBackHelper Instance { get; }
         public RailResult RegisterCallback(RAILEventID event_id, RailEventCallBackHandler handler) { return default; }
@@ -140,7 +140,7 @@ namespace rail
         public void UnregisterCallback(RAILEventID event_id) { }
     }
 
-    public partial class RailDirtyWordsCheckResult
+    public class RailDirtyWordsCheckResult
     {
         public EnumRailDirtyWordsType dirty_type;
     }
@@ -157,12 +157,12 @@ namespace rail
         kRailEventUserSpaceUpdateMetadataResult
     }
 
-    public partial class RailGameID
+    public class RailGameID
     {
         public RailGameID(ulong id) { }
     }
 
-    public partial class RailID
+    public class RailID
     {
     }
 
@@ -172,7 +172,7 @@ namespace rail
         kFailure
     }
 
-    public partial class RailSpaceWorkDescriptor
+    public class RailSpaceWorkDescriptor
     {
         public SpaceWorkID id;
         public string name;
@@ -184,18 +184,18 @@ namespace rail
         kSystemStatePlatformExit
     }
 
-    public partial class RailSystemStateChanged : rail.EventBase
+    public class RailSystemStateChanged : rail.EventBase
     {
         public RailSystemState state;
     }
 
-    public partial class SpaceWorkID
+    public class SpaceWorkID
     {
         public SpaceWorkID(ulong id) { }
         public ulong id_;
     }
 
-    public partial class SyncSpaceWorkResult : rail.EventBase
+    public class SyncSpaceWorkResult : rail.EventBase
     {
         public SpaceWorkID id;
     }
