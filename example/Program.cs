@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace Fenratro.Example
 {
@@ -7,7 +8,17 @@ namespace Fenratro.Example
     {
         public static void Main(string[] args)
         {
-            Console.WriteLine("Fenratro");
+            // the scene: the player (tagged, with its avatar and animator) and the object that carries the start
+            var player = new GameObject("Player") { tag = GameConfig.PlayerTag };
+            var avatar = new GameObject("ma00000");
+            avatar.transform.SetParent(player.transform);
+            avatar.AddComponent<Animator>();
+            new GameObject("Game").AddComponent<GameStart>();
+
+            // one second of frames
+            EngineLoop.Tick(50);
+
+            Console.WriteLine($"After 50 frames: world time {Game.Time.CurrentTime:yyyy/MM/dd HH:mm:ss}, play time {Game.PlayData.TotalTime.TotalSeconds:0.00} s");
         }
     }
 }

@@ -5,30 +5,30 @@ namespace Fenratro
 {
     public static class GameConfig
     {
-        public static string AchievementRewardTitle;
-        public static string AchievementTitle;
-        public static string BattleBuffScriptPath;
-        public static string BufferIconPath;
-        public static string DefaultModName;
-        public static string HeadImagePath;
-        public static string NickNameScriptPath;
-        public static string NpcAnimationPath;
-        public static string NpcChildAnimatorPath;
-        public static string NpcFemaleAnimatorPath;
-        public static string NpcMaleAnimatorPath;
-        public static string PlayerAppearanceId;
-        public static string PlayerName;
-        public static string PlayerSurname;
-        public static string PlayerTag;
-        public static string SkillIconPath;
-        public static string SkillScriptPath;
-        public static string TalentIconPath;
-        public static string TalkAudioPath;
-        public static string TimedAchievementTitle;
-        public static string TotalAchievementTitle;
-        public static string MuteSoundID;
-        public static float NpcCapsuleHeight;
-        public static DateTime DefaultWorldTime;
-        public static Vector3 PlayerPosition;
+        public static string AchievementRewardTitle = "AchievementReward_";
+        public static string AchievementTitle = "Achievement_";
+        public static string BattleBuffScriptPath = "Config/Lua/Buffer/";
+        public static string BufferIconPath = "Image/BufferIcon/{0}";
+        public static string DefaultModName = "Default";
+        public static string HeadImagePath = "Image/Head/{0}";
+        public static string NickNameScriptPath = "Config/Lua/Nickname/";
+        public static string NpcAnimationPath = "Characters/Animation/";
+        public static string NpcChildAnimatorPath = "Characters/Animator/NpcChild.controller";
+        public static string NpcFemaleAnimatorPath = "Characters/Animator/NpcFemale.controller";
+        public static string NpcMaleAnimatorPath = "Characters/Animator/NpcMale.controller";
+        public static string PlayerAppearanceId = "player";
+        public static string PlayerName = "Player";
+        public static string PlayerSurname = "";
+        public static string PlayerTag = "Player";
+        public static string SkillIconPath = "Image/SkillIcon/{0}";
+        public static string SkillScriptPath = "Config/Lua/Skill/";
+        public static string TalentIconPath = "Image/TalentIcon/{0}";
+        public static string TalkAudioPath = "Audio/Talk/{0}";
+        public static string TimedAchievementTitle = "TimedAchievement_";
+        public static string TotalAchievementTitle = "TotalAchievement_";
+        public static string MuteSoundID = "mute";
+        public static float NpcCapsuleHeight = 1.6f;
+        public static DateTime DefaultWorldTime = new DateTime(1000, 1, 1, 8, 0, 0);
+        public static Vector3 PlayerPosition = Vector3.zero;
     }
 }

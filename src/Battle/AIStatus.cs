@@ -2,6 +2,7 @@ namespace Fenratro.Battle
 {
     public enum AIStatus
     {
-        Attack
+        Attack,
+        Heal
     }
 }

@@ -78,6 +78,7 @@ namespace Fenratro.Battle
 
             IBattleComponent[] enemys = GetEnemys().ToArray();
             IBattleComponent target = GetTarget(enemys);
+            DecisionTarget = target;
 
             if (target == null)//找不到攻擊目標可能是被隱形了
             {

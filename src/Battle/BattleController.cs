@@ -4,13 +4,60 @@ using UnityEngine;
 
 namespace Fenratro.Battle
 {
+    /// <summary>
+    /// 一場戰鬥：參戰單位、戰場範圍與視線判定
+    /// </summary>
     public class BattleController
     {
-        public bool CanSeen(Vector3 from, Vector3 to, int arg = 0) { return default; }
-        public bool CanSeen(IBattleComponent from, IBattleComponent to) { return default; }
+        private readonly List<BattleUnit> units = new List<BattleUnit>();
+
+        public BattleController(BattleConfig config)
+        {
+            Config = config;
+        }
+
         public BattleConfig Config { get; set; }
-        public int GroundMask { get; set; }
-        public IEnumerable<IBattleComponent> Unit { get; set; }
+
+        /// <summary>
+        /// 地面 (與擋住視線的地形) 所在的 Layer
+        /// </summary>
+        public int GroundMask { get; set; } = ~0;
+
+        public IEnumerable<IBattleComponent> Unit => units;
+
         public event Action<BattleUnit> UnitRemove;
+
+        public void Add(BattleUnit unit)
+        {
+            if (!units.Contains(unit))
+                units.Add(unit);
+        }
+
+        public void Remove(BattleUnit unit)
+        {
+            if (units.Remove(unit))
+                UnitRemove?.Invoke(unit);
+        }
+
+        /// <summary>
+        /// 兩點之間沒有擋住的東西
+        /// </summary>
+        /// <param name="mask">擋住視線的 Layer，0 則用 GroundMask</param>
+        public bool CanSeen(Vector3 from, Vector3 to, int mask = 0)
+        {
+            Vector3 dir = to - from;
+            float dis = dir.magnitude;
+            if (dis <= 0f)
+                return true;
+            return !Physics.Raycast(from, dir * (1f / dis), out RaycastHit hit, dis, mask == 0 ? GroundMask : mask, QueryTriggerInteraction.Ignore);
+        }
+
+        /// <summary>
+        /// 從眼睛的高度看得到對方
+        /// </summary>
+        public bool CanSeen(IBattleComponent from, IBattleComponent to)
+        {
+            return CanSeen(from.Position + Vector3.up * GameConfig.NpcCapsuleHeight, to.Position + Vector3.up * GameConfig.NpcCapsuleHeight);
+        }
     }
 }

@@ -6,10 +6,11 @@ namespace Fenratro.Battle
 {
     public interface IBattleComponent
     {
+        int Team { get; }
         int AP { get; }
         int HP { get; }
-        bool IsEnemy(IBattleComponent other);
         int MP { get; }
+        bool IsEnemy(IBattleComponent other);
         Vector3 Forward { get; }
         Vector3 Position { get; }
         float Radius { get; }

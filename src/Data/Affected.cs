@@ -2,6 +2,8 @@ namespace Fenratro.Data
 {
     public enum Affected
     {
+        Self,
+        Ally,
         Enemy
     }
 }

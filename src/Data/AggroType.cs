@@ -2,6 +2,8 @@ namespace Fenratro.Data
 {
     public enum AggroType
     {
-
+        None,
+        Target,
+        All
     }
 }

@@ -2,6 +2,9 @@ namespace Fenratro.Data
 {
     public enum AreaType
     {
-
+        Normal,
+        Town,
+        Wild,
+        Dungeon
     }
 }

@@ -2,6 +2,7 @@ namespace Fenratro.Data
 {
     public enum ArithmeticType
     {
+        Value,
         Percent
     }
 }

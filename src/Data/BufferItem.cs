@@ -326,6 +326,10 @@ namespace Fenratro.Data
             if (Timimg == BufferTimimg.Continued)
             {
                 UnitValueChange(unit, out var dic);
+                foreach (var item in dic)
+                {
+                    unit[item.Key] += item.Value;
+                }
             }
         }
 
@@ -334,6 +338,10 @@ namespace Fenratro.Data
             if (Timimg == BufferTimimg.Continued)
             {
                 UnitValueChange(unit, out var dic, true);
+                foreach (var item in dic)
+                {
+                    unit[item.Key] += item.Value;
+                }
             }
         }
 

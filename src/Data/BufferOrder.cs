@@ -1,7 +1,10 @@
 namespace Fenratro.Data
 {
+    /// <summary>The order in which the Lua buffers receive an event.</summary>
     public enum BufferOrder
     {
-        Zero
+        Zero,
+        One,
+        Two
     }
 }

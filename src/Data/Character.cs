@@ -315,31 +315,250 @@ namespace Fenratro.Data
 
 namespace Fenratro.Data
 {
-    public partial class Character : Fenratro.Data.ICharacter
+    using Newtonsoft.Json;
+
+    /// <summary>The persistent model of one character: stats, level, equipment, inventory, skills and talents.</summary>
+    public class Character : Fenratro.Data.ICharacter
     {
+        string name;
+        string surName;
+        int level;
+        int exp;
+        string nicknameId;
+        NicknameItem nickname;
+        string currentNeiGongID;
+        EventBasedDictionary<EquipType, InventoryEx> equip;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public Character()
+        {
+            Data = new EventBasedEnumArray<CharacterProperty, Property>();
+            foreach (CharacterProperty type in Enum.GetValues(typeof(CharacterProperty)))
+                Data[type] = new Property();
+            Equip = new EventBasedDictionary<EquipType, InventoryEx>();
+            foreach (EquipType type in Enum.GetValues(typeof(EquipType)))
+                Equip.Add(type, null);
+            Inventory = new Inventory();
+            SkillTree = new CharacterSkillTree();
+            TalentData = new TalentData();
+        }
+
+        public Character(CharacterPropertyItem item) : this()
+        {
+            Id = item.Id;
+            SurName = item.SurName;
+            Name = item.Name;
+            Description = item.Description;
+            Level = item.Level;
+            MaxExp = item.MaxExp;
+            MaxWeight = item.MaxWeight;
+            if (item.Property != null)
+                foreach (var kvp in item.Property)
+                    Data[kvp.Key].Base = kvp.Value;
+        }
+
         public string Id { get; set; }
-        public string Name { get; set; }
-        public string SurName { get; set; }
+        public string Name { get => name; set => SetField(ref name, value); }
+        public string SurName { get => surName; set => SetField(ref surName, value); }
         public string Description { get; set; }
-        public int Level { get; set; }
-        public int Exp { get; set; }
+        public int Level { get => level; set => SetField(ref level, value); }
+        public int Exp { get => exp; set => SetField(ref exp, value); }
         public int MaxExp { get; set; }
         public int MaxWeight { get; set; }
+
+        [JsonIgnore]
         public Sprite HeadSprite { get; set; }
-        public NicknameItem Nickname { get; set; }
-        public SkillNodeItem CurrentNeiGong { get; set; }
-        public string CurrentNeiGongID { get; set; }
-        public ILearningSkillNode LearningSkillNode { get; set; }
+
+        public string NicknameId
+        {
+            get => nicknameId;
+            set
+            {
+                if (nicknameId == value) return;
+                nicknameId = value;
+                nickname = null;
+            }
+        }
+
+        [JsonIgnore]
+        public NicknameItem Nickname
+        {
+            get => nickname ??= nicknameId.IsNullOrEmpty() ? null : Game.Data?.Get<NicknameItem>(nicknameId);
+            set
+            {
+                nickname = value;
+                nicknameId = value?.Id;
+                OnPropertyChanged(nameof(Nickname));
+            }
+        }
+
+        /// <summary>The inner art (內功): the first skill of the book whose id is <see cref="CurrentNeiGongID"/>.</summary>
+        [JsonIgnore]
+        public SkillNodeItem CurrentNeiGong =>
+            currentNeiGongID.IsNullOrEmpty() ? null : Game.Data?.Get<SkillTreeItem>(currentNeiGongID)?.FirstSkill;
+
+        public string CurrentNeiGongID
+        {
+            get => currentNeiGongID;
+            set
+            {
+                if (SetField(ref currentNeiGongID, value))
+                    OnPropertyChanged(nameof(CurrentNeiGong));
+            }
+        }
+
+        /// <summary>The book being read: the skill-tree record of the current book.</summary>
+        [JsonIgnore]
+        public ILearningSkillNode LearningSkillNode =>
+            SkillTree == null || SkillTree.CurrentSkillTreeId.IsNullOrEmpty() ? null : SkillTree[SkillTree.CurrentSkillTreeId];
+
+        [JsonConverter(typeof(PropertyArrayJsonConverter))]
         public EventBasedEnumArray<CharacterProperty, Property> Data { get; set; }
-        public EventBasedDictionary<EquipType, InventoryEx> Equip { get; set; }
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>The equipped items by slot; the book slot sets the current book of the skill tree.</summary>
+        public EventBasedDictionary<EquipType, InventoryEx> Equip
+        {
+            get => equip;
+            set
+            {
+                if (equip != null) equip.ValueChanged -= Equip_ValueChanged;
+                equip = value;
+                if (equip != null) equip.ValueChanged += Equip_ValueChanged;
+            }
+        }
+
         public Inventory Inventory { get; set; }
         public CharacterSkillTree SkillTree { get; set; }
         public TalentData TalentData { get; set; }
-        public void AddProperty(CharacterProperty type, int value, bool arg) { }
-        public void PropertiesAdd(Dictionary<CharacterProperty, int> values, bool arg) { }
-        public void EquipNickName(string id) { }
-        public (int min, int max) GetExpDistrubuteRange() { return default; }
-        public void AddExp(int exp, bool a, bool b) { }
+
+        /// <summary>Adds to a stat's value; with <paramref name="notify"/> the change goes through Data's ValueChanged.</summary>
+        public void AddProperty(CharacterProperty type, int value, bool notify)
+        {
+            // changed in place: Data's handlers (WgCharacterOverview) read the new value through the indexer
+            Property old = Data[type] ?? new Property();
+            old.Value += value;
+            if (notify)
+            {
+                Data[type] = old;
+            }
+        }
+
+        public void PropertiesAdd(Dictionary<CharacterProperty, int> values, bool notify)
+        {
+            if (values == null) return;
+            foreach (var kvp in values)
+                AddProperty(kvp.Key, kvp.Value, notify);
+        }
+
+        /// <summary>Wears a title: the old title's effect and Lua are taken off, the new one's put on.</summary>
+        public void EquipNickName(string id)
+        {
+            var item = Game.Data?.Get<NicknameItem>(id);
+            if (item == null)
+            {
+                Logger.LogError($"找不到稱號 {id}");
+                return;
+            }
+            var old = Nickname;
+            if (old != null && old.Effect != null)
+                foreach (var kvp in old.Effect)
+                    AddProperty(kvp.Key, -kvp.Value, true);
+            if (item.Effect != null)
+                foreach (var kvp in item.Effect)
+                    AddProperty(kvp.Key, kvp.Value, true);
+            Nickname = item;
+
+            if (Game.PlayData != null)
+            {
+                Game.PlayData.RemoveLuaEvnet(Id);
+                Game.PlayData.AddLuaEvnet(Id, item);
+            }
+        }
+
+        /// <summary>The (lowest, highest) share of experience that goes to the current book; the top grows with the level.</summary>
+        public (float min, float max) GetExpDistrubuteRange()
+        {
+            return (0.25f, Mathf.Min(0.75f, 0.25f + 0.05f * Level));
+        }
+
+        /// <summary>
+        /// Adds experience; with <paramref name="distribute"/> the share <see cref="GameData.SkillExpDistributionRate"/>
+        /// goes to the current book. Each full <see cref="MaxExp"/> is a level.
+        /// </summary>
+        public void AddExp(int exp, bool distribute, bool notify)
+        {
+            if (distribute && !SkillTree.CurrentSkillTreeId.IsNullOrEmpty())
+            {
+                float rate = Game.PlayData?.SkillExpDistributionRate ?? 0;
+                int skillExp = Mathf.RoundToInt(exp * rate);
+                SkillTree[SkillTree.CurrentSkillTreeId].CurrentExp += skillExp;
+                exp -= skillExp;
+            }
+            int total = Exp + exp;
+            int levels = 0;
+            while (MaxExp > 0 && total >= MaxExp)
+            {
+                total -= MaxExp;
+                levels++;
+            }
+            if (notify)
+            {
+                Exp = total;
+                Level += levels;
+            }
+            else
+            {
+                this.exp = total;
+                level += levels;
+            }
+        }
+
+        void Equip_ValueChanged(EquipType type, InventoryEx last, InventoryEx current)
+        {
+            if (type == EquipType.Book && SkillTree != null)
+                SkillTree.CurrentSkillTreeId = current?.ItemId;
+        }
+
+        bool SetField<T>(ref T field, T value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value)) return false;
+            field = value;
+            OnPropertyChanged(propertyName);
+            return true;
+        }
+
+        void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+
+        public override string ToString()
+        {
+            return $"{Id} {SurName}{Name} Lv{Level}";
+        }
+
+        /// <summary>Writes the stats as an object of name → property, and reads them back.</summary>
+        class PropertyArrayJsonConverter : Newtonsoft.Json.JsonConverter<EventBasedEnumArray<CharacterProperty, Property>>
+        {
+            public override void WriteJson(JsonWriter writer, EventBasedEnumArray<CharacterProperty, Property> value, JsonSerializer serializer)
+            {
+                var dict = new Dictionary<CharacterProperty, Property>();
+                foreach (var kvp in value)
+                    dict[kvp.Key] = kvp.Value;
+                serializer.Serialize(writer, dict);
+            }
+
+            public override EventBasedEnumArray<CharacterProperty, Property> ReadJson(JsonReader reader, Type objectType,
+                EventBasedEnumArray<CharacterProperty, Property> existingValue, bool hasExistingValue, JsonSerializer serializer)
+            {
+                var result = existingValue ?? new EventBasedEnumArray<CharacterProperty, Property>();
+                var dict = serializer.Deserialize<Dictionary<CharacterProperty, Property>>(reader);
+                if (dict != null)
+                    foreach (var kvp in dict)
+                        result[kvp.Key] = kvp.Value;
+                return result;
+            }
+        }
     }
 }

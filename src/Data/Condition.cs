@@ -105,7 +105,7 @@ namespace Fenratro.Data
             }
             else if (Type == ConditionType.Talent)
             {
-                int index = character.TalentData.ClickedNodes.IndexOf(Value2);
+                int index = Math.Min(character.TalentData.ClickedNodes.IndexOf(Value2), 0);
 
                 IsOK = GetCheck(index, 0);
             }

@@ -2,11 +2,11 @@ namespace Fenratro.Data
 {
     public enum EquipType
     {
-        Book,
-        Cloth,
-        Fashion,
-        Jewelry,
         MajorWeapon,
-        MinorWeapon
+        MinorWeapon,
+        Cloth,
+        Jewelry,
+        Fashion,
+        Book
     }
 }

@@ -2,6 +2,8 @@ namespace Fenratro.Data
 {
     public enum GameDifficulty
     {
-        Normal
+        Easy,
+        Normal,
+        Hard
     }
 }

@@ -2,7 +2,8 @@ namespace Fenratro.Data
 {
     public enum Gender
     {
-        Child,
-        Female
+        Male,
+        Female,
+        Child
     }
 }

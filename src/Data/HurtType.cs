@@ -2,6 +2,10 @@ namespace Fenratro.Data
 {
     public enum HurtType
     {
-
+        None,
+        Fist,
+        Sword,
+        Blade,
+        Staff
     }
 }

@@ -3,5 +3,6 @@ namespace Fenratro.Data
     public interface ILuaScript
     {
         string LuaCode { get; }
+        BufferOrder Order { get; }
     }
 }

@@ -2,8 +2,8 @@ namespace Fenratro.Data
 {
     public enum InteractTriggerType
     {
-        Down,
         None,
-        Up
+        Up,
+        Down
     }
 }

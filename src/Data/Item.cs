@@ -1,8 +1,30 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using FileHelpers;
+
 namespace Fenratro.Data
 {
-    public class Item
+    /// <summary>A row of a data table: its Id is the first column, before every [FieldOrder] of the subclasses.</summary>
+    public class Item : INotifyPropertyChanged
     {
-        public string Id { get; set; }
-        protected void OnPropertyChanged(string propertyName = null) { }
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private string _id;
+        [FieldOrder(0)]
+        public string Id
+        {
+            get => _id;
+            set
+            {
+                if (_id == value) return;
+                _id = value;
+                OnPropertyChanged(nameof(Id));
+            }
+        }
+
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 }

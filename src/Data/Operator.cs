@@ -1,9 +1,10 @@
 namespace Fenratro.Data
 {
+    /// <summary>The comparison of a condition: ≧, =, ≦, !=.</summary>
     public enum Operator
     {
-        Equal,
         GreaterThen,
+        Equal,
         LessThen,
         NotEqual
     }

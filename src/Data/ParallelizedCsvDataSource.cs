@@ -1,7 +1,10 @@
 namespace Fenratro.Data
 {
-    public class ParallelizedCsvDataSource<T> : System.Collections.Generic.Dictionary<string, T>
+    /// <summary>The same table as CsvDataSource, its rows parsed in parallel.</summary>
+    public class ParallelizedCsvDataSource<T> : CsvDataSource<T> where T : Item
     {
-        public ParallelizedCsvDataSource(byte[] data) { }
+        public ParallelizedCsvDataSource(byte[] data) : base(data, true)
+        {
+        }
     }
 }

@@ -1,6 +1,7 @@
 namespace Fenratro.Data
 {
-    public class QuestData
+    /// <summary>The last event of each quest, by quest id (see Flow.GivenQuestAction).</summary>
+    public class QuestData : System.Collections.Generic.Dictionary<string, Fenratro.Flow.QuestEventType>
     {
     }
 }

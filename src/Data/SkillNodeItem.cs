@@ -566,7 +566,7 @@ namespace Fenratro.Data
                 case "circle":
                     Selector = new CircleSelector()
                     {
-                        MinRange = range,
+                        MinRadius = range,
                         MaxRadius = radius
                     };
                     break;
@@ -574,7 +574,7 @@ namespace Fenratro.Data
                 case "segment":
                     Selector = new SegmentSelector()
                     {
-                        MinRange = range,
+                        MinRadius = range,
                         MaxRadius = radius,
                         Direction = direction,
                         Degree = degree

@@ -95,7 +95,7 @@ namespace Fenratro.Data
                         .Load(pathNext, engineNext)
                         .Vertices.Where(n => n.Item.Id == talentNode.Item.OpenNextId)
                         .FirstOrDefault();
-                    if (talentNodeNext != null)
+                    if (talentNodeNext != null && !ClickedNodes.Contains(talentNodeNext.Item.Id))
                     {
                         ClickedNodes.Add(talentNodeNext.Item.Id);
                         if (talentNodeNext.Item.Values.HasData())

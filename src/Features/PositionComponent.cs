@@ -2,6 +2,7 @@ using UnityEngine;
 
 namespace Fenratro.Features
 {
+    /// <summary>An entity's place and facing in the world.</summary>
     public class PositionComponent
     {
         public Vector3 Position;

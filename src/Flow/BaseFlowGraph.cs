@@ -1,8 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
 namespace Fenratro.Flow
 {
+    /// <summary>
+    /// A flow graph: its nodes run in order until one fails. GetValue() returns the Status; GetValue&lt;bool&gt;()
+    /// is true when every node succeeded (an empty graph is true).
+    /// Serialized form (a table cell, read by BaseFlowGraphConverter through Parse; an empty cell is no graph):
+    /// a JSON array of nodes, each an object whose "node" names an IFlowNode class of Fenratro.Flow or
+    /// Fenratro.FlowScript and whose other members fill that class's fields, e.g.
+    /// [{"node":"FlagCondition","flagName":"metTeacher","op":"GreaterThen","value":1},{"node":"SetMoneyAction","method":"Add","value":100}]
+    /// </summary>
     public class BaseFlowGraph
     {
-        public object GetValue() { return default; }
-        public T GetValue<T>() { return default; }
+        public List<IFlowNode> Nodes { get; } = new List<IFlowNode>();
+
+        public string Text { get; private set; }
+
+        public static BaseFlowGraph Parse(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text))
+                return null;
+
+            var graph = new BaseFlowGraph { Text = text };
+            foreach (JObject node in JArray.Parse(text))
+            {
+                string name = (string)node["node"];
+                Type type = typeof(BaseFlowGraph).Assembly.GetTypes().FirstOrDefault(t => t.Name == name
+                    && (t.Namespace == "Fenratro.Flow" || t.Namespace == "Fenratro.FlowScript") && typeof(IFlowNode).IsAssignableFrom(t));
+                if (type == null)
+                    throw new FormatException($"Unknown flow node '{name}'");
+                node.Remove("node");
+                graph.Nodes.Add((IFlowNode)node.ToObject(type));
+            }
+            return graph;
+        }
+
+        public object GetValue()
+        {
+            foreach (IFlowNode node in Nodes)
+            {
+                if (node.GetValue() == Status.Failure)
+                    return Status.Failure;
+            }
+            return Status.Success;
+        }
+
+        public T GetValue<T>()
+        {
+            var status = (Status)GetValue();
+            object value = typeof(T) == typeof(bool) ? status == Status.Success : status;
+            return value is T t ? t : default;
+        }
+
+        public override string ToString()
+        {
+            return Text;
+        }
     }
 }

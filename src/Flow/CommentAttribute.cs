@@ -1,7 +1,13 @@
 namespace Fenratro.Flow
 {
+    /// <summary>A help text for the data editor.</summary>
     public class CommentAttribute : System.Attribute
     {
-        public CommentAttribute(string text) { }
+        public string Text { get; }
+
+        public CommentAttribute(string text)
+        {
+            Text = text;
+        }
     }
 }

@@ -2,6 +2,8 @@ namespace Fenratro.Flow
 {
     public enum QuestEventType
     {
-
+        Given,
+        Updated,
+        Finished
     }
 }

@@ -1,10 +1,23 @@
+using Fenratro.Data;
+
 namespace Fenratro.Flow
 {
-    public class ReplenishMoneyAction
+    /// <summary>Brings the money of the NPC characterID back to its base value (a timed action of Game.Time).</summary>
+    public class ReplenishMoneyAction : IFlowNode
     {
         public string characterID;
         public string tokenName;
         public (int d, int h) replenushTime;
         public string lastReplenishTime;
+
+        public Status GetValue()
+        {
+            Character npc = Game.PlayData.Character[characterID];
+            if (npc == null)
+                return Status.Failure;
+            Property money = npc.Data[CharacterProperty.Money];
+            npc.AddProperty(CharacterProperty.Money, money.Base - money.Value, true);
+            return Status.Success;
+        }
     }
 }

@@ -3,11 +3,20 @@ using Fenratro.Flow;
 
 namespace Fenratro.FlowScript
 {
-    public class SetAreaFriendlyAction
+    /// <summary>Changes an area's friendliness in the current game (GameData.AreaFriendly, whose change sends its hint).</summary>
+    public class SetAreaFriendlyAction : IFlowNode
     {
         public Area area;
         public int value;
         public SetFlagAction.Method method;
-        public Status GetValue() { return default; }
+
+        public Status GetValue()
+        {
+            GameData data = Game.PlayData;
+            if (data == null)
+                return Status.Failure;
+            data.AreaFriendly[area] = SetFlagAction.Apply(method, data.AreaFriendly[area], value);
+            return Status.Success;
+        }
     }
 }

@@ -1,5 +1,6 @@
 namespace Fenratro.GameInput
 {
+    /// <summary>Where pad/keyboard navigation goes from this object: automatic, or the explicit neighbours set here.</summary>
     public class InputNavigation : UnityEngine.MonoBehaviour
     {
         public Mode m_Mode;

@@ -45,7 +45,7 @@ namespace Fenratro.Mod
 
         public override string ToString()
         {
-            return String.Format(string.Format("UID = {0}, Id = {1}, Name = {2}, Ver = {3}, RemoteVer = {4}, Desc = {5}, Folder = {6}", UID, Id, Name, Version, RemoteVersion, Description, FolderPath));
+            return string.Format("UID = {0}, Id = {1}, Name = {2}, Ver = {3}, RemoteVer = {4}, Desc = {5}, Folder = {6}", UID, Id, Name, Version, RemoteVersion, Description, FolderPath);
         }
     }
 }

@@ -282,7 +282,7 @@ namespace Fenratro.Platform
             var fileListBuf = new List<string>();
             var saveInfos = new List<TitleSave>();
             var result = RailResult.kFailure;
-            if (!helper.ListFiles(fileListBuf))
+            if (helper.ListFiles(fileListBuf))
             {
                 for (int i = 0; i < fileListBuf.Count; i++)
                 {
@@ -450,16 +450,16 @@ namespace Fenratro.Platform
         public Task<bool> UpdateModAsync(ModInfo info, bool create = false)
         {
             TaskCompletionSource<bool> t = new TaskCompletionSource<bool>();
-            UpdateMod(info, create, () => t.SetResult(true));
+            UpdateMod(info, create, ok => t.SetResult(ok));
             
             return t.Task;
         }
 
-        private async void UpdateMod(ModInfo info, bool create = false, Action callback = null)
+        private async void UpdateMod(ModInfo info, bool create = false, Action<bool> callback = null)
         {
             if (!File.Exists(Path.Combine(info.FolderPath, "Mod.config")))
             {
-                callback?.Invoke();
+                callback?.Invoke(false);
                 return;
             }
             var helper = rail_api.RailFactory().RailUserSpaceHelper();
@@ -513,17 +513,20 @@ namespace Fenratro.Platform
                         {
                             info.UID = result.id.id_;
                             var t = JsonConvert.SerializeObject(info, Formatting.Indented);
-                            var f = info.FolderPath + "\\Mod.config";
+                            var f = Path.Combine(info.FolderPath, "Mod.config");
                             Logger.Log(info);
                             File.WriteAllText(f, t);
                         }
-                        callback?.Invoke();
+                        callback?.Invoke(true);
                     }
                 }
             });
             if (work.StartSync(string.Empty) != RailResult.kSuccess)
             {
                 Logger.LogError("StartSync error !!");
+                RailCallBackHelper.Instance.UnregisterCallback(RAILEventID.kRailEventUserSpaceSyncResult);
+                work.Close();
+                callback?.Invoke(false);
             }
         }
 

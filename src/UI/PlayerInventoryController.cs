@@ -30,6 +30,8 @@ namespace Fenratro.UI
 
         public PlayerInventoryController(Inventory model, params IView<Inventory>[] view) : base(model, view)
         {
+            stringTableController = new StringTableController();
+            InventoryTypeArray = new InventoryType[] { InventoryType.Weapon, InventoryType.Armor, InventoryType.Book, InventoryType.Food, InventoryType.Medicine, InventoryType.Material, InventoryType.Poison };
         }
 
         public void OnCharacterChange(ICharacter character)

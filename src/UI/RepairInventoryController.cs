@@ -126,12 +126,13 @@ namespace Fenratro.UI
             if (SelectItems.Count <= 0)
                 return;
 
+            repairCost = ComputeRepairCosts(SelectItems.Values.ToList());
+
             foreach (var selectItem in SelectItems)
             {
                 ApplyRepair(selectItem.Value);
             }
 
-            repairCost = ComputeRepairCosts(SelectItems.Values.ToList());      
             haveMoey = haveMoey - repairCost;
             new SetMoneyAction()
             {

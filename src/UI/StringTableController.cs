@@ -1,8 +1,15 @@
+using Fenratro.Data;
+
 namespace Fenratro.UI
 {
+    /// <summary>The texts of the screens: StringTableItem.StringValue by id in Game.Data; null when the id is missing.</summary>
     public class StringTableController
     {
-        public string this[string key] { get => default; }
-        public string GetValue(string key) { return default; }
+        public string this[string key] => GetValue(key);
+
+        public string GetValue(string key)
+        {
+            return Game.Data?.Get<StringTableItem>(key)?.StringValue;
+        }
     }
 }

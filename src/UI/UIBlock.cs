@@ -1,14 +1,16 @@
 using System;
-using Fenratro.GameInput;
 
 namespace Fenratro.UI
 {
-    public class UIBlock : UnityEngine.MonoBehaviour
+    /// <summary>A focusable region of a form; EnterBlock is raised when the selection enters its input group.</summary>
+    public class UIBlock : UISelectableWidget
     {
-        protected virtual void Awake() { }
-        protected virtual void Start() { }
-        protected virtual void OnDestroy() { }
         public event Action EnterBlock;
-        public UIInputSelectable InputSelectable { get; set; }
+
+        protected override void Awake()
+        {
+            base.Awake();
+            InputSelectable.Entered += () => EnterBlock?.Invoke();
+        }
     }
 }

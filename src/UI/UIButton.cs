@@ -2,14 +2,15 @@ using UnityEngine.Events;
 
 namespace Fenratro.UI
 {
+    /// <summary>The older button of WgTabs: click, select and pointer events.</summary>
     public class UIButton : UnityEngine.MonoBehaviour
     {
-        public bool Interactable { get; set; }
+        public bool Interactable { get; set; } = true;
         public bool NoEffect { get; set; }
-        public UnityEvent OnClickEvent;
-        public UnityEvent OnDeselectEvent;
-        public UnityEvent OnPointerEnterEvent;
-        public UnityEvent OnPointerExitEvent;
-        public UnityEvent OnSelectEvent;
+        public UnityEvent OnClickEvent = new UnityEvent();
+        public UnityEvent OnDeselectEvent = new UnityEvent();
+        public UnityEvent OnPointerEnterEvent = new UnityEvent();
+        public UnityEvent OnPointerExitEvent = new UnityEvent();
+        public UnityEvent OnSelectEvent = new UnityEvent();
     }
 }

@@ -2,8 +2,9 @@ using Fenratro.Audio;
 
 namespace Fenratro.UI
 {
-    public class UIDialogButton
+    /// <summary>A button of a dialog; its sound plays when the player presses it.</summary>
+    public class UIDialogButton : WgButton
     {
-        public SoundEffect ConfrimSoundEffect { get; set; }
+        public SoundEffect ConfrimSoundEffect { get; set; } = new SoundEffect("Confirm");
     }
 }

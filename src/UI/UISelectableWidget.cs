@@ -2,12 +2,20 @@ using Fenratro.GameInput;
 
 namespace Fenratro.UI
 {
-    public class UISelectableWidget : UnityEngine.MonoBehaviour
+    /// <summary>A widget with its own group of pad/keyboard-selectable buttons.</summary>
+    public class UISelectableWidget : UIWidget
     {
-        protected virtual void Awake() { }
-        protected virtual void Start() { }
-        protected virtual void OnDestroy() { }
-        public virtual void Show() { }
         public UIInputSelectable InputSelectable { get; set; }
+
+        protected override void Awake()
+        {
+            base.Awake();
+            if (InputSelectable == null)
+                InputSelectable = new UIInputSelectable();
+        }
+
+        protected virtual void Start() { }
+
+        protected virtual void OnDestroy() { }
     }
 }

@@ -1,7 +1,9 @@
 namespace Fenratro.UI
 {
-    public class UIStore
+    /// <summary>The trade screen; its controllers are the StoreInventoryController family.</summary>
+    public class UIStore : UIForm
     {
+        /// <summary>Why the store refuses a move.</summary>
         public enum TransactionType
         {
             StoreNpcDontWant

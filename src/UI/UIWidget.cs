@@ -1,9 +1,18 @@
 namespace Fenratro.UI
 {
+    /// <summary>The base of every widget: Show and Hide switch its object on and off.</summary>
     public class UIWidget : UnityEngine.MonoBehaviour
     {
         protected virtual void Awake() { }
-        protected void Hide() { }
-        protected void Show() { }
+
+        public virtual void Show()
+        {
+            gameObject.SetActive(true);
+        }
+
+        public virtual void Hide()
+        {
+            gameObject.SetActive(false);
+        }
     }
 }

@@ -2,13 +2,20 @@ using UnityEngine.Events;
 
 namespace Fenratro.UI
 {
-    public class WgButton : UnityEngine.MonoBehaviour
+    /// <summary>A button with confirm, select and deselect events for mouse and pad.</summary>
+    public class WgButton : UIWidget
     {
-        protected virtual void Awake() { }
-        protected virtual void OnDestroy() { }
-        public ConfirmButton Confrim;
-        public UnityEvent SelectEvent;
-        public UnityEvent DeselectEvent;
-        public bool Interactable { get; set; }
+        public ConfirmButton Confrim = new ConfirmButton();
+        public UnityEvent SelectEvent = new UnityEvent();
+        public UnityEvent DeselectEvent = new UnityEvent();
+
+        public bool Interactable { get; set; } = true;
+
+        protected virtual void OnDestroy()
+        {
+            Confrim.DownEvent.RemoveAllListeners();
+            SelectEvent.RemoveAllListeners();
+            DeselectEvent.RemoveAllListeners();
+        }
     }
 }

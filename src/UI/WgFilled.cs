@@ -1,7 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
 namespace Fenratro.UI
 {
-    public class WgFilled : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// 數值條 (HP、MP、經驗值)：比例與 "目前/最大" 文字
+    /// </summary>
+    public class WgFilled : MonoBehaviour
     {
-        public void SetValue(float current, float max) { }
+        [SerializeField]
+        private Slider filled;
+        [SerializeField]
+        private Text valueText;
+
+        public void SetValue(float current, float max)
+        {
+            if (filled != null)
+            {
+                filled.value = max > 0 ? Mathf.Clamp(current / max, 0, 1) : 0;
+            }
+            if (valueText != null)
+            {
+                valueText.text = $"{current}/{max}";
+            }
+        }
     }
 }

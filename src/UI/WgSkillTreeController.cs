@@ -91,6 +91,7 @@ namespace Fenratro.UI
             if (e.PropertyName == nameof(LearnSkill.CurrentExp))
             {
                 UpdateCurrentExp?.Invoke(learnSkill.CurrentExp);
+                skillPoint = learnSkill.CurrentExp;
                 foreach (var node in Graph.Vertices)
                 {
                     if (node.CurrentState == eSkillNodeType.Clicked)

@@ -4,7 +4,15 @@ namespace Fenratro.Utility
 {
     public static class UnityExtensions
     {
-        public static T AddComponentIfNotExist<T>(this GameObject go) where T : UnityEngine.Component { return default; }
-        public static T Instantiate<T>(this T original) where T : UnityEngine.Object { return default; }
+        public static T AddComponentIfNotExist<T>(this GameObject go) where T : UnityEngine.Component
+        {
+            T component = go.GetComponent<T>();
+            return component != null ? component : go.AddComponent<T>();
+        }
+
+        public static T Instantiate<T>(this T original) where T : UnityEngine.Object
+        {
+            return UnityEngine.Object.Instantiate(original);
+        }
     }
 }

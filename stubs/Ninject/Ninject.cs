@@ -2,17 +2,16 @@
 using System;
 using System.Collections.Generic;
 
-namespace Ninject
+namespace Ninject;
+
+public interface IKernel
 {
-    public interface IKernel
-    {
-    }
+}
 
-    public class InjectAttribute : System.Attribute
-    {
-    }
+public class InjectAttribute : System.Attribute
+{
+}
 
-    public class OptionalAttribute : System.Attribute
-    {
-    }
+public class OptionalAttribute : System.Attribute
+{
 }

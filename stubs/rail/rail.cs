@@ -1,32 +1,78 @@
-// Small working replacement for the WeGame platform SDK (rail) over a local folder.
+// Stands in for the WeGame platform SDK's C# binding (namespace rail): its ids, enums, event data and interfaces,
+// as the game calls them. The working parts over a local folder are in RailApi.cs, RailStorage.cs and RailUserSpace.cs.
 using System;
 using System.Collections.Generic;
 
 namespace rail
 {
-    public class AsyncGetMySubscribedWorksResult : rail.EventBase
+    public enum RailResult
     {
-        public List<RailSpaceWorkDescriptor> spacework_descriptors;
+        kSuccess = 0,
+        kFailure = 1010001
     }
 
-    public class AsyncUpdateMetadataResult : rail.EventBase
+    public enum RAILEventID
     {
+        kRailEventSystemStateChanged = 2,
+        kRailEventAchievementPlayerAchievementReceived = 2101,
+        kRailEventAchievementPlayerAchievementStored = 2102,
+        kRailEventUserSpaceGetMySubscribedWorksResult = 4001,
+        kRailEventUserSpaceUpdateMetadataResult = 4004,
+        kRailEventUserSpaceSyncResult = 4005
+    }
+
+    public enum RailSystemState
+    {
+        kSystemStatePlatformOffline = 2,
+        kSystemStatePlatformExit = 3
     }
 
     public enum EnumRailDirtyWordsType
     {
-        kRailDirtyWordsTypeNormalAllowWords
-    }
-
-    public enum EnumRailSpaceWorkState
-    {
-
+        kRailDirtyWordsTypeNormalAllowWords = 0,
+        kRailDirtyWordsTypeEvil = 1
     }
 
     public enum EnumRailSpaceWorkType
     {
-        kRailSpaceWorkTypeMod
+        kRailSpaceWorkTypeMod = 0
     }
+
+    [Flags]
+    public enum EnumRailSpaceWorkState
+    {
+        kRailSpaceWorkStateNone = 0,
+        kRailSpaceWorkStateDownloaded = 1,
+        kRailSpaceWorkStateNeedsSync = 2
+    }
+
+    public class RailComparableID
+    {
+        public ulong id_;
+
+        public RailComparableID() { }
+
+        public RailComparableID(ulong id) { id_ = id; }
+
+        public override string ToString() { return id_.ToString(); }
+    }
+
+    public class RailGameID : RailComparableID
+    {
+        public RailGameID(ulong id) : base(id) { }
+    }
+
+    public class RailID : RailComparableID
+    {
+        public RailID(ulong id) : base(id) { }
+    }
+
+    public class SpaceWorkID : RailComparableID
+    {
+        public SpaceWorkID(ulong id) : base(id) { }
+    }
+
+    public delegate void RailEventCallBackHandler(RAILEventID eventId, EventBase data);
 
     public class EventBase
     {
@@ -36,9 +82,41 @@ namespace rail
         public string user_data;
     }
 
-    public interface IRailAchievementHelper
+    public class RailSystemStateChanged : EventBase
     {
-        IRailPlayerAchievement CreatePlayerAchievement(RailID player);
+        public RailSystemState state;
+    }
+
+    public class SyncSpaceWorkResult : EventBase
+    {
+        public SpaceWorkID id;
+    }
+
+    public class AsyncGetMySubscribedWorksResult : EventBase
+    {
+        public List<RailSpaceWorkDescriptor> spacework_descriptors = new List<RailSpaceWorkDescriptor>();
+    }
+
+    public class AsyncUpdateMetadataResult : EventBase
+    {
+        public SpaceWorkID id;
+        public EnumRailSpaceWorkType type;
+    }
+
+    public class RailSpaceWorkDescriptor
+    {
+        public SpaceWorkID id;
+        public string name;
+    }
+
+    public class QueryMySubscribedSpaceWorksResult
+    {
+        public List<RailSpaceWorkDescriptor> spacework_descriptors = new List<RailSpaceWorkDescriptor>();
+    }
+
+    public class RailDirtyWordsCheckResult
+    {
+        public EnumRailDirtyWordsType dirty_type;
     }
 
     public interface IRailFactory
@@ -48,6 +126,35 @@ namespace rail
         IRailStorageHelper RailStorageHelper();
         IRailUtils RailUtils();
         IRailUserSpaceHelper RailUserSpaceHelper();
+    }
+
+    public interface IRailPlayer
+    {
+        RailResult GetPlayerName(out string name);
+        RailResult GetPlayerDataPath(out string path);
+        RailID GetRailID();
+    }
+
+    public interface IRailAchievementHelper
+    {
+        IRailPlayerAchievement CreatePlayerAchievement(RailID player);
+    }
+
+    public interface IRailPlayerAchievement
+    {
+        RailResult AsyncRequestAchievement(string user_data);
+        RailResult AsyncTriggerAchievementProgress(string name, uint current_value, uint max_value);
+        RailResult CancelAchievement(string name);
+    }
+
+    public interface IRailStorageHelper
+    {
+        bool IsFileExist(string filename);
+        IRailFile OpenFile(string filename, out RailResult result);
+        IRailFile CreateFile(string filename, out RailResult result);
+        RailResult RemoveFile(string filename);
+        uint GetFileCount();
+        bool ListFiles(List<string> filelist);
     }
 
     public interface IRailFile
@@ -61,18 +168,17 @@ namespace rail
         uint Write(byte[] buff, uint bytes_to_write);
     }
 
-    public interface IRailPlayer
+    public interface IRailUtils
     {
-        RailResult GetPlayerName(out string name);
-        RailResult GetPlayerDataPath(out string path);
-        RailID GetRailID();
+        RailResult DirtyWordsFilter(string words, bool replace_sensitive, RailDirtyWordsCheckResult check_result);
     }
 
-    public interface IRailPlayerAchievement
+    public interface IRailUserSpaceHelper
     {
-        RailResult AsyncRequestAchievement(string user_data);
-        RailResult AsyncTriggerAchievementProgress(string name, uint current_value, uint max_value);
-        RailResult CancelAchievement(string name);
+        IRailSpaceWork CreateSpaceWork(EnumRailSpaceWorkType type);
+        IRailSpaceWork OpenSpaceWork(SpaceWorkID id);
+        RailResult AsyncGetMySubscribedWorks(uint offset, uint max_works, EnumRailSpaceWorkType type, string user_data = "");
+        RailResult GetMySubscribedWorks(uint offset, uint max_works, EnumRailSpaceWorkType type, QueryMySubscribedSpaceWorksResult result);
     }
 
     public interface IRailSpaceWork
@@ -93,111 +199,6 @@ namespace rail
         RailResult SetName(string name);
         RailResult SetPreviewImage(string path);
         RailResult SetVersion(string version);
-    }
-
-    public interface IRailStorageHelper
-    {
-        bool IsFileExist(string filename);
-        IRailFile OpenFile(string filename, out RailResult result);
-        IRailFile CreateFile(string filename, out RailResult result);
-        RailResult RemoveFile(string filename);
-        uint GetFileCount();
-        bool ListFiles(List<string> filelist);
-    }
-
-    public interface IRailUserSpaceHelper
-    {
-        IRailSpaceWork CreateSpaceWork(EnumRailSpaceWorkType type);
-        IRailSpaceWork OpenSpaceWork(SpaceWorkID id);
-        RailResult AsyncGetMySubscribedWorks(uint offset, uint max_works, EnumRailSpaceWorkType type, string user_data = "");
-        RailResult GetMySubscribedWorks(uint offset, uint max_works, EnumRailSpaceWorkType type, QueryMySubscribedSpaceWorksResult result);
-    }
-
-    public interface IRailUtils
-    {
-        RailResult DirtyWordsFilter(string words, bool replace_sensitive, RailDirtyWordsCheckResult check_result);
-    }
-
-    public class QueryMySubscribedSpaceWorksResult
-    {
-        public List<RailSpaceWorkDescriptor> spacework_descriptors;
-    }
-
-    public static class rail_api
-    {
-        public static IRailFactory RailFactory() { return default; }
-        public static bool RailNeedRestartAppForCheckingEnvironment(RailGameID game_id, int argc, string[] argv) { return default; }
-        public static bool RailInitialize() { return default; }
-        public static void RailFireEvents() { }
-        public static void RailFinalize() { }
-    }
-
-    public class RailCallBackHelper
-    {
-        public static RailCallBackHelper Instance { get; }
-        public RailResult RegisterCallback(RAILEventID event_id, RailEventCallBackHandler handler) { return default; }
-        public void UnregisterCallback(RAILEventID event_id, RailEventCallBackHandler handler) { }
-        public void UnregisterCallback(RAILEventID event_id) { }
-    }
-
-    public class RailDirtyWordsCheckResult
-    {
-        public EnumRailDirtyWordsType dirty_type;
-    }
-
-    public delegate void RailEventCallBackHandler(RAILEventID eventId, EventBase data);
-
-    public enum RAILEventID
-    {
-        kRailEventAchievementPlayerAchievementReceived,
-        kRailEventAchievementPlayerAchievementStored,
-        kRailEventSystemStateChanged,
-        kRailEventUserSpaceGetMySubscribedWorksResult,
-        kRailEventUserSpaceSyncResult,
-        kRailEventUserSpaceUpdateMetadataResult
-    }
-
-    public class RailGameID
-    {
-        public RailGameID(ulong id) { }
-    }
-
-    public class RailID
-    {
-    }
-
-    public enum RailResult
-    {
-        kSuccess,
-        kFailure
-    }
-
-    public class RailSpaceWorkDescriptor
-    {
-        public SpaceWorkID id;
-        public string name;
-    }
-
-    public enum RailSystemState
-    {
-        kSystemStatePlatformOffline,
-        kSystemStatePlatformExit
-    }
-
-    public class RailSystemStateChanged : rail.EventBase
-    {
-        public RailSystemState state;
-    }
-
-    public class SpaceWorkID
-    {
-        public SpaceWorkID(ulong id) { }
-        public ulong id_;
-    }
-
-    public class SyncSpaceWorkResult : rail.EventBase
-    {
-        public SpaceWorkID id;
     }
 }
 // hrUnity and MonoBehaviours: namespaces the game imports from the platform plug-in; no type of theirs is used.

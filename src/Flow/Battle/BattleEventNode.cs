@@ -36,7 +36,7 @@ namespace Fenratro.Flow.Battle
 
         public virtual void Unregister() { }
 
-        protected virtual void OnEvent(BattleUnit unit)
+        protected internal virtual void OnEvent(BattleUnit unit)
         {
             if(child != null)
             {

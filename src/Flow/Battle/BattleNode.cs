@@ -1,10 +1,18 @@
+using System;
+
 namespace Fenratro.Flow.Battle
 {
-    public class BattleNode
+    public abstract class BattleNode : ICloneable
     {
-        public virtual Status GetValue() { return default; }
-        public virtual object Clone() { return default; }
+        public abstract Status GetValue();
+
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
+        }
+
         internal virtual void OnBeforeSerialize(INodeGraph graph) { }
+
         internal virtual void OnAfterDeserialize(INodeGraph graph) { }
     }
 }

@@ -19,7 +19,10 @@ namespace Fenratro.Flow.Battle
                 {
                     Status status = node.GetValue();
                     if (status != Status.Success)//執行到失敗為止
+                    {
+                        OnFaliure(i);
                         return status;
+                    }
                 }
             }
 

@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Fenratro.UI
+{
+    /// <summary>
+    /// 稱號列表的格子：名稱、新稱號標記、裝備中文字
+    /// </summary>
+    public class WgNicknameCell : UIScrollCellBase
+    {
+        [SerializeField]
+        private GameObject newIcon;
+        [SerializeField]
+        private Text equippingText;
+
+        public string NicknameId { get; private set; }
+
+        public override void SetCellView(object param)
+        {
+            object[] data = param as object[];
+            NicknameId = data?.Length > 0 ? data[0] as string : null;
+            if (text != null)
+            {
+                text.text = data?.Length > 1 ? data[1] as string : string.Empty;
+            }
+            newIcon?.SetActive(data?.Length > 2 && data[2] is bool isNew && isNew);
+            if (equippingText != null)
+            {
+                equippingText.text = data?.Length > 3 ? data[3] as string : string.Empty;
+            }
+        }
+
+        public override void ScrollCellReturn()
+        {
+            base.ScrollCellReturn();
+            NicknameId = null;
+            newIcon?.SetActive(false);
+            if (equippingText != null)
+            {
+                equippingText.text = string.Empty;
+            }
+        }
+    }
+}

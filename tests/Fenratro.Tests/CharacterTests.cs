@@ -1,0 +1,308 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Artemis;
+using Artemis.Blackboard;
+using Fenratro.Animation;
+using Fenratro.Battle;
+using Fenratro.Data;
+using Fenratro.Events;
+using Fenratro.Features;
+using Fenratro.Flow;
+using Fenratro.FSM.Player;
+using Fenratro.Resource;
+using Fenratro.Utility;
+using UnityEngine;
+using Xunit;
+
+namespace Fenratro.Tests
+{
+    [Collection("Game")]
+    public class CharacterTests
+    {
+        static readonly string AttackFlag = GameConfig.AchievementTitle + "CharacterProperty" + (int)CharacterProperty.Attack;
+
+        // A new game on the game's own services: the player (Attack 10) and a teammate-to-be from the character table.
+        static DataManager NewGame(List<HintEventArgs> hints, params (string path, string text)[] files)
+        {
+            EngineLoop.Clear();
+            string root = Path.Combine(Path.GetTempPath(), "characters-" + Guid.NewGuid().ToString("N"));
+            foreach (var (path, text) in files)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, path)));
+                File.WriteAllText(Path.Combine(root, path), text);
+            }
+            var data = new DataManager(null, null);
+            var stats = new EnumArray<CharacterProperty, int>();
+            stats[CharacterProperty.Attack] = 10;
+            data.Add(new CharacterPropertyItem { Id = GameConfig.PlayerTag, SurName = "李", Name = "逍遙", Level = 1, MaxExp = 100, Property = stats },
+                new CharacterPropertyItem { Id = "mate", Name = "阿奴", Level = 1 });
+            Game.Data = data;
+            Game.Resource = new FileResourceProvider(root);
+            Game.Event = new EventManager();
+            Game.Event.Register<HintEventArgs>(hints.Add);
+            Game.Blackboard = new BlackBoard();
+            Game.Achievement = new AchievementManager(data);
+            Game.EntityManager = new EntityManager();
+            Game.Teammates = new TeammateManager();
+            Game.Culler = new CullingManager();
+            Game.FSM = new MainStateMachine();
+            Game.PlayData = new GameData(new CharacterManager(data));
+            return data;
+        }
+
+        // The player bound as CreatePlayer binds it, without a scene.
+        static Character Bind()
+        {
+            var entity = new Entity();
+            entity.AddComponent(new AvatarComponent(null));
+            Game.PlayData.SetPlayer(entity, new CharacterData(Game.PlayData.Character[GameConfig.PlayerTag]));
+            return Game.PlayData.Player;
+        }
+
+        // job 3
+        [Fact]
+        public void CreatePlayerBindsThePlayerWhoseChangesSendHintsSetFlagsAndStartTeammateTalks()
+        {
+            var hints = new List<HintEventArgs>();
+            var data = NewGame(hints);
+            data.Add(new AppearanceItem { Id = GameConfig.PlayerAppearanceId, Hair = new List<string> { "hair01" } });
+            var prefab = new GameObject("PlayerStateMachine");
+            prefab.AddComponent<PlayerStateMachine>();
+            ((FileResourceProvider)Game.Resource).Add("FSM/PlayerStateMachine", prefab);
+            var player = new GameObject("Player") { tag = GameConfig.PlayerTag };
+            var avatar = new GameObject("ma00000");
+            avatar.transform.SetParent(player.transform);
+            avatar.AddComponent<Animator>();
+            var hair = new GameObject("hair01");
+            hair.transform.SetParent(avatar.transform);
+            hair.SetActive(false);
+
+            PlayerStateMachine fsm = Game.PlayData.CreatePlayer(Game.EntityManager.Create(GameConfig.PlayerTag));
+
+            Assert.Same(player, fsm.Player);
+            Assert.True(hair.activeSelf);
+            Assert.NotNull(avatar.GetComponent<AnimatorEventPlayer>());
+            Assert.Equal(GameConfig.PlayerName, Game.EntityManager.GetComponent<CharacterData>(GameConfig.PlayerTag).Name);
+
+            Game.PlayData.Teammates.Add("mate");
+            data.Add(new NpcTalkItem { Id = "talk1" });
+            data.Add(new TeammateInteractItem { Id = "ti1", CharacterID = "mate", TriggerTime = InteractTriggerTime.MoralChanged,
+                TriggerType = InteractTriggerType.Up, NpcTalkItem = new List<NpcTalkItem> { data.Get<NpcTalkItem>("talk1") } });
+            Game.PlayData.Player.AddProperty(CharacterProperty.Attack, 5, true);
+            Game.PlayData.Player.AddProperty(CharacterProperty.Moral, 3, true);
+
+            Assert.Equal(new[] { HintType.CharacterPropertyUp, HintType.MoralUp }, hints.Select(h => h.Type));
+            Assert.Equal("5", hints[0].Value);
+            Assert.Equal(15, Game.Achievement.GetEntry<int>(AttackFlag));
+            Assert.Equal(("mate", "talk1"), Game.PlayData.PendingTalkItemId.Dequeue());
+        }
+
+        // job 4
+        [Fact]
+        public void FoodBufferAddsItsBonusEachTriggerAndTakesItBackWhenItExpires()
+        {
+            var hints = new List<HintEventArgs>();
+            var data = NewGame(hints);
+            var clock = new GameObject("Clock").AddComponent<TimeSystem>();
+            Game.Time = clock;
+            data.Add(new NormalBufferItem { Id = "fish", Name = "烤魚", TotalTime = 2, TriggerTime = 1,
+                Property = new Dictionary<CharacterProperty, int> { { CharacterProperty.Attack, 3 } } });
+            Character character = Game.PlayData.Character[GameConfig.PlayerTag];
+
+            Game.PlayData.AddNormalBuffer(character, data.Get<NormalBufferItem>("fish"), true);
+            clock.Advance(TimeSpan.FromHours(1));
+            Assert.Equal(16, character.Data[CharacterProperty.Attack].Value);
+            clock.Advance(TimeSpan.FromHours(1));
+
+            Assert.Equal(10, character.Data[CharacterProperty.Attack].Value);
+            Assert.False(Game.PlayData.NormalBuffers.ContainsKey(character.Id));
+            HintEventArgs hint = Assert.Single(hints);
+            Assert.Equal((HintType.FoodBufferDisappeared, "李逍遙", "烤魚"), (hint.Type, hint.StringName, hint.Value));
+        }
+
+        // job 5 (with the Lua of job 4: the title's script runs on each learned talent)
+        [Fact]
+        public void AutoLearnNodeLearnsTheNextTalentAndTheNodeItOpens()
+        {
+            var data = NewGame(new List<HintEventArgs>(),
+                ("Config/Talent/Fast_TalentTree.json", "{\"Vertices\":[{\"Id\":\"0001\",\"IsStart\":true},{\"Id\":\"0002\"}],\"Edges\":[{\"Source\":\"0001\",\"Target\":\"0002\"}]}"),
+                ("Config/Talent/Power_TalentTree.json", "{\"Vertices\":[{\"Id\":\"1001\",\"IsStart\":true}],\"Edges\":[]}"));
+            data.Add(new TalentItem { Id = "0001", Values = new Dictionary<TalentProperty, int> { { TalentProperty.Speed, 5 } },
+                    PropertyValues = new Dictionary<CharacterProperty, int> { { CharacterProperty.Attack, 2 } } },
+                new TalentItem { Id = "0002", OpenNextId = "1001" },
+                new TalentItem { Id = "1001", Values = new Dictionary<TalentProperty, int> { { TalentProperty.Speed, 1 } } });
+            data.Add(new NicknameItem { Id = "sage", LuaCode = "function LearnTalent(id) character.Exp = character.Exp + 1 end" });
+            Character player = Bind();
+            player.EquipNickName("sage");
+
+            for (int i = 0; i < 3; i++)
+                player.TalentData.AutoLearnNode(player, TalentType.Fast);
+
+            Assert.Equal(new[] { "0001", "0002", "1001" }, player.TalentData.ClickedNodes);
+            Assert.Equal(6, player.TalentData.Values[TalentProperty.Speed]);
+            Assert.Equal(12, player.Data[CharacterProperty.Attack].Value);
+            Assert.True(player.TalentData.IsTreeNodeAllLearned(TalentType.Fast));
+            Assert.Equal(3, player.Exp);
+            Assert.Equal(1, Game.Achievement.GetEntry<int>(GameConfig.AchievementTitle + "TalentType1"));
+        }
+
+        // job 6
+        [Fact]
+        public void AchievementUnlocksWhenItsFlagReachesItsValue()
+        {
+            var hints = new List<HintEventArgs>();
+            var data = NewGame(hints);
+            data.Add(new AchievementItem { Id = "strong", Name = "力大無窮", Mode = AchievementMode.OneGame, DayLimited = -1,
+                Condition = new Dictionary<string, int> { { AttackFlag, 15 } } });
+            Character player = Bind();
+            Game.Achievement.InitTrigger(AchievementMode.OneGame);
+
+            player.AddProperty(CharacterProperty.Attack, 2, true);
+            Assert.Empty(Game.PlayData.AvailableAchievement);
+            player.AddProperty(CharacterProperty.Attack, 3, true);
+
+            Assert.Equal(new[] { "strong" }, Game.PlayData.AvailableAchievement);
+            Assert.Contains(hints, h => h.Type == HintType.Achievement && h.StringName == "力大無窮");
+            Assert.Equal(15, Game.Blackboard.GetEntry<int>(AttackFlag));
+        }
+
+        // job 7
+        [Theory]
+        [InlineData("Property", "Attack", "10", "Equal", true)]
+        [InlineData("Property", "Attack", "9", "LessThen", false)]
+        [InlineData("Talent", "", "0002", "Equal", true)]
+        [InlineData("Talent", "", "0002", "NotEqual", false)]
+        [InlineData("Talent", "", "0009", "NotEqual", true)]
+        [InlineData("InventoryItem", "herb", "3", "GreaterThen", true)]
+        [InlineData("InventoryItem", "herb", "4", "GreaterThen", false)]
+        [InlineData("TalentType", "Fast", "2", "Equal", true)]
+        [InlineData("None", "", "", "NotEqual", true)]
+        public void ConditionComparesTheCharacterWithEachOperator(string type, string value1, string value2, string op, bool expected)
+        {
+            NewGame(new List<HintEventArgs>());
+            Character player = Bind();
+            player.TalentData.ClickedNodes.AddRange(new[] { "0001", "0002", "1001" });
+            player.Inventory.Add(new InventoryEx { ItemId = "herb", Count = 3 });
+            var condition = new Condition(new[] { type, value1, value2, op });
+
+            Assert.Equal(expected, condition.CheckCondition(player));
+            Assert.Equal(expected, condition.IsOK);
+        }
+
+        // job 8
+        [Fact]
+        public void EventScriptHelpersAskSkillsAndTeachFormulasAndQuests()
+        {
+            var data = NewGame(new List<HintEventArgs>());
+            data.Add(new AlchemyFormulaItem { Id = "f1" });
+            Game.PlayData.Character["mate"].SkillTree.LearnSkill("book1", "sk1");
+            var events = new NormalEventController();
+
+            Assert.True(events.HasSkill("mate", "sk1"));
+            Assert.False(events.HasSkill(GameConfig.PlayerTag, "sk1"));
+            Assert.False(events.HasSkill("nobody", "sk1"));
+            Assert.False(events.AnyHasSkill("sk1"));
+            Game.PlayData.Teammates.Add("mate");
+            Assert.True(events.AnyHasSkill("sk1"));
+
+            events.LearnForge("f1");
+            events.QuestAction((int)QuestEventType.Given, "q1");
+            Assert.True(Game.PlayData.NewFormulas.ContainsKey("f1"));
+            Assert.Equal(QuestEventType.Given, Game.PlayData.Quest["q1"]);
+        }
+
+        // job 9
+        [Fact]
+        public void TeleporterMovesThePlayerOnceItIsAvailable()
+        {
+            NewGame(new List<HintEventArgs>());
+            var player = new GameObject("Player");
+            Game.PlayerFSM = new GameObject("FSM").AddComponent<PlayerStateMachine>();
+            Game.PlayerFSM.Player = player;
+            var teleporter = new TeleporterItem { Id = "tp1", Position = new Vector3(1, 2, 3) };
+
+            teleporter.MoveHere();
+            Assert.Equal(Vector3.zero, player.transform.position);
+            teleporter.isAvailable = true;
+            teleporter.MoveHere();
+
+            Assert.Equal(new Vector3(1, 3, 3), player.transform.position);
+            Assert.Equal(new Vector3(1, 3, 3), Game.PlayData.PlayerPostioion);
+        }
+
+        [Fact]
+        public void SkillTreeFromItsFileGivesActiveNodesAndTheCurrentBookShareOfExp()
+        {
+            var data = NewGame(new List<HintEventArgs>(),
+                ("Config/SkillTree/t1.json", "{\"Vertices\":[{\"Id\":\"sk1\"},{\"Id\":\"sk2\"},{\"Id\":\"sk3\"}],\"Edges\":[{\"Source\":\"sk1\",\"Target\":\"sk2\"},{\"Source\":\"sk1\",\"Target\":\"sk3\"},{\"Source\":\"sk1\",\"Target\":\"gone\"}]}"));
+            data.Add(new SkillNodeItem { Id = "sk1" }, new SkillNodeItem { Id = "sk2", NeedExp = 10 }, new SkillNodeItem { Id = "sk3", NeedExp = 50 });
+            data.Add(new SkillTreeItem { Id = "book1", Name = "劍譜", SkillTreeId = "t1", MaxExp = 100 });
+            Character player = Bind();
+            var learned = new List<string>();
+            player.SkillTree.SkillLearned += learned.Add;
+            player.SkillTree["book1"].CurrentExp = 20;
+
+            Assert.Equal(1, player.SkillTree.CheckActiveNode("book1"));
+            player.SkillTree.LearnSkill("book1", "sk1");
+            Assert.Equal(1, player.SkillTree.CheckActiveNode("book1"));
+            Assert.True(player.SkillTree.HasSkill("sk1"));
+            Assert.Equal(new[] { "sk1" }, learned);
+
+            player.Equip[EquipType.Book] = new InventoryEx { ItemId = "book1" };
+            Assert.Equal(("劍譜", 100), (player.LearningSkillNode.Name, player.LearningSkillNode.MaxExp));
+            player.AddExp(200, true, true);
+            Assert.Equal(70, player.SkillTree["book1"].CurrentExp);
+            Assert.Equal((2, 50), (player.Level, player.Exp));
+            Assert.Equal(2, Game.Blackboard.GetEntry<int>(GameConfig.AchievementTitle + "Level"));
+        }
+
+        [Fact]
+        public void CreatePlayerFailsWithoutThePlayerObjectOrItsStateMachinePrefab()
+        {
+            var data = NewGame(new List<HintEventArgs>());
+            data.Add(new AppearanceItem { Id = GameConfig.PlayerAppearanceId });
+            Assert.Null(Game.PlayData.CreatePlayer(new Entity()));
+
+            new GameObject("ma00000").transform.SetParent(new GameObject("Player") { tag = GameConfig.PlayerTag }.transform);
+            var entity = new Entity();
+            Assert.Null(Game.PlayData.CreatePlayer(entity));
+            Assert.NotNull(entity.GetComponent<CharacterData>());
+        }
+
+        [Fact]
+        public void AchievementsPastTheirDayLimitOrWithDisabledFlagsNeverUnlock()
+        {
+            var data = NewGame(new List<HintEventArgs>());
+            data.Add(new AchievementItem { Id = "early", Mode = AchievementMode.Normal, DayLimited = 2, Condition = new Dictionary<string, int> { { "kills", 1 } } },
+                new AchievementItem { Id = "total", Mode = AchievementMode.Total, DayLimited = -1, Condition = new Dictionary<string, int> { { "wins", 1 } } });
+            Game.Achievement.InitTrigger(AchievementMode.Normal);
+            Game.Achievement.InitTrigger(AchievementMode.Total);
+            Game.PlayData.DisabledAchievementFlags.Add("wins", new List<string>());
+
+            Game.Achievement.CheckDayLimited(3);
+            Game.Achievement.SetFlag(AchievementMode.Normal, "kills", 1);
+            Game.Achievement.SetFlag(AchievementMode.Total, "wins", 1);
+
+            Assert.Equal(1, Game.Blackboard.GetEntry<int>("kills"));
+            Assert.Equal(0, Game.Achievement.GetEntry<int>("wins"));
+            Assert.Empty(Game.PlayData.AvailableAchievement);
+        }
+
+        [Fact]
+        public void BadLuaIsSkippedAndRemovedLuaNoLongerRuns()
+        {
+            NewGame(new List<HintEventArgs>());
+            Character mate = Game.PlayData.Character["mate"];
+            Game.PlayData.AddLuaEvnet("broken", "function LearnSkill(");
+            Game.PlayData.AddLuaEvnet("mate", "function LearnSkill(id) character.Exp = character.Exp + 1 end");
+
+            Game.PlayData.OnEvent(BattleEventType.LearnSkill, "sk1");
+            Game.PlayData.RemoveLuaEvnet("mate");
+            Game.PlayData.OnEvent(BattleEventType.LearnSkill, "sk1");
+
+            Assert.Equal(1, mate.Exp);
+        }
+    }
+}

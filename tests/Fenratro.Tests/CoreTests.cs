@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Artemis.Blackboard;
+using Fenratro.Data;
+using Fenratro.Events;
+using Fenratro.Features;
+using Fenratro.Flow;
+using Fenratro.Utility;
+using UnityEngine;
+using Xunit;
+
+namespace Fenratro.Tests
+{
+    [Collection("Game")]
+    public class CoreTests
+    {
+        static TimeSystem NewClock(List<GameObject> scene)
+        {
+            Game.PlayData = new GameData();
+            var go = new GameObject("Clock");
+            scene.Add(go);
+            var clock = go.AddComponent<TimeSystem>();
+            Game.Time = clock;
+            return clock;
+        }
+
+        static void Destroy(List<GameObject> scene)
+        {
+            foreach (var go in scene)
+                UnityEngine.Object.Destroy(go);
+        }
+
+        // job 29: the start run on the Unity stand-in as example/ does it
+        [Fact]
+        public void StartCreatesTheServicesLoadsTheTablesAndBeginsANewGame()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "coregame-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "Config", "TextFiles"));
+            File.WriteAllText(Path.Combine(root, "Config", "TextFiles", "StringTableItem.txt"), "Id\tStringValue\nhello\tWorld\n");
+            var scene = new List<GameObject>();
+            try
+            {
+                var player = new GameObject("Player") { tag = GameConfig.PlayerTag };
+                new GameObject("ma00000").transform.SetParent(player.transform);
+                var host = new GameObject("Game");
+                scene.Add(player);
+                scene.Add(host);
+                host.SetActive(false);
+                var start = host.AddComponent<GameStart>();
+                typeof(GameStart).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(start, root);
+                host.SetActive(true);
+                EngineLoop.Tick(50);
+
+                Assert.Equal("World", Game.Data.Get<StringTableItem>("hello").StringValue);
+                Assert.NotNull(Game.Event);
+                Assert.NotNull(Game.Blackboard);
+                Assert.NotNull(Game.Achievement);
+                Assert.NotNull(Game.UI);
+                Assert.NotNull(Game.EntityManager);
+                Assert.NotNull(Game.Teammates);
+                Assert.Same(host.GetComponent<Fenratro.Platform.WeGamePlatform>(), Game.Platform);
+                Assert.Same(host.GetComponent<TimeSystem>(), Game.Time);
+                Assert.NotNull(Game.PlayData);
+                Assert.True(Game.Time.CurrentTime > GameConfig.DefaultWorldTime);
+            }
+            finally
+            {
+                Destroy(scene);
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void TimedActionRunsOnceWhenTheWorldTimePassesIt()
+        {
+            var scene = new List<GameObject>();
+            try
+            {
+                var clock = NewClock(scene);
+                var order = new List<string>();
+                Game.Time.Register("late", (Action)(() => order.Add("late")), 1, 0);
+                Game.Time.Register("soon", (Action)(() => order.Add("soon")), 0, 2);
+
+                clock.Advance(TimeSpan.FromHours(1));
+                Assert.Empty(order);
+                Assert.Equal("soon", Game.Time.GetTimeToken("soon").Name);
+
+                clock.Advance(TimeSpan.FromDays(2));
+                Assert.Equal(new[] { "soon", "late" }, order);
+                Assert.Null(Game.Time.GetTimeToken("soon").Name);
+                Assert.Equal(2, Game.PlayData.DaysFromBeginning);
+
+                clock.Advance(TimeSpan.FromDays(2));
+                Assert.Equal(2, order.Count);
+            }
+            finally
+            {
+                Destroy(scene);
+            }
+        }
+
+        [Fact]
+        public void FrameTickAdvancesTheWorldTimeUnlessItIsFrozen()
+        {
+            var scene = new List<GameObject>();
+            try
+            {
+                var clock = NewClock(scene);
+                clock.GameMinutesPerSecond = 60;
+                bool fired = false;
+                Game.Time.Register("tick", (Action)(() => fired = true), 0, 1);
+
+                Game.PlayData.TimeFreezed = true;
+                EngineLoop.Tick(100);
+                Assert.False(fired);
+                Assert.Equal(GameConfig.DefaultWorldTime, Game.Time.CurrentTime);
+
+                Game.PlayData.TimeFreezed = false;
+                EngineLoop.Tick(100);
+                Assert.True(fired);
+            }
+            finally
+            {
+                Destroy(scene);
+            }
+        }
+
+        [Fact]
+        public void UnregisteredActionNeverRuns()
+        {
+            var scene = new List<GameObject>();
+            try
+            {
+                var clock = NewClock(scene);
+                bool fired = false;
+                Game.Time.Register("npc_item", (Action)(() => fired = true), 0, 1);
+                Game.Time.Unregister(Game.Time.GetTimeToken("npc_item"));
+                Game.Time.Unregister(Game.Time.GetTimeToken("never registered"));
+
+                clock.Advance(TimeSpan.FromDays(1));
+                Assert.False(fired);
+            }
+            finally
+            {
+                Destroy(scene);
+            }
+        }
+
+        [Fact]
+        public void TimerCallsBackAfterItsDelayOnTheFrameTick()
+        {
+            int calls = 0;
+            new Timer(0.1f, () => calls++).Start();
+            EngineLoop.Tick(3);
+            Assert.Equal(0, calls);
+            EngineLoop.Tick(10);
+            Assert.Equal(1, calls);
+        }
+
+        [Fact]
+        public void EventBasedDictionaryReportsLastAndCurrentAndLetsTheHandlerRemove()
+        {
+            var dict = new EventBasedDictionary<string, int>();
+            var seen = new List<(string, int, int)>();
+            dict.ValueChanged += (key, last, current) =>
+            {
+                seen.Add((key, last, current));
+                if (current == 0 && dict.ContainsKey(key))
+                    dict.Remove(key);
+            };
+
+            dict.Add("a", 5);
+            dict["a"] = 3;
+            dict["a"] = 0;
+
+            Assert.Equal(new[] { ("a", 0, 5), ("a", 5, 3), ("a", 3, 0), ("a", 0, 0) }, seen);
+            Assert.False(dict.ContainsKey("a"));
+        }
+
+        [Fact]
+        public void EventBasedEnumArrayHandlerStillReadsTheOldValue()
+        {
+            var array = new EventBasedEnumArray<Area, int>();
+            int diff = 0;
+            array.ValueChanged += (area, now) => diff = now - array[area];
+
+            array[Area.鐵匠舖] += 5;
+            array[Area.鐵匠舖] -= 2;
+
+            Assert.Equal(-2, diff);
+            Assert.Equal(3, array[Area.鐵匠舖]);
+        }
+
+        [Fact]
+        public void EventGoesToTheReceiversOfItsType()
+        {
+            var events = new EventManager();
+            var hints = new List<HintEventArgs>();
+            int others = 0;
+            Action<HintEventArgs> receiver = hints.Add;
+            events.Register(receiver);
+            events.Register<UnhandledExceptionEventArgs>(e => others++);
+
+            var hint = new HintEventArgs { Type = HintType.Money };
+            events.Send(hint);
+            events.Unregister(receiver);
+            events.Send(new HintEventArgs());
+
+            Assert.Same(hint, Assert.Single(hints));
+            Assert.Equal(0, others);
+        }
+
+        [Fact]
+        public void FlowGraphRunsItsActionsOnlyWhenItsConditionHolds()
+        {
+            Game.Blackboard = new BlackBoard();
+            Game.PlayData = new GameData();
+            var graph = BaseFlowGraph.Parse(
+                "[{\"node\":\"FlagCondition\",\"flagName\":\"metTeacher\",\"op\":\"GreaterThen\",\"value\":1}," +
+                "{\"node\":\"SetFlagAction\",\"flagName\":\"gold\",\"method\":\"Add\",\"value\":10}," +
+                "{\"node\":\"GivenQuestAction\",\"type\":\"Given\",\"questId\":\"q1\"}]");
+
+            Assert.False(graph.GetValue<bool>());
+            Assert.Equal(0, Game.Blackboard.GetEntry<int>("gold"));
+
+            Game.Blackboard.SetEntry("metTeacher", 1);
+            Assert.True(graph.GetValue<bool>());
+            Assert.Equal(10, Game.Blackboard.GetEntry<int>("gold"));
+            Assert.Equal(QuestEventType.Given, Game.PlayData.Quest["q1"]);
+
+            // the quest is given once: the second run stops at it
+            Assert.Equal(Status.Failure, graph.GetValue());
+        }
+
+        [Theory]
+        [InlineData(QuestEventType.Updated, null, false)]
+        [InlineData(QuestEventType.Updated, QuestEventType.Given, true)]
+        [InlineData(QuestEventType.Finished, QuestEventType.Updated, true)]
+        [InlineData(QuestEventType.Finished, QuestEventType.Finished, false)]
+        public void QuestEventNeedsAQuestGivenAndNotFinished(QuestEventType type, QuestEventType? before, bool allowed)
+        {
+            Game.PlayData = new GameData();
+            if (before != null)
+                Game.PlayData.Quest["q1"] = before.Value;
+
+            Status status = new GivenQuestAction { type = type, questId = "q1" }.GetValue();
+
+            Assert.Equal(allowed ? Status.Success : Status.Failure, status);
+            Assert.Equal(allowed ? type : before, Game.PlayData.Quest.TryGetValue("q1", out var now) ? now : null);
+        }
+    }
+}
