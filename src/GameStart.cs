@@ -23,7 +23,10 @@ namespace Fenratro
                 ? Path.Combine(Path.GetDirectoryName(typeof(GameStart).Assembly.Location), "Resources")
                 : dataPath;
 
-            Game.Resource = new FileResourceProvider(root);
+            var resource = new FileResourceProvider(root);
+            // the player's state-machine prefab, as Unity's assets hold it
+            resource.Add("FSM/PlayerStateMachine", new GameObject("PlayerStateMachine").AddComponent<FSM.Player.PlayerStateMachine>().gameObject);
+            Game.Resource = resource;
             Game.Data = new AsyncDataManager(Game.Resource);
             var tables = Game.Data.Get<Item>().Values.GroupBy(item => item.GetType().Name).Select(g => $"{g.Key} {g.Count()}");
             Logger.Log($"資料表載入完成：{string.Join(", ", tables)}");

@@ -33,11 +33,8 @@ namespace Fenratro.Data
 
         public Sprite Icon { get; set; }
 
-        public InventoryType ParentType
-        {
-            get => (int)Type < 100 ? Type : (InventoryType)((int)Type / 100);
-            set => Type = value;
-        }
+        /// <summary>The category of Type (Type itself when it is one).</summary>
+        public InventoryType ParentType => (int)Type < 100 ? Type : (InventoryType)((int)Type / 100);
 
         public virtual void OnAfterItemParse(IResourceProvider res, IDataProvider data)
         {

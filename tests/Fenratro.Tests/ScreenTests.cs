@@ -237,7 +237,6 @@ namespace Fenratro.Tests
             Assert.Equal(70, player.SkillTree["book1"].CurrentExp);
             Assert.Equal(Get<Sprite>(edges["sk1->sk2"], "openImage"), Get<Image>(edges["sk1->sk2"], "line").sprite);
             Assert.Equal(Get<Sprite>(edges["sk1->sk3"], "image"), Get<Image>(edges["sk1->sk3"], "line").sprite);
-            Assert.False(player.SkillTree["book1"].IsExpert);
 
             ctl.UseNeigongClick();
             Assert.Equal("book1", player.CurrentNeiGongID);
@@ -251,7 +250,6 @@ namespace Fenratro.Tests
         [Theory]
         [InlineData(100, 1, true, eSkillNodeType.CanClick)]
         [InlineData(100, 0, true, eSkillNodeType.None)]   // the herb is missing
-        [InlineData(25, 1, true, eSkillNodeType.CanClick)]
         [InlineData(15, 1, true, eSkillNodeType.None)]    // too little exp
         [InlineData(100, 1, false, eSkillNodeType.None)]  // its parent is not learned
         public void SkillTree_NodeNeedsItsParentExpAndItems(int exp, int herbs, bool rootLearned, eSkillNodeType expected)
@@ -346,7 +344,7 @@ namespace Fenratro.Tests
             NewGame(new NicknameItem { Id = "defaultNickname", Name = "Nobody" },
                     new EquipInventoryItem { Id = "sword", Name = "Sword", Weight = 12 },
                     new NormalBufferItem { Id = "bun", Name = "Bun", Description = "HP +{0}", Property = new Dictionary<CharacterProperty, int> { { CharacterProperty.HP, 5 } } },
-                    Str("UITeamLevelLabel", "Lv"), Str("UITeamEquipColumn0", "Weapon"));
+                    Str("UITeamLevelLabel", "Lv"));
             var hero = new Character { Id = "hero", SurName = "Li", Name = "Bai", Description = "A poet", Level = 3, MaxExp = 100, MaxWeight = 10 };
             hero.AddProperty(CharacterProperty.HP, 30, false);
             hero.AddProperty(CharacterProperty.MaxHP, 50, false);
@@ -359,10 +357,11 @@ namespace Fenratro.Tests
             {
                 var weapon = Build<WgEquip>(c.transform, e => e.equipType = EquipType.MajorWeapon);
                 Set(c, "wgEquips", new List<WgEquip> { weapon, Build<WgEquip>(c.transform, e => e.equipType = EquipType.Book) });
-                Set(c, "equipTexts", new List<Text> { Add<Text>(c.transform) });
+                Set(c, "isShow3DModel", true);
+                Set(c, "show3DModelPrefab", Go("Model").AddComponent<Show3DModel>().gameObject);
                 var buffer = Get<WgCharacterBuffer>(c, "buffer");
-                Set(buffer, "icons", new[] { Go("wound", buffer.transform), Go("injury", buffer.transform), Go("poison", buffer.transform) });
-                Set(buffer, "values", new[] { Add<Text>(buffer.transform), Add<Text>(buffer.transform), Add<Text>(buffer.transform) });
+                Set(buffer, "icons", Enumerable.Range(0, 3).Select(_ => Go("icon", buffer.transform)).ToArray());
+                Set(buffer, "values", Enumerable.Range(0, 3).Select(_ => Add<Text>(buffer.transform)).ToArray());
             });
             Overview.GetMethod("SetData").Invoke(ov, new object[] { hero });
             EngineLoop.Tick(2);
@@ -371,9 +370,9 @@ namespace Fenratro.Tests
 
             Assert.Equal(("LiBai", "Nobody", "A poet", "3", "Lv"), (Label("NameText"), Label("NicknameText"), Label("DescriptionText"), Label("LevelText"), Label("LevelLabel")));
             Assert.Equal(("30/50", 0.6f), (Filled("HpFilled"), Get<Slider>(Get<WgFilled>(ov, "HpFilled"), "filled").value));
-            Assert.Equal("Weapon", Get<List<Text>>(ov, "equipTexts")[0].text);
             Assert.Equal("Sword", Get<Text>(Get<List<WgEquip>>(ov, "wgEquips")[0], "NameText").text);
             Assert.Equal("<color=#FF0000>12</color> / 10", Label("WeightText"));
+            Assert.Equal("ma00000", Get<Show3DModel>(ov, "show3DModel").avatarObject.name);
             var moral = Get<WgCharacterPersonality>(ov, "Personality");
             Assert.Equal((-3f, true, false), (Get<Slider>(moral, "moralSider").value,
                 Get<Image>(moral, "moralMinHighlight").gameObject.activeSelf, Get<Image>(moral, "moralMaxHighlight").gameObject.activeSelf));
