@@ -27,7 +27,7 @@ namespace Fenratro.FlowScript
                 case AchievementMode.OneGame:
                     int now = SetFlagAction.Apply(method, Game.Blackboard.GetEntry<int>(flagName), value);
                     Game.Blackboard.SetEntry(flagName, now);
-
+                    Game.Achievement.SetEntry(flagName, now);
                     break;
                 case AchievementMode.Total:
                     Game.Achievement.SetEntry(flagName, SetFlagAction.Apply(method, Game.Achievement.GetEntry<int>(flagName), value));

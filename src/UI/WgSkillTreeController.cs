@@ -46,11 +46,13 @@ namespace Fenratro.UI
         }
         ~WgSkillTreeController()
         {
+            if (bookId == null) return;
             Model.SkillTree[bookId].PropertyChanged -= LearnSkillPropertyChange;
         }
 
         public void Remove()
         {
+            if (bookId == null) return;
             Model.SkillTree[bookId].PropertyChanged -= LearnSkillPropertyChange;
         }
 

@@ -39,6 +39,8 @@ namespace Fenratro.Tests
             string root = Path.Combine(Path.GetTempPath(), "coregame-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "Config", "TextFiles"));
             File.WriteAllText(Path.Combine(root, "Config", "TextFiles", "StringTableItem.txt"), "Id\tStringValue\nhello\tWorld\n");
+            File.WriteAllText(Path.Combine(root, "Config", "TextFiles", "CharacterPropertyItem.txt"),
+                "ID\tSurName\tName\tDescription\tLevel\tMaxExp\tMaxWeight\tProperty\nPlayer\t\tHero\t\t1\t100\t100\tMoney:50\n");
             var scene = new List<GameObject>();
             try
             {
@@ -62,7 +64,8 @@ namespace Fenratro.Tests
                 Assert.NotNull(Game.Teammates);
                 Assert.Same(host.GetComponent<Fenratro.Platform.WeGamePlatform>(), Game.Platform);
                 Assert.Same(host.GetComponent<TimeSystem>(), Game.Time);
-                Assert.NotNull(Game.PlayData);
+                Assert.Equal(GameConfig.PlayerTag, Game.PlayData.Player.Id);
+                Assert.Equal(50, Game.PlayData.Player.Data[CharacterProperty.Money].Value);
                 Assert.True(Game.Time.CurrentTime > GameConfig.DefaultWorldTime);
             }
             finally
