@@ -38,6 +38,9 @@ namespace Fenratro.Tests
         {
             string root = Path.Combine(Path.GetTempPath(), "coregame-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "Config", "TextFiles"));
+            // the player's appearance row, as the game ships it
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "TextFiles", "AppearanceItem.txt"),
+                Path.Combine(root, "Config", "TextFiles", "AppearanceItem.txt"));
             File.WriteAllText(Path.Combine(root, "Config", "TextFiles", "StringTableItem.txt"), "Id\tStringValue\nhello\tWorld\n");
             File.WriteAllText(Path.Combine(root, "Config", "TextFiles", "CharacterPropertyItem.txt"),
                 "ID\tSurName\tName\tDescription\tLevel\tMaxExp\tMaxWeight\tProperty\nPlayer\t\tHero\t\t1\t100\t100\tMoney:50\n");
