@@ -16,15 +16,9 @@ namespace Fenratro
             return entity;
         }
 
-        public Entity Get(string id)
-        {
-            return id != null && entities.TryGetValue(id, out var entity) ? entity : null;
-        }
-
         public T GetComponent<T>(string entityId)
         {
-            Entity entity = Get(entityId);
-            return entity == null ? default : entity.GetComponent<T>();
+            return entityId != null && entities.TryGetValue(entityId, out var entity) ? entity.GetComponent<T>() : default;
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Fenratro
     /// <summary>The player's teammates (GameData.Teammates) and the talks they start when something changes.</summary>
     public class TeammateManager
     {
-        /// <summary>Each teammate's component of type T: from its entity, else (for CharacterData/Character) from its character.</summary>
+        /// <summary>Each teammate's component of type T: from its entity, else (for CharacterData) over its character.</summary>
         public IEnumerable<T> GetAllData<T>()
         {
             var result = new List<T>();
@@ -15,14 +15,8 @@ namespace Fenratro
             foreach (string id in Game.PlayData.Teammates)
             {
                 object data = Game.EntityManager != null ? Game.EntityManager.GetComponent<T>(id) : default(T);
-                if (data == null)
-                {
-                    Character character = Game.PlayData.Character?[id];
-                    if (character != null && typeof(T) == typeof(CharacterData))
-                        data = new CharacterData(character);
-                    else if (typeof(T) == typeof(Character))
-                        data = character;
-                }
+                if (data == null && typeof(T) == typeof(CharacterData) && Game.PlayData.Character?[id] is Character character)
+                    data = new CharacterData(character);
                 if (data != null)
                     result.Add((T)data);
             }

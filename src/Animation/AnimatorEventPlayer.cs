@@ -1,13 +1,7 @@
-using Fenratro.Audio;
-
 namespace Fenratro.Animation
 {
-    /// <summary>Receives the events that animation clips send (on the animator's object) and plays their sound.</summary>
+    /// <summary>The receiver of the events that animation clips send on the animator's object (none are sent here).</summary>
     public class AnimatorEventPlayer : UnityEngine.MonoBehaviour
     {
-        public void PlaySound(string soundId)
-        {
-            new SoundEffect(soundId).PlayOnce();
-        }
     }
 }

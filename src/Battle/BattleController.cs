@@ -42,14 +42,13 @@ namespace Fenratro.Battle
         /// <summary>
         /// 兩點之間沒有擋住的東西
         /// </summary>
-        /// <param name="mask">擋住視線的 Layer，0 則用 GroundMask</param>
-        public bool CanSeen(Vector3 from, Vector3 to, int mask = 0)
+        public bool CanSeen(Vector3 from, Vector3 to)
         {
             Vector3 dir = to - from;
             float dis = dir.magnitude;
             if (dis <= 0f)
                 return true;
-            return !Physics.Raycast(from, dir * (1f / dis), out RaycastHit hit, dis, mask == 0 ? GroundMask : mask, QueryTriggerInteraction.Ignore);
+            return !Physics.Raycast(from, dir * (1f / dis), out RaycastHit hit, dis, GroundMask, QueryTriggerInteraction.Ignore);
         }
 
         /// <summary>

@@ -18,12 +18,6 @@ namespace Fenratro.Battle
             node.Register();
         }
 
-        public void Remove(BattleEventNode node)
-        {
-            if (nodes.Remove(node))
-                node.Unregister();
-        }
-
         public void OnEvent(BattleEventType type, BattleUnit unit)
         {
             foreach (var node in nodes.ToArray())

@@ -13,10 +13,10 @@ namespace Fenratro.Data
     public class BattleBuffer
     {
         readonly Script script;
+        readonly string name;
 
         public string CharacterId { get; }
         public BufferOrder Order { get; }
-        public object Self { get; }
 
         public BattleBuffer(SkillNodeItem skillNode) : this(null, skillNode?.LuaCode, skillNode)
         {
@@ -25,7 +25,7 @@ namespace Fenratro.Data
         public BattleBuffer(string characterId, string lua, object arg)
         {
             CharacterId = characterId;
-            Self = arg;
+            name = characterId ?? (arg as Item)?.Id;
             Order = (arg as ILuaScript)?.Order ?? BufferOrder.Zero;
             if (string.IsNullOrEmpty(lua))
                 return;
@@ -39,7 +39,7 @@ namespace Fenratro.Data
             }
             catch (InterpreterException e)
             {
-                Logger.LogError($"{characterId ?? (arg as Item)?.Id} 的 Lua 有誤 : {e.DecoratedMessage}");
+                Logger.LogError($"{name} 的 Lua 有誤 : {e.DecoratedMessage}");
                 script = null;
             }
         }
@@ -58,7 +58,7 @@ namespace Fenratro.Data
             }
             catch (InterpreterException e)
             {
-                Logger.LogError($"{CharacterId ?? (Self as Item)?.Id} 的 Lua 事件 {type} 有誤 : {e.DecoratedMessage}");
+                Logger.LogError($"{name} 的 Lua 事件 {type} 有誤 : {e.DecoratedMessage}");
             }
         }
 

@@ -482,19 +482,9 @@ namespace Fenratro.Data
             return (0.25f, Mathf.Min(0.75f, 0.25f + 0.05f * Level));
         }
 
-        /// <summary>
-        /// Adds experience; with <paramref name="distribute"/> the share <see cref="GameData.SkillExpDistributionRate"/>
-        /// goes to the current book. Each full <see cref="MaxExp"/> is a level.
-        /// </summary>
+        /// <summary>Adds experience (the one caller passes distribute false: no share goes to the book); each full <see cref="MaxExp"/> is a level.</summary>
         public void AddExp(int exp, bool distribute, bool notify)
         {
-            if (distribute && !SkillTree.CurrentSkillTreeId.IsNullOrEmpty())
-            {
-                float rate = Game.PlayData?.SkillExpDistributionRate ?? 0;
-                int skillExp = Mathf.RoundToInt(exp * rate);
-                SkillTree[SkillTree.CurrentSkillTreeId].CurrentExp += skillExp;
-                exp -= skillExp;
-            }
             int total = Exp + exp;
             int levels = 0;
             while (MaxExp > 0 && total >= MaxExp)

@@ -10,17 +10,17 @@ namespace Fenratro.Data
             Character = character;
         }
 
-        public Character Character { get; set; }
+        public Character Character { get; }
 
-        public string Id { get => Character?.Id; set => Character.Id = value; }
+        public string Id => Character?.Id;
         public string Name { get => Character?.Name; set => Character.Name = value; }
         public string SurName { get => Character?.SurName; set => Character.SurName = value; }
-        public int Level { get => Character?.Level ?? 0; set => Character.Level = value; }
+        public int Level => Character?.Level ?? 0;
         public string AppearanceID { get; set; }
-        public EventBasedEnumArray<CharacterProperty, Property> Data { get => Character?.Data; set => Character.Data = value; }
-        public EventBasedDictionary<EquipType, InventoryEx> Equip { get => Character?.Equip; set => Character.Equip = value; }
-        public CharacterSkillTree SkillTree { get => Character?.SkillTree; set => Character.SkillTree = value; }
-        public TalentData TalentData { get => Character?.TalentData; set => Character.TalentData = value; }
+        public EventBasedEnumArray<CharacterProperty, Property> Data => Character?.Data;
+        public EventBasedDictionary<EquipType, InventoryEx> Equip => Character?.Equip;
+        public CharacterSkillTree SkillTree => Character?.SkillTree;
+        public TalentData TalentData => Character?.TalentData;
 
         /// <summary>Hours between two restocks of this character's shop.</summary>
         public int ReplenushInterval { get; set; }

@@ -412,10 +412,7 @@ namespace Fenratro.Data
                     {
                         bufferToRemove.Add(pair.Key);
                     }
-                    else
-                    {
-                        NormalBufferValue(pair.Key, false, pair.Value.isFavorite);
-                    }
+                    // the loaded stats already hold the bonus the buffer has given
                 }
 
                 if (bufferToRemove.HasData())

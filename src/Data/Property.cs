@@ -39,11 +39,6 @@ namespace Fenratro.Data
             }
         }
 
-        public Property Clone()
-        {
-            return new Property { _base = _base, _value = _value, Diff = Diff };
-        }
-
         public override string ToString()
         {
             return $"{Value} ({Base})";

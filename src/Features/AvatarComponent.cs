@@ -19,7 +19,6 @@ namespace Fenratro.Features
         }
 
         public GameObject Avatar { get; }
-        public AppearanceItem Appearance { get; private set; }
         public Character Character { get; private set; }
 
         public void Apply(AppearanceItem item)
@@ -27,7 +26,6 @@ namespace Fenratro.Features
             foreach (GameObject part in shownParts)
                 part.SetActive(false);
             shownParts.Clear();
-            Appearance = item;
             if (item == null || Avatar == null) return;
 
             var names = new List<string> { item.Head };

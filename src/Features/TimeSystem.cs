@@ -9,7 +9,8 @@ namespace Fenratro.Features
     /// <summary>
     /// The world clock. The world time and the timed actions live in the save (Game.PlayData.GameWorldTime,
     /// TimeTokens); each frame advances the world time by GameMinutesPerSecond per real second unless
-    /// Game.PlayData.TimeFreezed; Advance moves it on at once. Due actions run in the order of their times.
+    /// Game.PlayData.TimeFreezed; Advance moves it on at once. Due actions run in the order of their times; a new day
+    /// ends the achievements past their day limit.
     /// </summary>
     public class TimeSystem : MonoBehaviour, ITimeSystem
     {
@@ -62,7 +63,12 @@ namespace Fenratro.Features
                 Run(due);
             }
             data.GameWorldTime = target;
-            data.DaysFromBeginning = (target.Date - GameConfig.DefaultWorldTime.Date).Days;
+            int days = (target.Date - GameConfig.DefaultWorldTime.Date).Days;
+            if (days != data.DaysFromBeginning)
+            {
+                data.DaysFromBeginning = days;
+                Game.Achievement?.CheckDayLimited(days);
+            }
         }
 
         void Update()

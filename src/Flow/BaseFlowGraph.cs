@@ -15,16 +15,16 @@ namespace Fenratro.Flow
     /// </summary>
     public class BaseFlowGraph
     {
-        public List<IFlowNode> Nodes { get; } = new List<IFlowNode>();
+        readonly List<IFlowNode> nodes = new List<IFlowNode>();
 
-        public string Text { get; private set; }
+        string text;
 
         public static BaseFlowGraph Parse(string text)
         {
             if (string.IsNullOrWhiteSpace(text))
                 return null;
 
-            var graph = new BaseFlowGraph { Text = text };
+            var graph = new BaseFlowGraph { text = text };
             foreach (JObject node in JArray.Parse(text))
             {
                 string name = (string)node["node"];
@@ -33,14 +33,14 @@ namespace Fenratro.Flow
                 if (type == null)
                     throw new FormatException($"Unknown flow node '{name}'");
                 node.Remove("node");
-                graph.Nodes.Add((IFlowNode)node.ToObject(type));
+                graph.nodes.Add((IFlowNode)node.ToObject(type));
             }
             return graph;
         }
 
         public object GetValue()
         {
-            foreach (IFlowNode node in Nodes)
+            foreach (IFlowNode node in nodes)
             {
                 if (node.GetValue() == Status.Failure)
                     return Status.Failure;
@@ -57,7 +57,7 @@ namespace Fenratro.Flow
 
         public override string ToString()
         {
-            return Text;
+            return text;
         }
     }
 }

@@ -2,7 +2,7 @@ using Fenratro.Data;
 
 namespace Fenratro.Flow
 {
-    /// <summary>Brings the money of the NPC characterID back to its base value (a timed action of Game.Time).</summary>
+    /// <summary>Brings the money of the NPC characterID back to the amount of its table row (a timed action of Game.Time).</summary>
     public class ReplenishMoneyAction : IFlowNode
     {
         public string characterID;
@@ -16,7 +16,8 @@ namespace Fenratro.Flow
             if (npc == null)
                 return Status.Failure;
             Property money = npc.Data[CharacterProperty.Money];
-            npc.AddProperty(CharacterProperty.Money, money.Base - money.Value, true);
+            money.Base = Game.Data.Get<CharacterPropertyItem>(characterID)?.Property?[CharacterProperty.Money] ?? money.Base;
+            npc.Data[CharacterProperty.Money] = money;
             return Status.Success;
         }
     }

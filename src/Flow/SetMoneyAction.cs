@@ -11,11 +11,13 @@ namespace Fenratro.Flow
         public Status GetValue()
         {
             Character player = Game.PlayData.Player;
-            int money = player.Data[CharacterProperty.Money].Value;
-            int next = SetFlagAction.Apply(method, money, value);
+            Property money = player.Data[CharacterProperty.Money];
+            int next = SetFlagAction.Apply(method, money.Value, value);
             if (next < 0)
                 return Status.Failure;
-            player.AddProperty(CharacterProperty.Money, next - money, true);
+            // money has no bonus: its base moves with it, as the shops write their money back to Base
+            money.Base += next - money.Value;
+            player.Data[CharacterProperty.Money] = money;
             return Status.Success;
         }
     }

@@ -90,6 +90,7 @@ namespace Fenratro.UI
 			//只有在真的已有數量的物品(非交易才會放入的區域)才可選擇
 			if (!IsFavoriteItem(index))
 				return;
+			clickIndex = index;
 			if (item.Count > 1)
 				OpenOverlay?.Invoke(item);
 			else

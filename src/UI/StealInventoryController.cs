@@ -51,7 +51,7 @@ namespace Fenratro.UI
 			int i = UnityEngine.Random.Range(0, 100);
 
 			//不確定的話這裡自己處理就好
-			if (i <= probability)
+			if (i < probability)
 			{
 				SuccessSteal?.Invoke(index);
 			}

@@ -17,7 +17,7 @@ namespace Fenratro.UI
 
         private RectTransform lastTransform;
 
-        private int clickIndex;
+        protected int clickIndex;
 
         private int money;
 

@@ -1,5 +1,3 @@
-using Fenratro.Data;
-
 namespace Fenratro.UI
 {
     /// <summary>The texts of the screens: StringTableItem.StringValue by id in Game.Data; null when the id is missing.</summary>
@@ -9,7 +7,7 @@ namespace Fenratro.UI
 
         public string GetValue(string key)
         {
-            return Game.Data?.Get<StringTableItem>(key)?.StringValue;
+            return Game.Data?.GetString(key);
         }
     }
 }

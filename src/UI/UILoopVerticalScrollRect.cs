@@ -37,9 +37,6 @@ namespace Fenratro.UI
         /// <summary>The cells now showing entries, in index order.</summary>
         public IReadOnlyList<UIScrollCellBase> Cells => cells.FindAll(c => c.Index >= 0);
 
-        /// <summary>The index of the first visible entry.</summary>
-        public int FirstIndex => firstIndex;
-
         public void OnScroll(PointerEventData eventData)
         {
             int lines = eventData.scrollDelta.y > 0 ? -1 : eventData.scrollDelta.y < 0 ? 1 : 0;

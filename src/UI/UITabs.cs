@@ -12,8 +12,6 @@ namespace Fenratro.UI
     {
         protected List<WgButton> Tabs = new List<WgButton>();
 
-        public int CurrentIndex { get; private set; } = -1;
-
         public event Action<int> OnTabChange;
 
         protected virtual void Awake()
@@ -43,7 +41,6 @@ namespace Fenratro.UI
             {
                 return;
             }
-            CurrentIndex = index;
             OnTabChange?.Invoke(index);
         }
     }

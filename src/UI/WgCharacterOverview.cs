@@ -581,7 +581,7 @@ namespace Fenratro.UI
                 {
                     if (equip.Key == EquipType.Fashion)
                     {
-                        wgEquipDict[equip.Key]?.gameObject.SetActive(true);
+                        wgEquipDict[equip.Key].gameObject.SetActive(true);
                     }
 
                     // 移除裝備

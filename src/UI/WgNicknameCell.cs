@@ -13,12 +13,9 @@ namespace Fenratro.UI
         [SerializeField]
         private Text equippingText;
 
-        public string NicknameId { get; private set; }
-
         public override void SetCellView(object param)
         {
             object[] data = param as object[];
-            NicknameId = data?.Length > 0 ? data[0] as string : null;
             if (text != null)
             {
                 text.text = data?.Length > 1 ? data[1] as string : string.Empty;
@@ -33,7 +30,6 @@ namespace Fenratro.UI
         public override void ScrollCellReturn()
         {
             base.ScrollCellReturn();
-            NicknameId = null;
             newIcon?.SetActive(false);
             if (equippingText != null)
             {

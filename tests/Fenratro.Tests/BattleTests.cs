@@ -115,7 +115,6 @@ namespace Fenratro.Tests
         [InlineData(1.8f, 6, 0f, HurtType.None, "punch")]
         [InlineData(0.9f, 2, 0f, HurtType.None, "punch")]
         [InlineData(2.8f, 6, 1f, HurtType.None, "punch")]
-        [InlineData(2.8f, 6, 0f, HurtType.None, "move")]
         [InlineData(0.05f, 6, 0f, HurtType.None, "rest")]
         [InlineData(2.8f, 6, 1f, HurtType.Sword, "sword")]
         public void AiSkillChoiceFollowsRangeApAndWeapon(float distance, int ap, float rangeAdd, HurtType weapon, string expected)

@@ -11,6 +11,7 @@ using Fenratro.Events;
 using Fenratro.Features;
 using Fenratro.Flow;
 using Fenratro.FSM.Player;
+using Fenratro.Platform;
 using Fenratro.Resource;
 using Fenratro.Utility;
 using UnityEngine;
@@ -19,15 +20,35 @@ using Xunit;
 namespace Fenratro.Tests
 {
     [Collection("Game")]
-    public class CharacterTests
+    public class CharacterTests : IDisposable
     {
         static readonly string AttackFlag = GameConfig.AchievementTitle + "CharacterProperty" + (int)CharacterProperty.Attack;
 
+        readonly string root = Path.Combine(Path.GetTempPath(), "characters-" + Guid.NewGuid().ToString("N"));
+        WeGamePlatform platform;
+
+        public void Dispose()
+        {
+            if (platform != null)
+                UnityEngine.Object.Destroy(platform.gameObject);
+            Environment.SetEnvironmentVariable("RAIL_ROOT", null);
+            Game.Platform = null;
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
+        }
+
+        // The platform over a rail folder of this test.
+        WeGamePlatform NewPlatform()
+        {
+            Directory.CreateDirectory(root);
+            Environment.SetEnvironmentVariable("RAIL_ROOT", root);
+            return platform = new GameObject("Platform").AddComponent<WeGamePlatform>();
+        }
+
         // A new game on the game's own services: the player (Attack 10) and a teammate-to-be from the character table.
-        static DataManager NewGame(List<HintEventArgs> hints, params (string path, string text)[] files)
+        DataManager NewGame(List<HintEventArgs> hints, params (string path, string text)[] files)
         {
             EngineLoop.Clear();
-            string root = Path.Combine(Path.GetTempPath(), "characters-" + Guid.NewGuid().ToString("N"));
             foreach (var (path, text) in files)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, path)));
@@ -137,10 +158,12 @@ namespace Fenratro.Tests
             Character player = Bind();
             player.EquipNickName("sage");
 
+            player.TalentData.AutoLearnNode(player, TalentType.Power);
             for (int i = 0; i < 3; i++)
                 player.TalentData.AutoLearnNode(player, TalentType.Fast);
 
-            Assert.Equal(new[] { "0001", "0002", "1001" }, player.TalentData.ClickedNodes);
+            // 0002 opens 1001, already learned: it is neither counted nor added twice
+            Assert.Equal(new[] { "1001", "0001", "0002" }, player.TalentData.ClickedNodes);
             Assert.Equal(6, player.TalentData.Values[TalentProperty.Speed]);
             Assert.Equal(12, player.Data[CharacterProperty.Attack].Value);
             Assert.True(player.TalentData.IsTreeNodeAllLearned(TalentType.Fast));
@@ -233,29 +256,74 @@ namespace Fenratro.Tests
         }
 
         [Fact]
-        public void SkillTreeFromItsFileGivesActiveNodesAndTheCurrentBookShareOfExp()
+        public void LevelSkillAndAreaChangesOfThePlayerSetTheirFlagsAndStartTheTeammateTalk()
         {
-            var data = NewGame(new List<HintEventArgs>(),
-                ("Config/SkillTree/t1.json", "{\"Vertices\":[{\"Id\":\"sk1\"},{\"Id\":\"sk2\"},{\"Id\":\"sk3\"}],\"Edges\":[{\"Source\":\"sk1\",\"Target\":\"sk2\"},{\"Source\":\"sk1\",\"Target\":\"sk3\"},{\"Source\":\"sk1\",\"Target\":\"gone\"}]}"));
-            data.Add(new SkillNodeItem { Id = "sk1" }, new SkillNodeItem { Id = "sk2", NeedExp = 10 }, new SkillNodeItem { Id = "sk3", NeedExp = 50 });
-            data.Add(new SkillTreeItem { Id = "book1", Name = "劍譜", SkillTreeId = "t1", MaxExp = 100 });
+            var hints = new List<HintEventArgs>();
+            var data = NewGame(hints);
+            data.Add(new NicknameItem { Id = "sage", LuaCode = "function LearnSkill(id) character.Exp = character.Exp + 10 end" });
+            data.Add(new NpcTalkItem { Id = "angry" });
+            data.Add(new TeammateInteractItem { Id = "ti1", CharacterID = "mate", TriggerTime = InteractTriggerTime.AreaFriendlyChanged,
+                TriggerType = InteractTriggerType.Down, Area = Area.鐵匠舖, NpcTalkItem = new List<NpcTalkItem> { data.Get<NpcTalkItem>("angry") } });
             Character player = Bind();
-            var learned = new List<string>();
-            player.SkillTree.SkillLearned += learned.Add;
-            player.SkillTree["book1"].CurrentExp = 20;
+            player.EquipNickName("sage");
+            Game.PlayData.Teammates.Add("mate");
 
-            Assert.Equal(1, player.SkillTree.CheckActiveNode("book1"));
+            player.AddExp(250, false, true);
+            player.SkillTree["book1"].IsExpert = true;
             player.SkillTree.LearnSkill("book1", "sk1");
-            Assert.Equal(1, player.SkillTree.CheckActiveNode("book1"));
-            Assert.True(player.SkillTree.HasSkill("sk1"));
-            Assert.Equal(new[] { "sk1" }, learned);
+            Assert.Equal(50, player.Exp);
+            EngineLoop.Tick(10);
+            Game.Achievement.SetAreaFriendly(Area.鐵匠舖, -2);
 
-            player.Equip[EquipType.Book] = new InventoryEx { ItemId = "book1" };
-            Assert.Equal(("劍譜", 100), (player.LearningSkillNode.Name, player.LearningSkillNode.MaxExp));
-            player.AddExp(200, true, true);
-            Assert.Equal(70, player.SkillTree["book1"].CurrentExp);
-            Assert.Equal((2, 50), (player.Level, player.Exp));
-            Assert.Equal(2, Game.Blackboard.GetEntry<int>(GameConfig.AchievementTitle + "Level"));
+            Assert.Equal((3, 60), (player.Level, player.Exp));
+            Assert.Equal(3, Game.Blackboard.GetEntry<int>(GameConfig.AchievementTitle + "Level"));
+            Assert.Equal(1, Game.Achievement.GetEntry<int>(GameConfig.AchievementTitle + "LearnSkill"));
+            Assert.Equal(-2, Game.Achievement.GetEntry<int>(GameConfig.AchievementTitle + "Area" + (int)Area.鐵匠舖));
+            HintEventArgs hint = Assert.Single(hints);
+            Assert.Equal((HintType.AreaFriendlyDown, "Area1", "2"), (hint.Type, hint.StringName, hint.Value));
+            Assert.Equal(("mate", "angry"), Game.PlayData.PendingTalkItemId.Dequeue());
+        }
+
+        [Fact]
+        public void AchievementFlagsTheWinnerAndTheCarriedGameFlagsOutliveTheGame()
+        {
+            NewGame(new List<HintEventArgs>());
+            Game.Platform = NewPlatform();
+            Bind().Level = 9;
+            Game.Achievement.SetFlag(AchievementMode.Total, "wins", 1);
+            Game.Achievement.SetGameFlags(new Dictionary<string, int> { { "GameDifficulty", 3 }, { "heirloom", 1 } });
+            Game.Achievement.SavePlayerWinnerData();
+
+            NewGame(new List<HintEventArgs>()).Add(new AchievementItem { Id = "veteran", Mode = AchievementMode.Total, DayLimited = -1,
+                Condition = new Dictionary<string, int> { { "wins", 2 } } });
+            Game.Achievement.LoadData();
+            Game.Achievement.ApplyGameFlag();
+            Game.Achievement.SetFlag(AchievementMode.Total, "wins", 1);
+
+            Assert.Equal((9, "SkillTree000_000"), (Game.Achievement.LastPlayerData.Level, Game.Achievement.CounterSkill));
+            Assert.Equal((GameDifficulty.Hard, 1), (Game.PlayData.Difficulty, Game.Blackboard.GetEntry<int>("heirloom")));
+            Assert.Equal(new[] { "veteran" }, Game.PlayData.AvailableAchievement);
+        }
+
+        [Fact]
+        public void AFoodBufferCarriedThroughASaveGivesItsBonusOnceAndTakesItAllBack()
+        {
+            var data = NewGame(new List<HintEventArgs>());
+            var clock = new GameObject("Clock").AddComponent<TimeSystem>();
+            Game.Time = clock;
+            data.Add(new NormalBufferItem { Id = "fish", TotalTime = 4, TriggerTime = 1,
+                Property = new Dictionary<CharacterProperty, int> { { CharacterProperty.Attack, 3 } } });
+            NewPlatform();
+            Game.PlayData.AddNormalBuffer(Game.PlayData.Character[GameConfig.PlayerTag], data.Get<NormalBufferItem>("fish"), false);
+            clock.Advance(TimeSpan.FromHours(2));
+
+            Assert.True(platform.SaveFile(Game.PlayData, "slot1.save"));
+            Game.PlayData = platform.LoadFile("slot1.save");
+            Character character = Game.PlayData.Character[GameConfig.PlayerTag];
+            Assert.Equal(16, character.Data[CharacterProperty.Attack].Value);
+            clock.Advance(TimeSpan.FromHours(2));
+
+            Assert.Equal(10, character.Data[CharacterProperty.Attack].Value);
         }
 
         [Fact]

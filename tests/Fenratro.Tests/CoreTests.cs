@@ -19,6 +19,7 @@ namespace Fenratro.Tests
         static TimeSystem NewClock(List<GameObject> scene)
         {
             Game.PlayData = new GameData();
+            Game.Achievement = null;
             var go = new GameObject("Clock");
             scene.Add(go);
             var clock = go.AddComponent<TimeSystem>();
@@ -85,6 +86,12 @@ namespace Fenratro.Tests
             try
             {
                 var clock = NewClock(scene);
+                var data = new DataManager(null, null);
+                data.Add(new AchievementItem { Id = "early", Mode = AchievementMode.Normal, DayLimited = 1, Condition = new Dictionary<string, int> { ["kills"] = 1 } });
+                Game.Blackboard = new BlackBoard();
+                Game.Event = new EventManager();
+                Game.Achievement = new AchievementManager(data);
+                Game.Achievement.InitTrigger(AchievementMode.Normal);
                 var order = new List<string>();
                 Game.Time.Register("late", (Action)(() => order.Add("late")), 1, 0);
                 Game.Time.Register("soon", (Action)(() => order.Add("soon")), 0, 2);
@@ -97,6 +104,9 @@ namespace Fenratro.Tests
                 Assert.Equal(new[] { "soon", "late" }, order);
                 Assert.Null(Game.Time.GetTimeToken("soon").Name);
                 Assert.Equal(2, Game.PlayData.DaysFromBeginning);
+                // the new day ended the achievement past its day limit
+                Game.Achievement.SetFlag(AchievementMode.Normal, "kills", 1);
+                Assert.Empty(Game.PlayData.AvailableAchievement);
 
                 clock.Advance(TimeSpan.FromDays(2));
                 Assert.Equal(2, order.Count);

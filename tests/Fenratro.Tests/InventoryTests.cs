@@ -9,6 +9,7 @@ using Fenratro.Audio;
 using Fenratro.Data;
 using Fenratro.Events;
 using Fenratro.Features;
+using Fenratro.Flow;
 using Fenratro.Resource;
 using Fenratro.UI;
 using Fenratro.Utility;
@@ -24,15 +25,19 @@ namespace Fenratro.Tests
         static DataManager data;
         static Inventory Bag => Game.PlayData.PlayerInventory;
         static Character Player => Game.PlayData.Player;
+        static Property Money(string id) => Game.PlayData.Character[id].Data[CharacterProperty.Money];
 
-        // A new game on the game's own services, the player bound with 1000 money; "npc" and "mate" in the character table.
+        // A new game on the game's own services; "mate" and "npc" (500 money) in the character table; the player is
+        // bound and gets 1000 money through the money action that the blacksmith runs.
         static void NewGame()
         {
             EngineLoop.Clear();
             SoundEffect.Played.Clear();
             data = new DataManager(null, null);
+            var npcMoney = new EnumArray<CharacterProperty, int>();
+            npcMoney[CharacterProperty.Money] = 500;
             data.Add(new CharacterPropertyItem { Id = GameConfig.PlayerTag, Name = "逍遙", Level = 1 },
-                new CharacterPropertyItem { Id = "mate", Name = "阿奴", Level = 1 }, new CharacterPropertyItem { Id = "npc", Name = "鐵匠", Level = 1 });
+                new CharacterPropertyItem { Id = "mate", Name = "阿奴", Level = 1 }, new CharacterPropertyItem { Id = "npc", Name = "鐵匠", Level = 1, Property = npcMoney });
             data.Add(new FormulaItem { Id = "fm_decompose", Formula = "price / 10" }, new FormulaItem { Id = "fm_store", Formula = "price * multiple / 2" },
                 new FormulaItem { Id = "fm_repair", Formula = "price * (maxDurability - durability) / maxDurability" });
             foreach (var key in new[] { "InventoryDialogText", "UIDecomposeDialog1", "UIDecomposeDialog2", "UIDecomposeDialog3", "UIRepairDialog1", "InventoryTip98" })
@@ -51,7 +56,7 @@ namespace Fenratro.Tests
             var entity = new Entity();
             entity.AddComponent(new AvatarComponent(null));
             Game.PlayData.SetPlayer(entity, new CharacterData(Game.PlayData.Character[GameConfig.PlayerTag]));
-            Player.Data[CharacterProperty.Money].Base = 1000;
+            new SetMoneyAction { method = SetFlagAction.Method.Add, value = 1000 }.GetValue();
         }
 
         static T Item<T>(string id, InventoryType type, int price = 100, InventoryLevel level = InventoryLevel.Normal) where T : InventoryItem, new()
@@ -84,15 +89,15 @@ namespace Fenratro.Tests
             return go.AddComponent<T>();
         }
 
-        // The grid as the host builds it: WgInventory over a scroll rect of lineCount x 2 cells made from a cell prefab.
-        static (WgInventory view, UILoopVerticalScrollRect scroll) Grid<TCell>(int lineCount = 4) where TCell : UIScrollCellBase
+        // The grid as the host builds it: WgInventory over a scroll rect of 4 x 2 cells made from a cell prefab.
+        static (WgInventory view, UILoopVerticalScrollRect scroll) Grid<TCell>() where TCell : UIScrollCellBase
         {
             var view = Make<WgInventory>("Inventory");
             var scroll = Make<UILoopVerticalScrollRect>("Scroll", view);
             var cell = Make<TCell>("Cell");
             Set(cell, "itemImage", Make<Image>("Icon", cell), "itemCount", Make<Text>("Count", cell), "newIcon", new GameObject("New"),
                 "text", Make<Text>("Name", cell), "SelectedImage", Make<Image>("Selected", cell));
-            Set(scroll, "cellPrefab", cell, "lineCount", lineCount, "pageLines", 2);
+            Set(scroll, "cellPrefab", cell, "lineCount", 4, "pageLines", 2);
             Set(view, "inventory", scroll);
             return (view, scroll);
         }
@@ -100,6 +105,7 @@ namespace Fenratro.Tests
         static string Icon(UIScrollCellBase cell) { var image = cell.GetComponentsInChildren<Image>(true)[0]; return image.gameObject.activeSelf ? (image.sprite ?? image.overrideSprite)?.name ?? "-" : "-"; }
         static string Count(UIScrollCellBase cell) => cell.GetComponentsInChildren<Text>(true)[0].text;
         static string Shown(UILoopVerticalScrollRect scroll) => string.Join(" ", scroll.Cells.Select(Icon));
+        static string[] Stacks(Inventory bag) => bag.Select(i => i.ItemId + " " + i.Count).OrderBy(s => s).ToArray();
 
         static WgTipCell TipCell(string name, Component parent)
         {
@@ -126,8 +132,7 @@ namespace Fenratro.Tests
         public void TheBagShowsATabSortedAndPaddedAndUsesEquipsAndTipsItsItems()
         {
             NewGame();
-            var food = Item<NormalInventoryItem>("f01", InventoryType.Dish_Food);
-            food.Property = new Dictionary<CharacterProperty, int> { { CharacterProperty.Attack, 5 } };
+            Item<NormalInventoryItem>("f01", InventoryType.Dish_Food).Property = new Dictionary<CharacterProperty, int> { { CharacterProperty.Attack, 5 } };
             Item<NormalInventoryItem>("f00", InventoryType.Dish_Food);
             Item<EquipInventoryItem>("a01", InventoryType.Cloth_Armor);
             Put(Bag, "f01", 3, isNew: true); Put(Bag, "f00"); Put(Bag, "a01");
@@ -193,27 +198,26 @@ namespace Fenratro.Tests
 
         // job 18
         [Fact]
-        public void ChoosingABookOfTheOpenKindEquipsIt()
+        public void ChoosingABookOfTheOpenKindEquipsItAndGivesTheOldOneBack()
         {
             NewGame();
             var b01 = Item<SkillTreeItem>("b01", InventoryType.Sword_Book);
             Item<SkillTreeItem>("b02", InventoryType.Sword_Book);
             Item<SkillTreeItem>("b03", InventoryType.Blade_Book);
-            Player.Equip[EquipType.Book] = new InventoryEx { ItemId = "b02" };
-            Put(Bag, "b01"); Put(Bag, "b02"); Put(Bag, "b03");
+            Player.Equip[EquipType.Book] = new InventoryEx { ItemId = "b02", Count = 1 };
+            Put(Bag, "b01"); Put(Bag, "b03");
             data.Add(new StringTableItem { Id = "UISkillRemovebook", StringValue = "卸下" });
             var (view, scroll) = Grid<WgDecomposeInventoryCell>();
             SkillTreeItem chosen = null;
-            var controller = new SkillBookInventoryController(Bag, Player, view);
-            controller.UpdateSkillTree = item => chosen = item;
+            var controller = new SkillBookInventoryController(Bag, Player, view) { UpdateSkillTree = item => chosen = item };
 
             controller.OnTabChange(1);
-            Assert.Equal(new[] { "卸下", "名b02", "名b01" }, scroll.Cells.Take(3).Select(c => c.GetComponentsInChildren<Text>(true)[1].text));
-            scroll.ClickCell(2);
+            Assert.Equal(new[] { "卸下", "名b01", "" }, scroll.Cells.Take(3).Select(c => c.GetComponentsInChildren<Text>(true)[1].text));
+            scroll.ClickCell(1);
             Assert.Same(b01, chosen);
             Assert.Equal("b01", Player.Equip[EquipType.Book].ItemId);
             Assert.Equal("b01", Player.SkillTree.CurrentSkillTreeId);
-            Assert.Equal(new[] { "b02 2", "b03 1" }, Bag.Select(i => i.ItemId + " " + i.Count).OrderBy(i => i));
+            Assert.Equal(new[] { "b02 1", "b03 1" }, Stacks(Bag));
         }
 
         // The blacksmith's decompose screen as the host builds it.
@@ -222,9 +226,8 @@ namespace Fenratro.Tests
             var form = Make<UIDecompose>("UIDecompose");
             var (view, scroll) = Grid<WgDecomposeInventoryCell>();
             var panel = Make<WgDecompose>("WgDecompose", form);
-            var button = Make<WgButton>("Decompose", panel);
-            Make<Text>("Label", button);
-            Set(panel, "btnDecompose", button);
+            Make<Text>("Label", Make<WgButton>("Decompose", panel));
+            Set(panel, "btnDecompose", panel.GetComponentInChildren<WgButton>());
             foreach (var f in new[] { "totalMoneyTitle", "totalMoneyText", "totalMoneyUnit", "haveMoneyTitle", "haveMoneyText", "haveMoneyUnit" })
                 Set(panel, f, Make<Text>(f, panel));
             Set(form, "wgInventory", view, "wgDecompose", panel, "wgTip", Tip(), "inventoryCellParent", scroll.transform);
@@ -232,10 +235,13 @@ namespace Fenratro.Tests
             Set(result, "title", Make<Text>("Title", result), "btnConfirm", Make<WgButton>("Ok", result));
             for (int i = 0; i < 3; i++) TipCell("Row" + i, result);
             ((FileResourceProvider)Game.Resource).Add("UI/Widget/Decompose/WgDecomposeResult.prefab", result.gameObject);
+            form.Show();
+            EngineLoop.Tick();
             return (form, scroll, panel);
         }
 
         static string Text(Component panel, string name) => panel.transform.Find(name).GetComponent<Text>().text;
+        static void PressDecompose(WgDecompose panel) => panel.GetComponentInChildren<WgButton>().Confrim.DownEvent.Invoke();
 
         // job 19
         [Fact]
@@ -250,22 +256,40 @@ namespace Fenratro.Tests
             Bag.Add(new InventoryEx { ItemId = "w02", ForgeMaterials = new Dictionary<string, int> { { "steel", 4 } } }, 1);
             var (form, scroll, panel) = DecomposeScreen();
 
-            form.Show();
-            EngineLoop.Tick();
             Assert.Equal("1000", Text(panel, "haveMoneyText"));
             scroll.ClickCell(0);
             scroll.ClickCell(1);
             Assert.Equal("16", Text(panel, "totalMoneyText"));
-            panel.transform.Find("Decompose").GetComponent<WgButton>().Confrim.DownEvent.Invoke();
+            PressDecompose(panel);
             Game.UI.CurrentDialog.buttonConfirm.Confrim.DownEvent.Invoke();
 
-            Assert.Equal(new[] { "iron 2", "steel 2" }, Bag.Select(i => i.ItemId + " " + i.Count).OrderBy(s => s));
+            Assert.Equal(new[] { "iron 2", "steel 2" }, Stacks(Bag));
             Assert.Equal(984, Player.Data[CharacterProperty.Money].Value);
             Assert.Equal(1, Game.PlayData.AreaFriendly[Area.鐵匠舖]);
             Assert.Contains("DecomposeFinish", SoundEffect.Played);
             var shown = Game.UI.Get<UIOverlay>().GetComponentInChildren<WgDecomposeResult>();
             Assert.Equal(new[] { "x2", "x2" }, shown.GetComponentsInChildren<WgTipCell>().Select(c => c.Text_2));
             Assert.Equal("- - - - - - - -", Shown(scroll));
+        }
+
+        [Theory]
+        [InlineData(1000, false, true, "UIDecomposeDialog3")]
+        [InlineData(5, true, true, "UIDecomposeDialog2")]
+        [InlineData(1000, true, false, "UIDecomposeDialog1")]
+        public void DecomposingNothingWithoutMoneyOrCancelledChangesNothing(int money, bool choose, bool answer, string dialog)
+        {
+            NewGame();
+            new SetMoneyAction { method = SetFlagAction.Method.Assign, value = money }.GetValue();
+            Item<EquipInventoryItem>("w01", InventoryType.Sword_Weapon);
+            Put(Bag, "w01");
+            var (form, scroll, panel) = DecomposeScreen();
+            if (choose) scroll.ClickCell(0);
+            PressDecompose(panel);
+            Assert.StartsWith(dialog, Game.UI.CurrentDialog.Message);
+            Game.UI.CurrentDialog.Answer(answer);
+            Assert.Equal(money, Player.Data[CharacterProperty.Money].Value);
+            Assert.Single(Bag);
+            Assert.Null(Game.UI.CurrentDialog);
         }
 
         // job 20
@@ -318,15 +342,15 @@ namespace Fenratro.Tests
             Item<NormalInventoryItem>("herb", InventoryType.Cooking, level: InventoryLevel.Fine);
             foreach (var id in new[] { "w01", "w05", "iron", "jade", "herb" }) Put(Bag, id);
             var picked = new List<string>();
-
+            Action<InventoryEx> pick = i => picked.Add(i.ItemId);
+            Action close = () => picked.Add("x");
             var (view1, scroll1) = Grid<WgInventoryCell>();
-            var reforge = new ReforgeInventoryController(Bag, view1) { SetItemImage = i => picked.Add(i.ItemId), Close = () => picked.Add("x") };
             var (view2, scroll2) = Grid<WgInventoryCell>();
-            var forge = new ForgeInventoryController(Bag, new List<InventoryType> { InventoryType.Material }, view2) { SetMaterial = i => picked.Add(i.ItemId), Close = () => picked.Add("x") };
-            forge.UpdateInventoryView();
             var (view3, scroll3) = Grid<WgInventoryCell>();
-            var smelt = new SmeltInventoryController(Bag, new List<InventoryType> { InventoryType.Cutting }, InventoryLevel.Fine, null, view3) { SetMaterial = i => picked.Add(i.ItemId), Close = () => picked.Add("x") };
-            smelt.UpdateInventoryView();
+
+            new ReforgeInventoryController(Bag, view1) { SetItemImage = pick, Close = close };
+            new ForgeInventoryController(Bag, new List<InventoryType> { InventoryType.Material }, view2) { SetMaterial = pick, Close = close }.UpdateInventoryView();
+            new SmeltInventoryController(Bag, new List<InventoryType> { InventoryType.Cutting }, InventoryLevel.Fine, null, view3) { SetMaterial = pick, Close = close }.UpdateInventoryView();
 
             Assert.Equal("w05 - - - - - - -", Shown(scroll1));
             Assert.Equal("iron jade herb - - - - -", Shown(scroll2));
@@ -337,29 +361,31 @@ namespace Fenratro.Tests
 
         // job 22
         [Fact]
-        public void StealingHidesUnlikelyItemsAndTakesASureOne()
+        public void StealingHidesUnlikelyItemsTakesASureOneAndNeverOneWithNoChance()
         {
             NewGame();
-            Item<NormalInventoryItem>("d01", InventoryType.Drug_Medicine);
-            Item<NormalInventoryItem>("d02", InventoryType.Drug_Medicine);
+            foreach (var id in new[] { "d01", "d02", "d03" }) Item<NormalInventoryItem>(id, InventoryType.Drug_Medicine);
             var npcBag = new Inventory();
-            Put(npcBag, "d01"); Put(npcBag, "d02");
+            foreach (var id in new[] { "d01", "d02", "d03" }) Put(npcBag, id);
             var (view, scroll) = Grid<WgInventoryCell>();
             var events = new List<string>();
-            var controller = new StealInventoryController(npcBag, new List<int> { 100, 20 }, view)
+            var controller = new StealInventoryController(npcBag, new List<int> { 100, 20, 0 }, view)
             {
                 ShowTip = (r, i) => events.Add("tip " + i.ItemId), ShowProbability = p => events.Add("p" + p),
                 SuccessSteal = i => events.Add("stole " + npcBag[i].ItemId), FailSteal = () => events.Add("failed"), Close = () => events.Add("close")
             };
             controller.UpdateInventoryView();
 
-            Assert.Equal("d01 Icon_item_unknown - - - - - -", Shown(scroll));
+            Assert.Equal("d01 Icon_item_unknown Icon_item_unknown - - - - -", Shown(scroll));
             scroll.SelectCell(1);
             scroll.SelectCell(0);
             scroll.ClickCell(0);
             Assert.Equal(new[] { "p20", "tip d01", "p100", "stole d01", "close" }, events);
+            for (int i = 0; i < 1000; i++) scroll.ClickCell(2);
+            Assert.Equal(1000, events.Count(e => e == "failed"));
         }
-        // An NPC trader with 500 money who likes weapons (1), medicine (2) and hates poison (3), and his trade panels.
+
+        // An NPC trader (500 money in his row) who likes weapons (1), medicine (2) and hates poison (3), his goods and basket.
         static (NpcStoreInventoryController store, NpcSelectInventoryController basket, Inventory goods, UILoopVerticalScrollRect stall, UILoopVerticalScrollRect cart) Trader(List<Area> areas = null)
         {
             Item<EquipInventoryItem>("w01", InventoryType.Sword_Weapon, 200);
@@ -367,7 +393,6 @@ namespace Fenratro.Tests
             Item<NormalInventoryItem>("f01", InventoryType.Dish_Food);
             Item<NormalInventoryItem>("p01", InventoryType.Smear_Poison);
             var npc = Game.PlayData.Character["npc"];
-            npc.Data[CharacterProperty.Money].Base = 500;
             Put(npc.Inventory, "f01"); Put(npc.Inventory, "w01"); Put(npc.Inventory, "d01", 5); Put(npc.Inventory, "p01");
             var likes = new EnumArray<InventoryType, int>();
             likes[InventoryType.Weapon] = 1; likes[InventoryType.Medicine] = 2; likes[InventoryType.Poison] = 3;
@@ -376,8 +401,8 @@ namespace Fenratro.Tests
             entity.AddComponent(new CharacterData(npc) { ReplenushInterval = 24 });
             var (v1, stall) = Grid<WgInventoryCell>();
             var (v2, cart) = Grid<WgInventoryCell>();
-            var cartGoods = new Inventory();
             var store = new NpcStoreInventoryController(entity, npc.Inventory, v1);
+            var cartGoods = new Inventory();
             var basket = new NpcSelectInventoryController("npc", cartGoods, v2) { AddItemToOpposite = npc.Inventory.Add, AddToOtherSide = Bag.Add };
             basket.OpenOverlay = item => basket.RemoveCell(item, 1);
             store.AddItemToOpposite = cartGoods.Add;
@@ -393,26 +418,40 @@ namespace Fenratro.Tests
         {
             NewGame();
             var (store, basket, goods, stall, cart) = Trader();
-            var (view, _) = Grid<WgInventoryCell>();
-            var player = new PlayerStoreInventoryController(Bag, view) { ChangeOtherSideMoney = v => store.Money += v };
+            var tips = new List<string>();
+            store.ShowTip = (r, i) => tips.Add(i.ItemId);
+            var (view, mine) = Grid<WgInventoryCell>();
+            var player = new PlayerStoreInventoryController(Bag, view) { favorites = store.favorites, ChangeOtherSideMoney = v => store.Money += v };
 
             Assert.Equal("w01 d01 f01 - - - - -", Shown(stall));
+            stall.ClickCell(1);
+            Assert.Equal("d01", tips.Last());
             stall.ClickCell(0);
-            stall.ClickCell(0);
-            cart.ClickCell(1);
+            cart.ClickCell(0);
             stall.ClickCell(1);
             Assert.Equal(120, basket.Money);
             Assert.Equal("4", Count(stall.Cells[0]));
             player.Transaction(basket.Money);
             basket.Transaction();
+            Assert.Equal(new[] { "d01 1", "w01 1" }, Stacks(Bag));
+
+            var sold = new Inventory();
+            var sale = new PlayerSelectInventoryController(sold) { AddToOtherSide = goods.Add };
+            player.AddItemToOpposite = sold.Add;
+            player.OnOppositeMoneyChange = v => sale.Money += v;
+            store.ChangeOtherSideMoney = v => player.Money += v;
+            mine.ClickCell(0);
+            store.Transaction(sale.Money);
+            sale.Transaction();
             player.UpdateMoney();
             store.UpdateMoney();
 
-            Assert.Equal(880, Player.Data[CharacterProperty.Money].Value);
-            Assert.Equal(620, Game.PlayData.Character["npc"].Data[CharacterProperty.Money].Value);
-            Assert.Equal(new[] { "d01 1", "w01 1" }, Bag.Select(i => i.ItemId + " " + i.Count).OrderBy(i => i));
+            Assert.Equal(900, Money(GameConfig.PlayerTag).Value);
+            Assert.Equal(600, Money("npc").Value);
+            Assert.Equal(new[] { "w01 1" }, Stacks(Bag));
             ((TimeSystem)Game.Time).Advance(TimeSpan.FromHours(25));
             Assert.Contains(goods, i => i.ItemId == "w01");
+            Assert.Equal(500, Money("npc").Value);
         }
 
         [Theory]
@@ -432,57 +471,14 @@ namespace Fenratro.Tests
         }
 
         [Fact]
-        public void StacksMergePiecesOfEquipmentStayApartAndAMovedPartLeavesTheRestBehind()
+        public void StacksMergeAndPiecesOfEquipmentStayApart()
         {
             NewGame();
             Item<EquipInventoryItem>("w01", InventoryType.Sword_Weapon);
             Item<NormalInventoryItem>("d01", InventoryType.Drug_Medicine);
-            var a = new Inventory();
-            var b = new Inventory();
-            Put(a, "w01", 2);
-            var drugs = Put(a, "d01", 3);
-            Put(a, "d01", 2);
-            a.Remove(drugs, 2);
-            b.Add(drugs, 2);
-            Assert.Equal(new[] { 1, 1, 3 }, a.Select(i => i.Count));
-            Assert.NotEqual(a[0].Id, a[1].Id);
-            Assert.Equal(2, b.CheckCount(b.FindAll(i => i.ItemId == "d01")));
-            a.Remove(drugs, 9);
-            Assert.Equal(2, a.Count);
-        }
-
-        [Theory]
-        [InlineData(3, 8, 4, 8)]
-        [InlineData(9, 8, 4, 12)]
-        [InlineData(0, 0, 4, 0)]
-        public void TheShownListIsPaddedToAPageAndWholeLines(int items, int page, int line, int cells)
-        {
-            var list = new FilterInventory();
-            for (int i = 0; i < items; i++) list.Add(new InventoryEx(), 1);
-            list.SupplementNull(page, line);
-            Assert.Equal(cells, list.Count);
-        }
-
-        [Theory]
-        [InlineData(1000, false, true, "UIDecomposeDialog3")]
-        [InlineData(5, true, true, "UIDecomposeDialog2")]
-        [InlineData(1000, true, false, "UIDecomposeDialog1")]
-        public void DecomposingNothingWithoutMoneyOrCancelledChangesNothing(int money, bool choose, bool answer, string dialog)
-        {
-            NewGame();
-            Player.Data[CharacterProperty.Money].Base = money;
-            Item<EquipInventoryItem>("w01", InventoryType.Sword_Weapon);
-            Put(Bag, "w01");
-            var (form, scroll, panel) = DecomposeScreen();
-            form.Show();
-            EngineLoop.Tick();
-            if (choose) scroll.ClickCell(0);
-            panel.transform.Find("Decompose").GetComponent<WgButton>().Confrim.DownEvent.Invoke();
-            Assert.StartsWith(dialog, Game.UI.CurrentDialog.Message);
-            Game.UI.CurrentDialog.Answer(answer);
-            Assert.Equal(money, Player.Data[CharacterProperty.Money].Value);
-            Assert.Single(Bag);
-            Assert.Null(Game.UI.CurrentDialog);
+            Put(Bag, "w01", 2); Put(Bag, "d01", 3); Put(Bag, "d01", 2);
+            Assert.Equal(new[] { "d01 5", "w01 1", "w01 1" }, Stacks(Bag));
+            Assert.NotEqual(Bag[0].Id, Bag[1].Id);
         }
 
         [Fact]

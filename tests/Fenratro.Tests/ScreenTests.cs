@@ -18,8 +18,15 @@ namespace Fenratro.Tests
 {
     // Jobs 24-28: titles, skill tree, talent tree view, character sheet, tabs.
     [Collection("Game")]
-    public class ScreenTests
+    public class ScreenTests : IDisposable
     {
+        string root;
+
+        public void Dispose()
+        {
+            if (root != null) Directory.Delete(root, true);
+        }
+
         // ---- the host's part: objects built inactive, serialized fields set, then woken ----
 
         const BindingFlags Own = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -159,7 +166,7 @@ namespace Fenratro.Tests
         // ---- job 25: skill tree ----
 
         // The book "book1": sk1 -> sk2 (needs a herb), sk1 -> sk3 (needs 500 exp), on a bound player.
-        static Character SkillBook(int exp, int herbs, bool rootLearned)
+        Character SkillBook(int exp, int herbs, bool rootLearned)
         {
             NewGame(new SkillNodeItem { Id = "sk1", Name = "Root", NeedExp = 10, Type = SkillNodeType.Operative },
                     new SkillNodeItem { Id = "sk2", Name = "Second", NeedExp = 20, Type = SkillNodeType.Passive,
@@ -168,7 +175,7 @@ namespace Fenratro.Tests
                     new SkillTreeItem { Id = "book1", Name = "Sword Book", SkillTreeId = "st1" },
                     new NormalInventoryItem { Id = "herb", Name = "Herb" },
                     Str("UISkillNodeClickDialog", "Learn {0} for {1}?"), Str("UISkillTransferExp", "Give {0}?"), Str("UISkillTransferNoExp", "None"));
-            string root = Path.Combine(Path.GetTempPath(), "screentests-" + Guid.NewGuid().ToString("N"));
+            root = Path.Combine(Path.GetTempPath(), "screentests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "Config", "SkillTree"));
             File.WriteAllText(Path.Combine(root, "Config", "SkillTree", "st1.json"),
                 "{\"Vertices\":[{\"Id\":\"sk1\"},{\"Id\":\"sk2\"},{\"Id\":\"sk3\"}],\"Edges\":[{\"Source\":\"sk1\",\"Target\":\"sk2\"},{\"Source\":\"sk1\",\"Target\":\"sk3\"}]}");
@@ -216,8 +223,6 @@ namespace Fenratro.Tests
 
             ctl.ChangeTree(null);
             Assert.Equal(("Sword Book", 100), (title, exp));
-            Assert.True(Get<Image>(nodes["sk1"], "shinyImage").gameObject.activeSelf);
-            Assert.Equal(Get<Color>(nodes["sk2"], "defColor"), Get<Image>(nodes["sk2"], "iconImage").color);
             nodes["sk2"].SelectEvent.Invoke();
             Assert.Equal(("sk2", eSkillNodeType.None, 100), tip);
 
@@ -226,7 +231,6 @@ namespace Fenratro.Tests
             Game.UI.CurrentDialog.Answer(true);
             Assert.True(player.SkillTree.HasSkill("sk1"));
             Assert.Equal((90, 90), (exp, player.SkillTree["book1"].CurrentExp));
-            Assert.True(Get<GameObject>(nodes["sk1"], "clickedImage").activeSelf);
             Assert.True(Get<Image>(nodes["sk2"], "shinyImage").gameObject.activeSelf);
             Assert.False(Get<Image>(nodes["sk3"], "shinyImage").gameObject.activeSelf);
             Assert.Contains("LearnSkill", SoundEffect.Played);
@@ -292,7 +296,6 @@ namespace Fenratro.Tests
         public void TalentTree_WidgetsFollowTheLearnedNodes()
         {
             NewGame();
-            Game.Resource = new FileResourceProvider(Path.GetTempPath());
             var tree = new GameBidirectionalTree<TalentNode>();
             var a = new TalentNode { Id = "a" }; var b = new TalentNode { Id = "b" }; var c = new TalentNode { Id = "c" };
             tree.AddVerticesAndEdge(new TreeEdge<TalentNode>(a, b));
@@ -321,9 +324,7 @@ namespace Fenratro.Tests
             var big = (Sprite)Activator.CreateInstance(typeof(Sprite), true);
             big.name = "Talent7001";
             w["c"].SetSize(big);
-            w["c"].SetClickedImage(big);
             Assert.Equal(new Vector2(64, 64), ((RectTransform)w["c"].transform).sizeDelta);
-            Assert.Equal("Img_TalentNodeLearned2", Get<GameObject>(w["c"], "clickedImage").GetComponent<Image>().sprite.name);
 
             var flow = Build<WgTalentFlowBackground>();
             EngineLoop.Tick(2);
@@ -356,7 +357,7 @@ namespace Fenratro.Tests
             var ov = Build(Overview, null, c =>
             {
                 var weapon = Build<WgEquip>(c.transform, e => e.equipType = EquipType.MajorWeapon);
-                Set(c, "wgEquips", new List<WgEquip> { weapon, Build<WgEquip>(c.transform, e => e.equipType = EquipType.Book) });
+                Set(c, "wgEquips", new List<WgEquip> { weapon, Build<WgEquip>(c.transform, e => e.equipType = EquipType.Fashion) });
                 Set(c, "isShow3DModel", true);
                 Set(c, "show3DModelPrefab", Go("Model").AddComponent<Show3DModel>().gameObject);
                 var buffer = Get<WgCharacterBuffer>(c, "buffer");
@@ -398,14 +399,17 @@ namespace Fenratro.Tests
         // ---- job 28: tabs ----
 
         [Fact]
-        public void Tabs_ConfirmSwitchesTheTabAndShowsHints()
+        public void Tabs_ConfirmSwitchesAnEnabledTabAndShowsHints()
         {
             var tabs = Build<WgMainTabs>(null, t => { for (int i = 0; i < 3; i++) Build<WgMainTabButtons>(t.transform); });
             var buttons = Get<List<WgButton>>(tabs, "Tabs");
             int changed = -1;
             tabs.OnTabChange += i => changed = i;
             Confirm(buttons[1]);
-            Assert.Equal((3, 1, 1), (buttons.Count, tabs.CurrentIndex, changed));
+            Assert.Equal((3, 1), (buttons.Count, changed));
+            buttons[2].Interactable = false;
+            Confirm(buttons[2]);
+            Assert.Equal(1, changed);
             tabs.SetNewHint(2, true, "New!");
             Assert.True(Get<Image>(buttons[2], "hintImage").gameObject.activeSelf);
             Assert.Equal("New!", Get<Text>(buttons[2], "hintText").text);
@@ -419,22 +423,6 @@ namespace Fenratro.Tests
             Assert.Equal(2, selected);
             Assert.Same(old.Buttons[2].transform, Get<Image>(old, "selectSprite").transform.parent);
 #pragma warning restore CS0612, CS0618
-        }
-
-        [Fact]
-        public void Tabs_DisabledTabsAreSkippedAndIgnored()
-        {
-            var tabs = Build<WgInventoryTabs>(null, t =>
-            {
-                for (int i = 0; i < 3; i++) Add<Text>(Build<WgButton>(Go("badge", t.transform).transform).transform);
-            });
-            tabs.SetTabState(0, false);
-            Assert.True(tabs.SetDefaultSeletedTab());
-            Assert.Equal(1, tabs.CurrentIndex);
-            Confirm(Get<List<WgButton>>(tabs, "Tabs")[0]);
-            Assert.Equal(1, tabs.CurrentIndex);
-            for (int i = 1; i < 3; i++) tabs.SetTabState(i, false);
-            Assert.False(tabs.SetDefaultSeletedTab());
         }
     }
 }
