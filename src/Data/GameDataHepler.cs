@@ -4,6 +4,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Ninject;
+using Fenratro.Data.Converter;
 using UnityEngine;
 
 namespace Fenratro.Data
@@ -19,7 +20,7 @@ namespace Fenratro.Data
         {
             // GameData's constructor fills its lists and dictionaries: a save replaces them instead of adding to them
             ObjectCreationHandling = ObjectCreationHandling.Replace,
-            Converters = { new VectorConverter() }
+            Converters = { new ShortVector2Converter(), new Vector3JsonConverter() }
         };
 
         public static TitleSave GetTitleSave(byte[] buffer)
@@ -71,23 +72,17 @@ namespace Fenratro.Data
             return length;
         }
 
-        private class VectorConverter : Newtonsoft.Json.JsonConverter
+        private class Vector3JsonConverter : Newtonsoft.Json.JsonConverter<Vector3>
         {
-            public override bool CanConvert(Type objectType)
+            public override void WriteJson(JsonWriter writer, Vector3 value, JsonSerializer serializer)
             {
-                return objectType == typeof(Vector2) || objectType == typeof(Vector3);
+                serializer.Serialize(writer, new[] { value.x, value.y, value.z });
             }
 
-            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-            {
-                var v = value is Vector2 v2 ? new Vector3(v2.x, v2.y, 0) : (Vector3) value;
-                serializer.Serialize(writer, value is Vector2 ? new[] { v.x, v.y } : new[] { v.x, v.y, v.z });
-            }
-
-            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            public override Vector3 ReadJson(JsonReader reader, Type objectType, Vector3 existingValue, bool hasExistingValue, JsonSerializer serializer)
             {
                 var c = serializer.Deserialize<float[]>(reader);
-                return objectType == typeof(Vector2) ? (object) new Vector2(c[0], c[1]) : new Vector3(c[0], c[1], c[2]);
+                return new Vector3(c[0], c[1], c[2]);
             }
         }
     }

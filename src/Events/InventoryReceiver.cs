@@ -50,13 +50,8 @@ namespace Fenratro.Events
 
             if (e.ItemEx.Item is NormalInventoryItem item && e.Character is Character character)
             {
-                if (item.Property != null)
-                {
-                    foreach (var property in item.Property)
-                        character.AddProperty(property.Key, property.Value, true);
-                }
-                if (item.normalBuffer != null)
-                    Game.PlayData?.AddNormalBuffer(character, item.normalBuffer, false);
+                character.PropertiesAdd(item.Property, true);
+                Game.PlayData?.AddNormalBuffer(character, item.normalBuffer, false);
             }
         }
     }

@@ -19,6 +19,11 @@ namespace Fenratro.Flow
 
         string text;
 
+        // the node classes by name, looked up once: Parse runs for every flow cell of the tables
+        static readonly Dictionary<string, Type> nodeTypes = typeof(BaseFlowGraph).Assembly.GetTypes()
+            .Where(t => (t.Namespace == "Fenratro.Flow" || t.Namespace == "Fenratro.FlowScript") && typeof(IFlowNode).IsAssignableFrom(t))
+            .GroupBy(t => t.Name).ToDictionary(g => g.Key, g => g.First());
+
         public static BaseFlowGraph Parse(string text)
         {
             if (string.IsNullOrWhiteSpace(text))
@@ -28,9 +33,7 @@ namespace Fenratro.Flow
             foreach (JObject node in JArray.Parse(text))
             {
                 string name = (string)node["node"];
-                Type type = typeof(BaseFlowGraph).Assembly.GetTypes().FirstOrDefault(t => t.Name == name
-                    && (t.Namespace == "Fenratro.Flow" || t.Namespace == "Fenratro.FlowScript") && typeof(IFlowNode).IsAssignableFrom(t));
-                if (type == null)
+                if (name == null || !nodeTypes.TryGetValue(name, out Type type))
                     throw new FormatException($"Unknown flow node '{name}'");
                 node.Remove("node");
                 graph.nodes.Add((IFlowNode)node.ToObject(type));

@@ -22,12 +22,11 @@ namespace Fenratro.FlowScript
             switch (mode)
             {
                 case AchievementMode.Normal:
-                    Game.Blackboard.SetEntry(flagName, SetFlagAction.Apply(method, Game.Blackboard.GetEntry<int>(flagName), value));
-                    break;
                 case AchievementMode.OneGame:
                     int now = SetFlagAction.Apply(method, Game.Blackboard.GetEntry<int>(flagName), value);
                     Game.Blackboard.SetEntry(flagName, now);
-                    Game.Achievement.SetEntry(flagName, now);
+                    if (mode == AchievementMode.OneGame)
+                        Game.Achievement.SetEntry(flagName, now);
                     break;
                 case AchievementMode.Total:
                     Game.Achievement.SetEntry(flagName, SetFlagAction.Apply(method, Game.Achievement.GetEntry<int>(flagName), value));

@@ -25,7 +25,7 @@ namespace Fenratro.UI
 
         public override void AddView(IView<Inventory> view)
         {
-            if (view != null && views.Count == 0 && !views.Contains(view) && Model != null)
+            if (view != null && views.Count == 0 && Model != null)
                 Model.ItemChanged += OnModelChanged;
             base.AddView(view);
         }

@@ -31,7 +31,7 @@ namespace Fenratro.UI
         public event Action OnCellCountChange;
 
         public int totalCount { get; set; }
-        public int OnePageCount => Math.Max(1, lineCount) * Math.Max(1, pageLines);
+        public int OnePageCount => OneLineCount * Math.Max(1, pageLines);
         public int OneLineCount => Math.Max(1, lineCount);
 
         /// <summary>The cells now showing entries, in index order.</summary>
@@ -42,10 +42,8 @@ namespace Fenratro.UI
             int lines = eventData.scrollDelta.y > 0 ? -1 : eventData.scrollDelta.y < 0 ? 1 : 0;
             int last = Math.Max(0, (totalCount - 1) / OneLineCount - Math.Max(1, pageLines) + 1) * OneLineCount;
             int next = Mathf.Clamp(firstIndex + lines * OneLineCount, 0, last);
-            if (next == firstIndex)
-                return;
-            firstIndex = next;
-            RefillCells(firstIndex);
+            if (next != firstIndex)
+                RefillCells(next);
         }
 
         public void RefillCells()
@@ -63,7 +61,7 @@ namespace Fenratro.UI
             while (cells.Count < visible && cellPrefab)
                 cells.Add(Instantiate(cellPrefab, parent));
 
-            int oldCount = cells.FindAll(c => c.Index >= 0).Count;
+            int oldCount = Cells.Count;
             for (int i = 0; i < cells.Count; i++)
             {
                 UIScrollCellBase cell = cells[i];
@@ -112,23 +110,24 @@ namespace Fenratro.UI
 
         public void BeginDragCell(int index)
         {
-            UIScrollCellBase cell = CellOf(index);
-            if (cell != null)
-                OnBeginDragCell?.Invoke(cell, index);
+            RaiseOnCell(OnBeginDragCell, index);
         }
 
         public void DragCell(int index)
         {
-            UIScrollCellBase cell = CellOf(index);
-            if (cell != null)
-                OnDragCell?.Invoke(cell, index);
+            RaiseOnCell(OnDragCell, index);
         }
 
         public void EndDragCell(int index)
         {
+            RaiseOnCell(OnEndDragCell, index);
+        }
+
+        void RaiseOnCell(Action<UIScrollCellBase, int> handler, int index)
+        {
             UIScrollCellBase cell = CellOf(index);
             if (cell != null)
-                OnEndDragCell?.Invoke(cell, index);
+                handler?.Invoke(cell, index);
         }
     }
 }

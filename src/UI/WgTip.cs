@@ -25,7 +25,7 @@ namespace Fenratro.UI
 
         protected string StringTable(string key)
         {
-            return Game.Data?.Get<Data.StringTableItem>(key)?.StringValue ?? string.Empty;
+            return Game.Data?.GetString(key) ?? string.Empty;
         }
     }
 }

@@ -74,7 +74,7 @@ public static class DOTween
 
 public static class ShortcutExtensions
 {
-    public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+    public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
     {
         target.localPosition = endValue;
         return DOTween.Add(new Tweener());
@@ -107,10 +107,8 @@ public static class TweenExtensions
             t.Finish();
     }
 
-    public static void Kill(this Tween t, bool complete = false)
+    public static void Kill(this Tween t)
     {
-        if (complete)
-            t.Complete();
         t.killed = true;
         (t as Sequence)?.tweens.ForEach(child => child.killed = true);
     }

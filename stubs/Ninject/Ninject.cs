@@ -1,7 +1,4 @@
 // Stand-in for Ninject, which no registry serves: only the names the game uses.
-using System;
-using System.Collections.Generic;
-
 namespace Ninject;
 
 public interface IKernel

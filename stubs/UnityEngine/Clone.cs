@@ -95,7 +95,7 @@ internal static class Cloner
     }
 
     // Instantiate: copies the hierarchy, its components and their serialized fields, remapping references inside it.
-    internal static void Clone(GameObject original, Transform parent, bool worldPositionStays, Dictionary<Object, Object> map)
+    internal static void Clone(GameObject original, Transform parent, Dictionary<Object, Object> map)
     {
         var root = Build(original, map);
         foreach (var pair in new List<KeyValuePair<Object, Object>>(map))
@@ -104,7 +104,7 @@ internal static class Cloner
         root.name = original.name + "(Clone)";
         if (parent is not null)
             root.transform.SetParent(parent, false);
-        if (parent is null || worldPositionStays)
+        else
         {
             root.transform.position = original.transform.position;
             root.transform.rotation = original.transform.rotation;

@@ -13,7 +13,7 @@ public static class EngineLoop
     private static readonly List<GameObject> objects = new List<GameObject>();
     private static readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-    public static float FrameTime { get; set; } = 0.02f;
+    private const float FrameTime = 0.02f;
 
     public static void Tick(int frames)
     {

@@ -16,17 +16,17 @@ public class Object
         set { if (this is Component c && c.gameObject is not null) c.gameObject.name = value; else objectName = value; }
     }
 
-    public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, true);
-    public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
+    public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+    // Under a parent the copy keeps its local place; without one it takes the original's world place.
+    public static T Instantiate<T>(T original, Transform parent) where T : Object
     {
         if (!original)
             throw new ArgumentException("The Object you want to instantiate is null.");
         if (original is GameObject || original is Component)
         {
             var map = new Dictionary<Object, Object>();
-            Cloner.Clone(original as GameObject ?? ((Component)(Object)original).gameObject, parent, worldPositionStays, map);
+            Cloner.Clone(original as GameObject ?? ((Component)(Object)original).gameObject, parent, map);
             return (T)map[original];
         }
         var copy = (T)original.MemberwiseClone();
@@ -70,7 +70,6 @@ public sealed class GameObject : Object
     }
 
     public Transform transform { get; private set; }
-    public GameObject gameObject => this;
     public string tag { get; set; } = "Untagged";
     public bool activeSelf => active;
     public bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
@@ -148,21 +147,6 @@ public sealed class GameObject : Object
         return default;
     }
 
-    // An active object by name, or by a path from a root such as "a/b".
-    public static GameObject Find(string name)
-    {
-        var path = name.TrimStart('/').Split('/', 2);
-        foreach (var go in EngineLoop.Objects())
-        {
-            if (go.name != path[0] || (path.Length > 1 && go.transform.parent is not null))
-                continue;
-            var found = path.Length > 1 ? go.transform.Find(path[1])?.gameObject : go;
-            if (found is not null && found.activeInHierarchy)
-                return found;
-        }
-        return null;
-    }
-
     public static GameObject FindGameObjectWithTag(string tag) => Array.Find(EngineLoop.Objects(), go => go.tag == tag && go.activeInHierarchy);
 }
 
@@ -172,7 +156,6 @@ public class Component : Object
 
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
-    public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
@@ -250,7 +233,6 @@ public class Transform : Component, IEnumerable
     private static Vector3 Inverse(Vector3 s) => new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
 
     public Transform parent { get => parentT; set => SetParent(value, true); }
-    public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
     public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 

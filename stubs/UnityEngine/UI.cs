@@ -42,13 +42,6 @@ public class Button : MonoBehaviour
     public UnityEvent onClick => m_OnClick;
 }
 
-public class Toggle : MonoBehaviour
-{
-    [SerializeField] private bool m_IsOn;
-
-    public bool isOn { get => m_IsOn; set => m_IsOn = value; }
-}
-
 public class InputField : MonoBehaviour
 {
     [SerializeField] private string m_Text = "";

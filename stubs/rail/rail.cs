@@ -50,8 +50,6 @@ namespace rail
     {
         public ulong id_;
 
-        public RailComparableID() { }
-
         public RailComparableID(ulong id) { id_ = id; }
 
         public override string ToString() { return id_.ToString(); }
@@ -100,7 +98,6 @@ namespace rail
     public class AsyncUpdateMetadataResult : EventBase
     {
         public SpaceWorkID id;
-        public EnumRailSpaceWorkType type;
     }
 
     public class RailSpaceWorkDescriptor

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -227,9 +226,8 @@ namespace Fenratro.Tests
         [Fact]
         public void SkillLuaChangesRangeAndBuffersAndTheBufferTicksTheTarget()
         {
-            string root = Path.Combine(Path.GetTempPath(), "battle-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(root, GameConfig.SkillScriptPath));
-            File.WriteAllText(Path.Combine(root, GameConfig.SkillScriptPath, "s1.txt"),
+            using var folder = new TempFolder();
+            folder.Write(Path.Combine(GameConfig.SkillScriptPath, "s1.txt"),
                 "function BeginBattle(unit)\n self:ChangeSelector('circle', 1, 3, 0, 0)\n" +
                 " self:AddBuffer('poison')\n self:AddBuffer('guard')\n self:RemoveBuffer('guard')\nend");
             var data = new DataManager(null, null);
@@ -237,7 +235,7 @@ namespace Fenratro.Tests
             poison.Property[BattleProperty.HP] = -10;
             data.Add(poison, new BufferItem { Id = "guard" });
             var skill = new SkillNodeItem { Id = "s1", Selector = Selector("single,2") };
-            skill.OnAfterItemParse(new FileResourceProvider(root), data);
+            skill.OnAfterItemParse(new FileResourceProvider(folder.Root), data);
 
             var shown = skill.GetNodeAfterLua(new Character());
             shown.AddBuffer("poison");
@@ -256,7 +254,6 @@ namespace Fenratro.Tests
             Assert.Equal(80, target.HP);
             Assert.Equal(-10, change[BattleProperty.HP]);
             Assert.Equal(0, poison.Duration);
-            Directory.Delete(root, true);
         }
 
         [Theory]

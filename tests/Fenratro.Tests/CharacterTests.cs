@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Artemis;
-using Artemis.Blackboard;
 using Fenratro.Animation;
 using Fenratro.Battle;
 using Fenratro.Data;
@@ -24,7 +22,7 @@ namespace Fenratro.Tests
     {
         static readonly string AttackFlag = GameConfig.AchievementTitle + "CharacterProperty" + (int)CharacterProperty.Attack;
 
-        readonly string root = Path.Combine(Path.GetTempPath(), "characters-" + Guid.NewGuid().ToString("N"));
+        readonly TempFolder folder = new TempFolder();
         WeGamePlatform platform;
 
         public void Dispose()
@@ -33,53 +31,29 @@ namespace Fenratro.Tests
                 UnityEngine.Object.Destroy(platform.gameObject);
             Environment.SetEnvironmentVariable("RAIL_ROOT", null);
             Game.Platform = null;
-            if (Directory.Exists(root))
-                Directory.Delete(root, true);
+            folder.Dispose();
         }
 
         // The platform over a rail folder of this test.
         WeGamePlatform NewPlatform()
         {
-            Directory.CreateDirectory(root);
-            Environment.SetEnvironmentVariable("RAIL_ROOT", root);
+            Environment.SetEnvironmentVariable("RAIL_ROOT", folder.Root);
             return platform = new GameObject("Platform").AddComponent<WeGamePlatform>();
         }
 
         // A new game on the game's own services: the player (Attack 10) and a teammate-to-be from the character table.
         DataManager NewGame(List<HintEventArgs> hints, params (string path, string text)[] files)
         {
-            EngineLoop.Clear();
             foreach (var (path, text) in files)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, path)));
-                File.WriteAllText(Path.Combine(root, path), text);
-            }
+                folder.Write(path, text);
             var data = new DataManager(null, null);
             var stats = new EnumArray<CharacterProperty, int>();
             stats[CharacterProperty.Attack] = 10;
             data.Add(new CharacterPropertyItem { Id = GameConfig.PlayerTag, SurName = "李", Name = "逍遙", Level = 1, MaxExp = 100, Property = stats },
                 new CharacterPropertyItem { Id = "mate", Name = "阿奴", Level = 1 });
-            Game.Data = data;
-            Game.Resource = new FileResourceProvider(root);
-            Game.Event = new EventManager();
+            TestGame.Start(data, folder.Root);
             Game.Event.Register<HintEventArgs>(hints.Add);
-            Game.Blackboard = new BlackBoard();
-            Game.Achievement = new AchievementManager(data);
-            Game.EntityManager = new EntityManager();
-            Game.Teammates = new TeammateManager();
-            Game.Culler = new CullingManager();
-            Game.FSM = new MainStateMachine();
-            Game.PlayData = new GameData(new CharacterManager(data));
             return data;
-        }
-
-        // The player bound as CreatePlayer binds it, without a scene.
-        static Character Bind()
-        {
-            var entity = new Entity();
-            entity.AddComponent(new AvatarComponent(null));
-            Game.PlayData.SetPlayer(entity, new CharacterData(Game.PlayData.Character[GameConfig.PlayerTag]));
-            return Game.PlayData.Player;
         }
 
         // job 3
@@ -155,7 +129,7 @@ namespace Fenratro.Tests
                 new TalentItem { Id = "0002", OpenNextId = "1001" },
                 new TalentItem { Id = "1001", Values = new Dictionary<TalentProperty, int> { { TalentProperty.Speed, 1 } } });
             data.Add(new NicknameItem { Id = "sage", LuaCode = "function LearnTalent(id) character.Exp = character.Exp + 1 end" });
-            Character player = Bind();
+            Character player = TestGame.BindPlayer();
             player.EquipNickName("sage");
 
             player.TalentData.AutoLearnNode(player, TalentType.Power);
@@ -179,7 +153,7 @@ namespace Fenratro.Tests
             var data = NewGame(hints);
             data.Add(new AchievementItem { Id = "strong", Name = "力大無窮", Mode = AchievementMode.OneGame, DayLimited = -1,
                 Condition = new Dictionary<string, int> { { AttackFlag, 15 } } });
-            Character player = Bind();
+            Character player = TestGame.BindPlayer();
             Game.Achievement.InitTrigger(AchievementMode.OneGame);
 
             player.AddProperty(CharacterProperty.Attack, 2, true);
@@ -205,7 +179,7 @@ namespace Fenratro.Tests
         public void ConditionComparesTheCharacterWithEachOperator(string type, string value1, string value2, string op, bool expected)
         {
             NewGame(new List<HintEventArgs>());
-            Character player = Bind();
+            Character player = TestGame.BindPlayer();
             player.TalentData.ClickedNodes.AddRange(new[] { "0001", "0002", "1001" });
             player.Inventory.Add(new InventoryEx { ItemId = "herb", Count = 3 });
             var condition = new Condition(new[] { type, value1, value2, op });
@@ -264,7 +238,7 @@ namespace Fenratro.Tests
             data.Add(new NpcTalkItem { Id = "angry" });
             data.Add(new TeammateInteractItem { Id = "ti1", CharacterID = "mate", TriggerTime = InteractTriggerTime.AreaFriendlyChanged,
                 TriggerType = InteractTriggerType.Down, Area = Area.鐵匠舖, NpcTalkItem = new List<NpcTalkItem> { data.Get<NpcTalkItem>("angry") } });
-            Character player = Bind();
+            Character player = TestGame.BindPlayer();
             player.EquipNickName("sage");
             Game.PlayData.Teammates.Add("mate");
 
@@ -289,7 +263,7 @@ namespace Fenratro.Tests
         {
             NewGame(new List<HintEventArgs>());
             Game.Platform = NewPlatform();
-            Bind().Level = 9;
+            TestGame.BindPlayer().Level = 9;
             Game.Achievement.SetFlag(AchievementMode.Total, "wins", 1);
             Game.Achievement.SetGameFlags(new Dictionary<string, int> { { "GameDifficulty", 3 }, { "heirloom", 1 } });
             Game.Achievement.SavePlayerWinnerData();

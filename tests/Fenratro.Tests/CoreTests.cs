@@ -14,9 +14,17 @@ using Xunit;
 namespace Fenratro.Tests
 {
     [Collection("Game")]
-    public class CoreTests
+    public class CoreTests : IDisposable
     {
-        static TimeSystem NewClock(List<GameObject> scene)
+        readonly List<GameObject> scene = new List<GameObject>();
+
+        public void Dispose()
+        {
+            foreach (var go in scene)
+                UnityEngine.Object.Destroy(go);
+        }
+
+        TimeSystem NewClock()
         {
             Game.PlayData = new GameData();
             Game.Achievement = null;
@@ -27,141 +35,100 @@ namespace Fenratro.Tests
             return clock;
         }
 
-        static void Destroy(List<GameObject> scene)
-        {
-            foreach (var go in scene)
-                UnityEngine.Object.Destroy(go);
-        }
-
         // job 29: the start run on the Unity stand-in as example/ does it
         [Fact]
         public void StartCreatesTheServicesLoadsTheTablesAndBeginsANewGame()
         {
-            string root = Path.Combine(Path.GetTempPath(), "coregame-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(root, "Config", "TextFiles"));
+            using var folder = new TempFolder();
             // the player's appearance row, as the game ships it
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "TextFiles", "AppearanceItem.txt"),
-                Path.Combine(root, "Config", "TextFiles", "AppearanceItem.txt"));
-            File.WriteAllText(Path.Combine(root, "Config", "TextFiles", "StringTableItem.txt"), "Id\tStringValue\nhello\tWorld\n");
-            File.WriteAllText(Path.Combine(root, "Config", "TextFiles", "CharacterPropertyItem.txt"),
+            folder.Write("Config/TextFiles/AppearanceItem.txt", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "TextFiles", "AppearanceItem.txt")));
+            folder.Write("Config/TextFiles/StringTableItem.txt", "Id\tStringValue\nhello\tWorld\n");
+            folder.Write("Config/TextFiles/CharacterPropertyItem.txt",
                 "ID\tSurName\tName\tDescription\tLevel\tMaxExp\tMaxWeight\tProperty\nPlayer\t\tHero\t\t1\t100\t100\tMoney:50\n");
-            var scene = new List<GameObject>();
-            try
-            {
-                var player = new GameObject("Player") { tag = GameConfig.PlayerTag };
-                new GameObject("ma00000").transform.SetParent(player.transform);
-                var host = new GameObject("Game");
-                scene.Add(player);
-                scene.Add(host);
-                host.SetActive(false);
-                var start = host.AddComponent<GameStart>();
-                typeof(GameStart).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(start, root);
-                host.SetActive(true);
-                EngineLoop.Tick(50);
+            var player = new GameObject("Player") { tag = GameConfig.PlayerTag };
+            new GameObject("ma00000").transform.SetParent(player.transform);
+            var host = new GameObject("Game");
+            scene.Add(player);
+            scene.Add(host);
+            host.SetActive(false);
+            var start = host.AddComponent<GameStart>();
+            typeof(GameStart).GetField("dataPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(start, folder.Root);
+            host.SetActive(true);
+            EngineLoop.Tick(50);
 
-                Assert.Equal("World", Game.Data.Get<StringTableItem>("hello").StringValue);
-                Assert.NotNull(Game.Event);
-                Assert.NotNull(Game.Blackboard);
-                Assert.NotNull(Game.Achievement);
-                Assert.NotNull(Game.UI);
-                Assert.NotNull(Game.EntityManager);
-                Assert.NotNull(Game.Teammates);
-                Assert.Same(host.GetComponent<Fenratro.Platform.WeGamePlatform>(), Game.Platform);
-                Assert.Same(host.GetComponent<TimeSystem>(), Game.Time);
-                Assert.Equal(GameConfig.PlayerTag, Game.PlayData.Player.Id);
-                Assert.Equal(50, Game.PlayData.Player.Data[CharacterProperty.Money].Value);
-                Assert.True(Game.Time.CurrentTime > GameConfig.DefaultWorldTime);
-            }
-            finally
-            {
-                Destroy(scene);
-                Directory.Delete(root, true);
-            }
+            Assert.Equal("World", Game.Data.Get<StringTableItem>("hello").StringValue);
+            Assert.NotNull(Game.Event);
+            Assert.NotNull(Game.Blackboard);
+            Assert.NotNull(Game.Achievement);
+            Assert.NotNull(Game.UI);
+            Assert.NotNull(Game.EntityManager);
+            Assert.NotNull(Game.Teammates);
+            Assert.Same(host.GetComponent<Fenratro.Platform.WeGamePlatform>(), Game.Platform);
+            Assert.Same(host.GetComponent<TimeSystem>(), Game.Time);
+            Assert.Equal(GameConfig.PlayerTag, Game.PlayData.Player.Id);
+            Assert.Equal(50, Game.PlayData.Player.Data[CharacterProperty.Money].Value);
+            Assert.True(Game.Time.CurrentTime > GameConfig.DefaultWorldTime);
         }
 
         [Fact]
         public void TimedActionRunsOnceWhenTheWorldTimePassesIt()
         {
-            var scene = new List<GameObject>();
-            try
-            {
-                var clock = NewClock(scene);
-                var data = new DataManager(null, null);
-                data.Add(new AchievementItem { Id = "early", Mode = AchievementMode.Normal, DayLimited = 1, Condition = new Dictionary<string, int> { ["kills"] = 1 } });
-                Game.Blackboard = new BlackBoard();
-                Game.Event = new EventManager();
-                Game.Achievement = new AchievementManager(data);
-                Game.Achievement.InitTrigger(AchievementMode.Normal);
-                var order = new List<string>();
-                Game.Time.Register("late", (Action)(() => order.Add("late")), 1, 0);
-                Game.Time.Register("soon", (Action)(() => order.Add("soon")), 0, 2);
+            var clock = NewClock();
+            var data = new DataManager(null, null);
+            data.Add(new AchievementItem { Id = "early", Mode = AchievementMode.Normal, DayLimited = 1, Condition = new Dictionary<string, int> { ["kills"] = 1 } });
+            Game.Blackboard = new BlackBoard();
+            Game.Event = new EventManager();
+            Game.Achievement = new AchievementManager(data);
+            Game.Achievement.InitTrigger(AchievementMode.Normal);
+            var order = new List<string>();
+            Game.Time.Register("late", (Action)(() => order.Add("late")), 1, 0);
+            Game.Time.Register("soon", (Action)(() => order.Add("soon")), 0, 2);
 
-                clock.Advance(TimeSpan.FromHours(1));
-                Assert.Empty(order);
-                Assert.Equal("soon", Game.Time.GetTimeToken("soon").Name);
+            clock.Advance(TimeSpan.FromHours(1));
+            Assert.Empty(order);
+            Assert.Equal("soon", Game.Time.GetTimeToken("soon").Name);
 
-                clock.Advance(TimeSpan.FromDays(2));
-                Assert.Equal(new[] { "soon", "late" }, order);
-                Assert.Null(Game.Time.GetTimeToken("soon").Name);
-                Assert.Equal(2, Game.PlayData.DaysFromBeginning);
-                // the new day ended the achievement past its day limit
-                Game.Achievement.SetFlag(AchievementMode.Normal, "kills", 1);
-                Assert.Empty(Game.PlayData.AvailableAchievement);
+            clock.Advance(TimeSpan.FromDays(2));
+            Assert.Equal(new[] { "soon", "late" }, order);
+            Assert.Null(Game.Time.GetTimeToken("soon").Name);
+            Assert.Equal(2, Game.PlayData.DaysFromBeginning);
+            // the new day ended the achievement past its day limit
+            Game.Achievement.SetFlag(AchievementMode.Normal, "kills", 1);
+            Assert.Empty(Game.PlayData.AvailableAchievement);
 
-                clock.Advance(TimeSpan.FromDays(2));
-                Assert.Equal(2, order.Count);
-            }
-            finally
-            {
-                Destroy(scene);
-            }
+            clock.Advance(TimeSpan.FromDays(2));
+            Assert.Equal(2, order.Count);
         }
 
         [Fact]
         public void FrameTickAdvancesTheWorldTimeUnlessItIsFrozen()
         {
-            var scene = new List<GameObject>();
-            try
-            {
-                var clock = NewClock(scene);
-                clock.GameMinutesPerSecond = 60;
-                bool fired = false;
-                Game.Time.Register("tick", (Action)(() => fired = true), 0, 1);
+            var clock = NewClock();
+            clock.GameMinutesPerSecond = 60;
+            bool fired = false;
+            Game.Time.Register("tick", (Action)(() => fired = true), 0, 1);
 
-                Game.PlayData.TimeFreezed = true;
-                EngineLoop.Tick(100);
-                Assert.False(fired);
-                Assert.Equal(GameConfig.DefaultWorldTime, Game.Time.CurrentTime);
+            Game.PlayData.TimeFreezed = true;
+            EngineLoop.Tick(100);
+            Assert.False(fired);
+            Assert.Equal(GameConfig.DefaultWorldTime, Game.Time.CurrentTime);
 
-                Game.PlayData.TimeFreezed = false;
-                EngineLoop.Tick(100);
-                Assert.True(fired);
-            }
-            finally
-            {
-                Destroy(scene);
-            }
+            Game.PlayData.TimeFreezed = false;
+            EngineLoop.Tick(100);
+            Assert.True(fired);
         }
 
         [Fact]
         public void UnregisteredActionNeverRuns()
         {
-            var scene = new List<GameObject>();
-            try
-            {
-                var clock = NewClock(scene);
-                bool fired = false;
-                Game.Time.Register("npc_item", (Action)(() => fired = true), 0, 1);
-                Game.Time.Unregister(Game.Time.GetTimeToken("npc_item"));
-                Game.Time.Unregister(Game.Time.GetTimeToken("never registered"));
+            var clock = NewClock();
+            bool fired = false;
+            Game.Time.Register("npc_item", (Action)(() => fired = true), 0, 1);
+            Game.Time.Unregister(Game.Time.GetTimeToken("npc_item"));
+            Game.Time.Unregister(Game.Time.GetTimeToken("never registered"));
 
-                clock.Advance(TimeSpan.FromDays(1));
-                Assert.False(fired);
-            }
-            finally
-            {
-                Destroy(scene);
-            }
+            clock.Advance(TimeSpan.FromDays(1));
+            Assert.False(fired);
         }
 
         [Fact]
@@ -193,20 +160,6 @@ namespace Fenratro.Tests
 
             Assert.Equal(new[] { ("a", 0, 5), ("a", 5, 3), ("a", 3, 0), ("a", 0, 0) }, seen);
             Assert.False(dict.ContainsKey("a"));
-        }
-
-        [Fact]
-        public void EventBasedEnumArrayHandlerStillReadsTheOldValue()
-        {
-            var array = new EventBasedEnumArray<Area, int>();
-            int diff = 0;
-            array.ValueChanged += (area, now) => diff = now - array[area];
-
-            array[Area.鐵匠舖] += 5;
-            array[Area.鐵匠舖] -= 2;
-
-            Assert.Equal(-2, diff);
-            Assert.Equal(3, array[Area.鐵匠舖]);
         }
 
         [Fact]

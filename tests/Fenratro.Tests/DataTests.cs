@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using Fenratro.Data;
@@ -16,20 +15,12 @@ namespace Fenratro.Tests
 {
     public class DataTests : IDisposable
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), "fenratro-data-" + Guid.NewGuid().ToString("N"));
+        private readonly TempFolder folder = new TempFolder();
 
-        public void Dispose()
-        {
-            if (Directory.Exists(root))
-                Directory.Delete(root, true);
-        }
+        public void Dispose() => folder.Dispose();
 
-        private void WriteTable(string name, params string[] lines)
-        {
-            string dir = Path.Combine(root, "Config", "TextFiles");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, name + ".txt"), string.Join("\n", lines), Encoding.UTF8);
-        }
+        // a table as UTF-8 with its byte order mark
+        private void WriteTable(string name, params string[] lines) => folder.Write("Config/TextFiles/" + name + ".txt", "\uFEFF" + string.Join("\n", lines));
 
         // Job 1: the tables a run writes, read by the real AsyncDataManager through the file provider.
         [Fact]
@@ -47,7 +38,7 @@ namespace Fenratro.Tests
             WriteTable("FormulaItem", "ID\tFormula", "fm_test\tprice * 2 + 1");
             WriteTable("StringTableItem", "ID\tStringValue", "hello\tHi {0}");
 
-            var provider = new FileResourceProvider(root);
+            var provider = new FileResourceProvider(folder.Root);
             var data = new AsyncDataManager(null);
             await data.RestAsync(provider);
 
@@ -74,7 +65,7 @@ namespace Fenratro.Tests
         public async Task ResetReadsOneTableAgain()
         {
             WriteTable("StringTableItem", "ID\tStringValue", "a\told");
-            var provider = new FileResourceProvider(root);
+            var provider = new FileResourceProvider(folder.Root);
             var data = new AsyncDataManager(provider);
             Assert.Equal("old", data.GetString("a"));
 
@@ -97,7 +88,7 @@ namespace Fenratro.Tests
 
             WriteTable("NpcTalkItem", text.Split('\n'));
             WriteTable("StringTableItem", "ID\tStringValue", "a\tfine");
-            var data = new AsyncDataManager(new FileResourceProvider(root));
+            var data = new AsyncDataManager(new FileResourceProvider(folder.Root));
             Assert.Null(data.Get<NpcTalkItem>("t1"));
             Assert.Equal("fine", data.GetString("a"));
         }

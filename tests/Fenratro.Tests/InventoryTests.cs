@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Artemis;
-using Artemis.Blackboard;
 using Fenratro.Audio;
 using Fenratro.Data;
 using Fenratro.Events;
@@ -31,7 +29,6 @@ namespace Fenratro.Tests
         // bound and gets 1000 money through the money action that the blacksmith runs.
         static void NewGame()
         {
-            EngineLoop.Clear();
             SoundEffect.Played.Clear();
             data = new DataManager(null, null);
             var npcMoney = new EnumArray<CharacterProperty, int>();
@@ -42,20 +39,10 @@ namespace Fenratro.Tests
                 new FormulaItem { Id = "fm_repair", Formula = "price * (maxDurability - durability) / maxDurability" });
             foreach (var key in new[] { "InventoryDialogText", "UIDecomposeDialog1", "UIDecomposeDialog2", "UIDecomposeDialog3", "UIRepairDialog1", "InventoryTip98" })
                 data.Add(new StringTableItem { Id = key, StringValue = key + "{0}" });
-            Game.Data = data;
-            Game.Resource = new FileResourceProvider(Path.Combine(Path.GetTempPath(), "inventory-" + Guid.NewGuid().ToString("N")));
-            Game.Event = new EventManager();
+            TestGame.Start(data, Path.Combine(Path.GetTempPath(), "inventory-" + Guid.NewGuid().ToString("N")));
             InventoryReceiver.Register(Game.Event);
-            Game.UI = new UIManager();
-            Game.Blackboard = new BlackBoard();
-            Game.Achievement = new AchievementManager(data);
-            Game.EntityManager = new EntityManager();
-            Game.Teammates = new TeammateManager();
-            Game.PlayData = new GameData(new CharacterManager(data));
             Game.Time = new GameObject("Clock").AddComponent<TimeSystem>();
-            var entity = new Entity();
-            entity.AddComponent(new AvatarComponent(null));
-            Game.PlayData.SetPlayer(entity, new CharacterData(Game.PlayData.Character[GameConfig.PlayerTag]));
+            TestGame.BindPlayer();
             new SetMoneyAction { method = SetFlagAction.Method.Add, value = 1000 }.GetValue();
         }
 

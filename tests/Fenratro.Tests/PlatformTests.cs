@@ -17,15 +17,15 @@ namespace Fenratro.Tests
     [Collection("Game")]
     public class PlatformTests : IDisposable
     {
+        readonly TempFolder folder = new TempFolder();
         readonly string root;
         readonly string storage;
         readonly WeGamePlatform platform;
 
         public PlatformTests()
         {
-            root = Path.Combine(Path.GetTempPath(), "fenratro-rail-" + Guid.NewGuid().ToString("N"));
+            root = folder.Root;
             storage = Path.Combine(root, "storage");
-            Directory.CreateDirectory(root);
             Environment.SetEnvironmentVariable("RAIL_ROOT", root);
             platform = new GameObject("Platform").AddComponent<WeGamePlatform>();
         }
@@ -39,7 +39,7 @@ namespace Fenratro.Tests
                 UnityEngine.Object.Destroy(time.gameObject);
             Game.Time = null;
             Game.PlayData = null;
-            Directory.Delete(root, true);
+            folder.Dispose();
         }
 
         // Runs frames (WeGamePlatform.Update fires the rail events) until the task is done.

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using Artemis;
 using Fenratro.Audio;
 using Fenratro.Data;
 using Fenratro.Data.Graph;
-using Fenratro.Features;
 using Fenratro.Resource;
 using Fenratro.UI;
 using UnityEngine;
@@ -20,12 +17,9 @@ namespace Fenratro.Tests
     [Collection("Game")]
     public class ScreenTests : IDisposable
     {
-        string root;
+        readonly TempFolder folder = new TempFolder();
 
-        public void Dispose()
-        {
-            if (root != null) Directory.Delete(root, true);
-        }
+        public void Dispose() => folder.Dispose();
 
         // ---- the host's part: objects built inactive, serialized fields set, then woken ----
 
@@ -108,15 +102,6 @@ namespace Fenratro.Tests
             Game.PlayData = new GameData();
         }
 
-        static Character BindPlayer()
-        {
-            var player = new Character { Id = GameConfig.PlayerTag };
-            var entity = new Entity();
-            entity.AddComponent(new AvatarComponent(new GameObject("ma00000")));
-            Game.PlayData.SetPlayer(entity, new CharacterData(player));
-            return player;
-        }
-
         static StringTableItem Str(string id, string value) => new StringTableItem { Id = id, StringValue = value };
 
         // ---- job 24: titles ----
@@ -175,12 +160,10 @@ namespace Fenratro.Tests
                     new SkillTreeItem { Id = "book1", Name = "Sword Book", SkillTreeId = "st1" },
                     new NormalInventoryItem { Id = "herb", Name = "Herb" },
                     Str("UISkillNodeClickDialog", "Learn {0} for {1}?"), Str("UISkillTransferExp", "Give {0}?"), Str("UISkillTransferNoExp", "None"));
-            root = Path.Combine(Path.GetTempPath(), "screentests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(root, "Config", "SkillTree"));
-            File.WriteAllText(Path.Combine(root, "Config", "SkillTree", "st1.json"),
+            folder.Write("Config/SkillTree/st1.json",
                 "{\"Vertices\":[{\"Id\":\"sk1\"},{\"Id\":\"sk2\"},{\"Id\":\"sk3\"}],\"Edges\":[{\"Source\":\"sk1\",\"Target\":\"sk2\"},{\"Source\":\"sk1\",\"Target\":\"sk3\"}]}");
-            Game.Resource = new FileResourceProvider(root);
-            var player = BindPlayer();
+            Game.Resource = new FileResourceProvider(folder.Root);
+            var player = TestGame.BindPlayer(new Character { Id = GameConfig.PlayerTag }, new GameObject("ma00000"));
             player.MaxExp = 1000;
             player.SkillTree["book1"].CurrentExp = exp;
             if (rootLearned) player.SkillTree.LearnSkill("book1", "sk1");
