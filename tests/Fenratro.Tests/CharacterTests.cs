@@ -117,6 +117,25 @@ namespace Fenratro.Tests
             Assert.Equal((HintType.FoodBufferDisappeared, "李逍遙", "烤魚"), (hint.Type, hint.StringName, hint.Value));
         }
 
+        // job 4: skipped hours count every food buffer down; a teammate who leaves loses his at once
+        [Fact]
+        public void SkippedHoursCountFoodBuffersDownAndALeavingTeammateLosesHis()
+        {
+            var hints = new List<HintEventArgs>();
+            var data = NewGame(hints);
+            Game.Time = new GameObject("Clock").AddComponent<TimeSystem>();
+            data.Add(new NormalBufferItem { Id = "tea", Name = "茶", TotalTime = 3, TriggerTime = 1 });
+            Character character = Game.PlayData.Character[GameConfig.PlayerTag];
+            Game.PlayData.AddNormalBuffer(character, data.Get<NormalBufferItem>("tea"), false);
+
+            Game.PlayData.SetAllNormalBufferValue(1);
+            Assert.Equal(2, Game.PlayData.NormalBuffers[character.Id].triggerCount);
+
+            Game.PlayData.TemmateRemove(character.Id);
+            Assert.False(Game.PlayData.NormalBuffers.ContainsKey(character.Id));
+            Assert.Equal(HintType.FoodBufferDisappeared, Assert.Single(hints).Type);
+        }
+
         // job 5 (with the Lua of job 4: the title's script runs on each learned talent)
         [Fact]
         public void AutoLearnNodeLearnsTheNextTalentAndTheNodeItOpens()
