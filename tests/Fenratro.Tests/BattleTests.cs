@@ -234,7 +234,9 @@ namespace Fenratro.Tests
             var poison = new BufferItem { Id = "poison", Timimg = BufferTimimg.Turn, Duration = 2 };
             poison.Property[BattleProperty.HP] = -10;
             data.Add(poison, new BufferItem { Id = "guard" });
-            var skill = new SkillNodeItem { Id = "s1", Selector = Selector("single,2") };
+            var talent = new Condition { Type = ConditionType.Talent };
+            var skill = new SkillNodeItem { Id = "s1", Selector = Selector("single,2"),
+                LearningCondition = new List<Condition> { new Condition { Type = ConditionType.Property }, talent } };
             skill.OnAfterItemParse(new FileResourceProvider(folder.Root), data);
 
             var shown = skill.GetNodeAfterLua(new Character());
@@ -246,6 +248,7 @@ namespace Fenratro.Tests
             Assert.Equal(3f, shown.Range);
             Assert.Equal((1f, 3f), shown.Selector.GetAttackRange());
             Assert.Equal(new[] { "poison" }, shown.Buffer.Select(b => b.Id));
+            Assert.Same(talent, Assert.Single(skill.GetLearn(ConditionType.Talent)));
 
             var target = Unit(1, V(0, 2));
             foreach (var buffer in shown.Buffer)
