@@ -1,26 +1,7 @@
-using FileHelpers;
-
 namespace Fenratro.Data
 {
-    /// <summary>A face morph: the blend shape and its weight.</summary>
-    [DelimitedRecord("\t")]
+    /// <summary>A face morph of an appearance.</summary>
     public class MorphItem : Fenratro.Data.Item
     {
-        string shape;
-        float weight;
-
-        [FieldOrder(5), DisplayName("形變名稱")]
-        public string Shape
-        {
-            get => shape;
-            set { if (shape == value) return; shape = value; OnPropertyChanged(nameof(Shape)); }
-        }
-
-        [FieldOrder(10), DisplayName("權重")]
-        public float Weight
-        {
-            get => weight;
-            set { if (weight == value) return; weight = value; OnPropertyChanged(nameof(Weight)); }
-        }
     }
 }
