@@ -1,16 +1,23 @@
+using System.Linq;
 using Fenratro.Data;
+using UnityEngine;
 
 namespace Fenratro.Flow
 {
     /// <summary>
-    /// The tick of a food buffer, registered on Game.Time as "{characterId}_{itemId}" every TriggerTime hours:
-    /// it adds the buffer's properties (twice for a favourite food) and counts the buffer's time down in
-    /// GameData.NormalBuffers; at zero GameData takes the bonus back. A tick of a buffer that was replaced does nothing.
+    /// The tick of a food buffer, registered on Game.Time as "{characterId}_{itemId}". Its first run, at once, gives
+    /// the whole bonus that GameData takes back when the buffer ends (twice for a favourite food); then every
+    /// TriggerTime hours it gives the recovery (HP, MP, Poisoned, Injured, Wounded) and counts the buffer's time down
+    /// in GameData.NormalBuffers; at zero GameData takes the bonus back. A tick of a buffer that was replaced does nothing.
     /// </summary>
     public class NormalBufferAction : IFlowNode
     {
+        static readonly CharacterProperty[] Recovery = { CharacterProperty.HP, CharacterProperty.MP,
+            CharacterProperty.Poisoned, CharacterProperty.Injured, CharacterProperty.Wounded };
+
         public string characterId;
         public string itemId;
+        public bool bonusGiven;
 
         public NormalBufferAction()
         {
@@ -20,7 +27,7 @@ namespace Fenratro.Flow
         {
             characterId = character.Id;
             itemId = item.Id;
-            Game.Time.Register(TokenName, this, 0, item.TriggerTime);
+            Game.Time.Register(TokenName, this, 0, 0);
         }
 
         string TokenName => $"{characterId}_{itemId}";
@@ -36,11 +43,14 @@ namespace Fenratro.Flow
             if (currentItemId != itemId || item == null || character == null)
                 return Status.Failure;
 
+            bool first = !bonusGiven;
+            bonusGiven = true;
+            int times = first ? Mathf.CeilToInt((float)item.TotalTime / item.TriggerTime) : 1;
             if (item.Property != null)
-                foreach (var kvp in item.Property)
-                    character.AddProperty(kvp.Key, isFavorite ? kvp.Value * 2 : kvp.Value, true);
+                foreach (var kvp in item.Property.Where(p => Recovery.Contains(p.Key) != first))
+                    character.AddProperty(kvp.Key, (isFavorite ? kvp.Value * 2 : kvp.Value) * times, true);
 
-            int left = triggerCount - item.TriggerTime;
+            int left = first ? triggerCount : triggerCount - item.TriggerTime;
             if (left > 0)
                 Game.Time.Register(TokenName, this, 0, item.TriggerTime);
             data.NormalBuffers[characterId] = (itemId, left, isFavorite);

@@ -108,7 +108,7 @@ namespace Fenratro.Tests
 
             Game.PlayData.AddNormalBuffer(character, data.Get<NormalBufferItem>("fish"), true);
             clock.Advance(TimeSpan.FromHours(1));
-            Assert.Equal(16, character.Data[CharacterProperty.Attack].Value);
+            Assert.Equal(22, character.Data[CharacterProperty.Attack].Value);
             clock.Advance(TimeSpan.FromHours(1));
 
             Assert.Equal(10, character.Data[CharacterProperty.Attack].Value);
@@ -117,22 +117,31 @@ namespace Fenratro.Tests
             Assert.Equal((HintType.FoodBufferDisappeared, "李逍遙", "烤魚"), (hint.Type, hint.StringName, hint.Value));
         }
 
-        // job 4: skipped hours count every food buffer down; a teammate who leaves loses his at once
+        // job 4: a replaced buffer, skipped hours and a leaving teammate each take back just what the food gave
         [Fact]
         public void SkippedHoursCountFoodBuffersDownAndALeavingTeammateLosesHis()
         {
             var hints = new List<HintEventArgs>();
             var data = NewGame(hints);
-            Game.Time = new GameObject("Clock").AddComponent<TimeSystem>();
-            data.Add(new NormalBufferItem { Id = "tea", Name = "茶", TotalTime = 3, TriggerTime = 1 });
+            var clock = new GameObject("Clock").AddComponent<TimeSystem>();
+            Game.Time = clock;
+            var attack = new Dictionary<CharacterProperty, int> { { CharacterProperty.Attack, 2 } };
+            data.Add(new NormalBufferItem { Id = "tea", Name = "茶", TotalTime = 3, TriggerTime = 1, Property = attack },
+                new NormalBufferItem { Id = "cake", TotalTime = 4, TriggerTime = 1, Property = attack });
             Character character = Game.PlayData.Character[GameConfig.PlayerTag];
             Game.PlayData.AddNormalBuffer(character, data.Get<NormalBufferItem>("tea"), false);
+            clock.Advance(TimeSpan.FromHours(1));
+            Assert.Equal(16, character.Data[CharacterProperty.Attack].Value);
 
+            Game.PlayData.AddNormalBuffer(character, data.Get<NormalBufferItem>("cake"), false);
+            clock.Advance(TimeSpan.Zero);
+            Assert.Equal(18, character.Data[CharacterProperty.Attack].Value);
             Game.PlayData.SetAllNormalBufferValue(1);
-            Assert.Equal(2, Game.PlayData.NormalBuffers[character.Id].triggerCount);
+            Assert.Equal(3, Game.PlayData.NormalBuffers[character.Id].triggerCount);
 
             Game.PlayData.TemmateRemove(character.Id);
             Assert.False(Game.PlayData.NormalBuffers.ContainsKey(character.Id));
+            Assert.Equal(10, character.Data[CharacterProperty.Attack].Value);
             Assert.Equal(HintType.FoodBufferDisappeared, Assert.Single(hints).Type);
         }
 
@@ -313,7 +322,7 @@ namespace Fenratro.Tests
             Assert.True(platform.SaveFile(Game.PlayData, "slot1.save"));
             Game.PlayData = platform.LoadFile("slot1.save");
             Character character = Game.PlayData.Character[GameConfig.PlayerTag];
-            Assert.Equal(16, character.Data[CharacterProperty.Attack].Value);
+            Assert.Equal(22, character.Data[CharacterProperty.Attack].Value);
             clock.Advance(TimeSpan.FromHours(2));
 
             Assert.Equal(10, character.Data[CharacterProperty.Attack].Value);
