@@ -393,10 +393,10 @@ namespace Fenratro.Data
             }
         }
 
-        /// <summary>The inner art (內功): the first skill of the book whose id is <see cref="CurrentNeiGongID"/>.</summary>
+        /// <summary>The inner art (內功): the book whose id is <see cref="CurrentNeiGongID"/>.</summary>
         [JsonIgnore]
-        public SkillNodeItem CurrentNeiGong =>
-            currentNeiGongID.IsNullOrEmpty() ? null : Game.Data?.Get<SkillTreeItem>(currentNeiGongID)?.FirstSkill;
+        public SkillTreeItem CurrentNeiGong =>
+            currentNeiGongID.IsNullOrEmpty() ? null : Game.Data?.Get<SkillTreeItem>(currentNeiGongID);
 
         public string CurrentNeiGongID
         {

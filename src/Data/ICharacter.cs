@@ -15,7 +15,7 @@ namespace Fenratro.Data
         int MaxWeight { get; }
         Sprite HeadSprite { get; }
         NicknameItem Nickname { get; set; }
-        SkillNodeItem CurrentNeiGong { get; }
+        SkillTreeItem CurrentNeiGong { get; }
         ILearningSkillNode LearningSkillNode { get; }
         EventBasedEnumArray<CharacterProperty, Property> Data { get; }
         EventBasedDictionary<EquipType, InventoryEx> Equip { get; }

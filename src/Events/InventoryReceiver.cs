@@ -5,8 +5,8 @@ namespace Fenratro.Events
     /// <summary>
     /// Receives what the bag sends. EquipEventArgs: the item leaves the player's bag for the character's slot, the
     /// piece that was there goes back to the bag, then the callback runs (a null item only takes the slot off).
-    /// NormalEventArgs: one of the item is used up from the bag, its properties go to the character and its
-    /// lasting effect starts.
+    /// NormalEventArgs: unless it is used only in battle or not at all, one of the item is used up from the bag, its
+    /// properties go to the character and its lasting effect starts.
     /// </summary>
     public static class InventoryReceiver
     {
@@ -44,7 +44,7 @@ namespace Fenratro.Events
 
         static void Use(NormalEventArgs e)
         {
-            if (e.ItemEx == null)
+            if (e.ItemEx == null || e.ItemEx.Item is NormalInventoryItem { UseTIme: InventoryUseTime.Battle or InventoryUseTime.None })
                 return;
             Bag?.Remove(e.ItemEx, 1);
 

@@ -122,7 +122,8 @@ namespace Fenratro.Tests
             Item<NormalInventoryItem>("f01", InventoryType.Dish_Food).Property = new Dictionary<CharacterProperty, int> { { CharacterProperty.Attack, 5 } };
             Item<NormalInventoryItem>("f00", InventoryType.Dish_Food);
             Item<EquipInventoryItem>("a01", InventoryType.Cloth_Armor);
-            Put(Bag, "f01", 3, isNew: true); Put(Bag, "f00"); Put(Bag, "a01");
+            Item<NormalInventoryItem>("iron", InventoryType.Cutting).UseTIme = InventoryUseTime.None;
+            Put(Bag, "f01", 3, isNew: true); Put(Bag, "f00"); Put(Bag, "a01"); Put(Bag, "iron", 2);
             var (view, scroll) = Grid<WgInventoryCell>();
             var tabsGo = new GameObject("Tabs");
             for (int i = 0; i < 7; i++) Make<Text>("Count", Make<Image>("Badge", Make<WgButton>("Tab" + i, tabsGo.transform)));
@@ -147,6 +148,10 @@ namespace Fenratro.Tests
             Game.UI.CurrentDialog.Answer(true);
             Assert.Equal("2", Count(scroll.Cells[1]));
             Assert.Equal(5, Player.Data[CharacterProperty.Attack].Value);
+
+            controller.ChangeType(5);
+            scroll.ClickCell(0);
+            Assert.Equal("2", Count(scroll.Cells[0]));
 
             controller.ChangeType(1);
             scroll.ClickCell(0);
@@ -191,20 +196,22 @@ namespace Fenratro.Tests
             var b01 = Item<SkillTreeItem>("b01", InventoryType.Sword_Book);
             Item<SkillTreeItem>("b02", InventoryType.Sword_Book);
             Item<SkillTreeItem>("b03", InventoryType.Blade_Book);
+            Item<SkillTreeItem>("b04", InventoryType.Sword_Book);
             Player.Equip[EquipType.Book] = new InventoryEx { ItemId = "b02", Count = 1 };
-            Put(Bag, "b01"); Put(Bag, "b03");
+            Player.CurrentNeiGongID = "b04";
+            Put(Bag, "b01"); Put(Bag, "b03"); Put(Bag, "b04"); Put(Bag, "b02");
             data.Add(new StringTableItem { Id = "UISkillRemovebook", StringValue = "卸下" });
             var (view, scroll) = Grid<WgDecomposeInventoryCell>();
             SkillTreeItem chosen = null;
             var controller = new SkillBookInventoryController(Bag, Player, view) { UpdateSkillTree = item => chosen = item };
 
             controller.OnTabChange(1);
-            Assert.Equal(new[] { "卸下", "名b01", "" }, scroll.Cells.Take(3).Select(c => c.GetComponentsInChildren<Text>(true)[1].text));
-            scroll.ClickCell(1);
+            Assert.Equal(new[] { "卸下", "名b02", "名b04", "名b01", "" }, scroll.Cells.Take(5).Select(c => c.GetComponentsInChildren<Text>(true)[1].text));
+            scroll.ClickCell(3);
             Assert.Same(b01, chosen);
             Assert.Equal("b01", Player.Equip[EquipType.Book].ItemId);
             Assert.Equal("b01", Player.SkillTree.CurrentSkillTreeId);
-            Assert.Equal(new[] { "b02 1", "b03 1" }, Stacks(Bag));
+            Assert.Equal(new[] { "b02 2", "b03 1", "b04 1" }, Stacks(Bag));
         }
 
         // The blacksmith's decompose screen as the host builds it.
