@@ -4,15 +4,15 @@ using Fenratro.Data;
 
 namespace Fenratro
 {
-    /// <summary>The player's teammates (GameData.Teammates) and the talks they start when something changes.</summary>
+    /// <summary>The party (the player, then GameData.Teammates) and the talks the teammates start when something changes.</summary>
     public class TeammateManager
     {
-        /// <summary>Each teammate's component of type T: from its entity, else (for CharacterData) over its character.</summary>
+        /// <summary>The player's, then each teammate's, component of type T: from its entity, else (for CharacterData) over its character.</summary>
         public IEnumerable<T> GetAllData<T>()
         {
             var result = new List<T>();
             if (Game.PlayData == null) return result;
-            foreach (string id in Game.PlayData.Teammates)
+            foreach (string id in Game.PlayData.Teammates.Prepend(GameConfig.PlayerTag))
             {
                 object data = Game.EntityManager != null ? Game.EntityManager.GetComponent<T>(id) : default(T);
                 if (data == null && typeof(T) == typeof(CharacterData) && Game.PlayData.Character?[id] is Character character)

@@ -3,6 +3,6 @@ namespace Fenratro.Data
     public enum Area
     {
         ybhh小村前,
-        鐵匠舖
+        鐵匠舖 = 101
     }
 }

@@ -231,6 +231,8 @@ namespace Fenratro.Tests
             Assert.False(events.AnyHasSkill("sk1"));
             Game.PlayData.Teammates.Add("mate");
             Assert.True(events.AnyHasSkill("sk1"));
+            Game.PlayData.Character[GameConfig.PlayerTag].SkillTree.LearnSkill("book2", "sk2");
+            Assert.True(events.AnyHasSkill("sk2"));
 
             events.LearnForge("f1");
             events.QuestAction((int)QuestEventType.Given, "q1");
@@ -282,7 +284,7 @@ namespace Fenratro.Tests
             Assert.Equal(1, Game.Achievement.GetEntry<int>(GameConfig.AchievementTitle + "LearnSkill"));
             Assert.Equal(-2, Game.Achievement.GetEntry<int>(GameConfig.AchievementTitle + "Area" + (int)Area.鐵匠舖));
             HintEventArgs hint = Assert.Single(hints);
-            Assert.Equal((HintType.AreaFriendlyDown, "Area1", "2"), (hint.Type, hint.StringName, hint.Value));
+            Assert.Equal((HintType.AreaFriendlyDown, "Area101", "2"), (hint.Type, hint.StringName, hint.Value));
             Assert.Equal(("mate", "angry"), Game.PlayData.PendingTalkItemId.Dequeue());
         }
 

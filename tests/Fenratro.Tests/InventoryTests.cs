@@ -288,7 +288,7 @@ namespace Fenratro.Tests
 
         // job 20
         [Fact]
-        public void RepairChargesWhatTheChosenPiecesNeededThenRepairsAllIncludingTeammatesGear()
+        public void RepairChargesWhatTheChosenPiecesNeededThenRepairsAllIncludingThePartysGear()
         {
             NewGame();
             Item<EquipInventoryItem>("w01", InventoryType.Sword_Weapon);
@@ -299,6 +299,8 @@ namespace Fenratro.Tests
             Game.PlayData.Teammates.Add("mate");
             var worn = new InventoryEx { ItemId = "w03", Count = 1, Durability = 40 };
             Game.PlayData.Character["mate"].Equip[EquipType.MajorWeapon] = worn;
+            Item<EquipInventoryItem>("w04", InventoryType.Sword_Weapon);
+            Player.Equip[EquipType.MajorWeapon] = new InventoryEx { ItemId = "w04", Count = 1, Durability = 70 };
             var (view, scroll) = Grid<WgDecomposeInventoryCell>();
             var costs = new List<int>();
             var controller = new RepairInventoryController(Bag) { UpdateTotalCost = costs.Add, UpdateHaveMoney = m => { } };
@@ -306,19 +308,19 @@ namespace Fenratro.Tests
             controller.DoOrder();
             controller.IniMoney();
 
-            Assert.Equal("w03 a01 w01 - - - - -", Shown(scroll));
-            scroll.ClickCell(1);
+            Assert.Equal("w04 w03 a01 w01 - - - -", Shown(scroll));
             scroll.ClickCell(2);
+            scroll.ClickCell(3);
             Assert.Equal(50, costs.Last());
             controller.RepairSeletedItems();
             Assert.Equal(950, Player.Data[CharacterProperty.Money].Value);
             Assert.Equal(100, Bag.First(i => i.ItemId == "w01").Durability);
 
             controller.RepairAllItems();
-            Assert.Equal("UIRepairDialog160", Game.UI.CurrentDialog.Message);
+            Assert.Equal("UIRepairDialog190", Game.UI.CurrentDialog.Message);
             Game.UI.CurrentDialog.Answer(true);
-            Assert.Equal(890, Player.Data[CharacterProperty.Money].Value);
-            Assert.Equal(100, worn.Durability);
+            Assert.Equal(860, Player.Data[CharacterProperty.Money].Value);
+            Assert.Equal((100, 100), (worn.Durability, Player.Equip[EquipType.MajorWeapon].Durability));
             Assert.Equal(2, Game.PlayData.AreaFriendly[Area.鐵匠舖]);
             controller.RemoveEquipItems();
             Assert.DoesNotContain(Bag, i => i.ItemId == "w03");
