@@ -57,7 +57,8 @@ namespace Fenratro
             var prefab = fromPrefab ? Game.Resource?.Load<GameObject>($"UI/Form/{typeof(T).Name}.prefab") : null;
             var go = prefab && prefab.GetComponent<T>() ? Object.Instantiate(prefab, root.transform) : new GameObject(typeof(T).Name);
             go.transform.SetParent(root.transform);
-            return go.GetComponent<T>() ?? go.AddComponent<T>();
+            T component = go.GetComponent<T>();
+            return component ? component : go.AddComponent<T>();
         }
     }
 }

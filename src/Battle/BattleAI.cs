@@ -221,7 +221,7 @@ namespace Fenratro.Battle
 
                 //檢查是否在安全範圍(最小攻擊距離) 以及 是否超過可射程(最大攻擊範圍)
                 float dis = target.Position.HorizontalDistance(top);
-                if (!dis.Between((range.min, range.max)) || dis > unit.MaxMoveRange)
+                if (!dis.Between((range.min, range.max)) || unit.Position.HorizontalDistance(top) > unit.MaxMoveRange)
                     continue;
 
                 //檢查是否有同樣的高度

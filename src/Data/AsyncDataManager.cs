@@ -26,7 +26,7 @@ namespace Fenratro.Data
 			Inital();
 		}
 
-		public async void ResetAsync<T>(IResourceProvider resource, string path = "Config/TextFiles/") where T : Item
+		public async Task ResetAsync<T>(IResourceProvider resource, string path = "Config/TextFiles/") where T : Item
 		{
 			Type type = typeof(T);
 			if (type.HasAttribute<JsonConfig>())

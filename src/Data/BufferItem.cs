@@ -392,7 +392,11 @@ namespace Fenratro.Data
                     }
                     else
                     {
-                        basebalue = ArithmethicValues(item.Value, unit[item.Key]);
+                        // 結束時以加成前的數值計算百分比
+                        int current = unit[item.Key];
+                        if (reverse && Arithmetic == ArithmeticType.Percent)
+                            current = Mathf.RoundToInt(current * 100f / (100 + item.Value));
+                        basebalue = ArithmethicValues(item.Value, current);
                     }
 
                     var value = reverse ? -basebalue : basebalue;

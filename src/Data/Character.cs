@@ -144,6 +144,8 @@ namespace Fenratro.Data
             while (stack.Count > 0)
             {
                 var item = stack.Pop();
+                if (result.Contains(item))
+                    continue;
                 result.Add(item);
                 if (item.NextDialog != null && !result.Contains(item.NextDialog))
                 {

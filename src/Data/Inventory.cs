@@ -22,12 +22,13 @@ namespace Fenratro.Data
 
             if (string.IsNullOrEmpty(item.Id) && item.Item is EquipInventoryItem)
             {
+                int had = CheckCount(FindAll(x => x?.ItemId == item.ItemId));
                 for (int i = 0; i < count; i++)
                 {
                     InventoryEx piece = item.Clone(1);
                     piece.Id = NewId();
                     base.Add(piece);
-                    ItemChanged?.Invoke(item.ItemId, i, i + 1);
+                    ItemChanged?.Invoke(item.ItemId, had + i, had + i + 1);
                 }
                 return;
             }

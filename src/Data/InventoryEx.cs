@@ -137,6 +137,8 @@ namespace Fenratro.Data
         {
             var copy = (InventoryEx)MemberwiseClone();
             copy.Count = count;
+            copy.hurt = hurt == null ? null : new Dictionary<HurtType, int>(hurt);
+            copy.effectId = effectId == null ? null : new List<string>(effectId);
             copy.QuenchEffect = new List<string>(QuenchEffect ?? new List<string>());
             copy.ForgeMaterials = new Dictionary<string, int>(ForgeMaterials ?? new Dictionary<string, int>());
             return copy;

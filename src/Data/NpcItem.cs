@@ -57,6 +57,7 @@ namespace Fenratro.Data
             {
                 if (string.Equals(imageBigHead, value, StringComparison.CurrentCulture)) { return; }
                 imageBigHead = value;
+                headImage = null;
                 OnPropertyChanged(nameof(HeadImage));
                 OnPropertyChanged(nameof(ImageBigHeadId));
             }

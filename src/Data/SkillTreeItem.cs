@@ -36,6 +36,10 @@ namespace Fenratro.Data
                 if (string.Equals(_SkillTreeId, value))
                     return;
                 _SkillTreeId = value;
+                _tree = null;
+                _firstSkill = null;
+                foreach (var list in _skills.Values)
+                    list.Clear();
                 OnPropertyChanged(nameof(FirstSkill));
                 OnPropertyChanged(nameof(SkillTree));
                 OnPropertyChanged(nameof(SkillTreeId));
@@ -112,7 +116,10 @@ namespace Fenratro.Data
 
         public IEnumerable<SkillNodeItem> GetNodes()
         {
-            foreach (var item in SkillTree.Vertices)
+            var tree = SkillTree;
+            if (tree == null)
+                yield break;
+            foreach (var item in tree.Vertices)
                 yield return item.Item;
         }
 

@@ -214,6 +214,7 @@ namespace Fenratro.Data
             int count = 0;
             Vector3 forward = (hitPoint - center).normalized;
             forward.y = 0;
+            forward.Normalize();
             Vector3 min = center + forward * MinRange;
             Vector3 max = center + forward * (Range + extraRange);
             Vector3 right = forward.Right().normalized * Width * 0.5f;
@@ -300,7 +301,7 @@ namespace Fenratro.Data
                 int count = 20;
                 while(count-- > 0 & found)
                 {
-                    found = NavMesh.Raycast(origin, position_i, out hit, 1);
+                    found = NavMesh.Raycast(origin, position_i, out hit, mask);
                     if (hit.position.HorizontalDistance(attacker.Position) > Range)
                     {
                         break;
@@ -384,7 +385,7 @@ namespace Fenratro.Data
             out Vector3 position, int mask = 1)
         {
             float r = target.Radius + attacker.Radius + 0.1f;
-            if (NavMesh.SamplePosition(target.Position + -target.Forward * r, out NavMeshHit hit, r, 1))
+            if (NavMesh.SamplePosition(target.Position + -target.Forward * r, out NavMeshHit hit, r, mask))
             {
                 position = hit.position;
                 return true;

@@ -40,6 +40,12 @@ namespace Fenratro.Data
             return w;
         }
 
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            this._wearParams = null;
+            base.OnPropertyChanged(propertyName);
+        }
+
         [FieldOrder(5)]
         [DisplayName("描述")]
         public string Desc
@@ -514,8 +520,9 @@ namespace Fenratro.Data
                         try
                         {
                             AttachPointType apt = (AttachPointType)Enum.Parse(typeof(AttachPointType), "ha_" + p.Name);
-                            string part = p.GetValue(this, null).ToString();
-                            this._wearParams.Add(apt, part);
+                            string part = p.GetValue(this, null) as string;
+                            if (part != null)
+                                this._wearParams.Add(apt, part);
                         }
                         catch
                         {

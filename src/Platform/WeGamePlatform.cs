@@ -508,6 +508,11 @@ namespace Fenratro.Platform
                     {
                         Logger.Log("SpaceWork ID = " + result.id);
                         work.Close();
+                        if (e.result != RailResult.kSuccess)
+                        {
+                            callback?.Invoke(false);
+                            return;
+                        }
                         info.UID = result.id.id_;
                         if (create)
                         {

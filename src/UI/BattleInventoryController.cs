@@ -4,7 +4,7 @@ namespace Fenratro.UI
 {
     public class BattleInventoryController : PlayerInventoryController
     {
-        public BattleInventoryController(params IView<Data.Inventory>[] view) : this(Game.PlayData.PlayerInventory)
+        public BattleInventoryController(params IView<Data.Inventory>[] view) : this(Game.PlayData.PlayerInventory, view)
         {
             // 只顯示 消耗品、武器
             InventoryTypeArray = new Data.InventoryType[]

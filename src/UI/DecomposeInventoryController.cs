@@ -28,7 +28,7 @@ namespace Fenratro.UI
 
         public Action<Dictionary<Data.InventoryEx, int>> ShowDecomposeResult;
 
-        public DecomposeInventoryController(Data.Inventory model, params IView<Data.Inventory>[] view) : base(model)
+        public DecomposeInventoryController(Data.Inventory model, params IView<Data.Inventory>[] view) : base(model, view)
         {
             // 切成 武器防具
             currentType = 0;

@@ -156,7 +156,7 @@ namespace Fenratro.UI
             }
             else
             {
-                string title = nicknameList[0].Name;
+                string title = nicknameList.Count > 0 ? nicknameList[0].Name : string.Empty;
                 UpdateNameTitle?.Invoke(title);
                 UpdateDetails?.Invoke(null);
             }

@@ -455,7 +455,7 @@ namespace Fenratro.UI
         }
 
 
-        public BookInventoryController(Inventory model, params IView<Inventory>[] view) : base(model)
+        public BookInventoryController(Inventory model, params IView<Inventory>[] view) : base(model, view)
         {
             this.currentType = 0;
             this.InventoryTypeArray = new InventoryType[]

@@ -25,7 +25,7 @@ namespace Fenratro.UI
         List<InventoryEx> wearingItems = new List<InventoryEx>();
 
         public RepairInventoryController(Inventory model, params IView<Inventory>[] view)
-            : base(model)
+            : base(model, view)
         {
             currentType = 0;
 

@@ -39,14 +39,8 @@ namespace Fenratro.UI
             InitializeController();
             InitailizeWidgetEvents();
             controller.AddView(wgInventory);
-            wgInventory.EnterBlock += delegate
-            {
-                EnterState(1);
-            };
-            wgDecompose.EnterBlock += delegate
-            {
-                EnterState(2);
-            };
+            wgInventory.EnterBlock += EnterInventory;
+            wgDecompose.EnterBlock += EnterDecompose;
             SetInput(1, wgInventory.InputSelectable);
             SetInput(2, wgDecompose.InputSelectable);
             EnterState(1);
@@ -60,9 +54,21 @@ namespace Fenratro.UI
 
         public override void Close()
         {
+            wgInventory.EnterBlock -= EnterInventory;
+            wgDecompose.EnterBlock -= EnterDecompose;
             RemoveWidgetEvents();
             RemoveController();
             base.Close();
+        }
+
+        private void EnterInventory()
+        {
+            EnterState(1);
+        }
+
+        private void EnterDecompose()
+        {
+            EnterState(2);
         }
 
         private void InitializeController()

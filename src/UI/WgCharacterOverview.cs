@@ -233,7 +233,7 @@ namespace Fenratro.UI
 
         private void CheckCharacter(ICharacter data)
         {
-            if (data.GetHashCode() != _lastHash)
+            if ((data?.GetHashCode() ?? int.MinValue) != _lastHash)
             {
                 RemoveListener();
                 if (data != null)
@@ -515,7 +515,7 @@ namespace Fenratro.UI
                         data.Nickname = nickname;
                     }
                 }
-                NicknameText.text = characterData.Nickname.Name ?? stringTable.GetValue("UITeamNoNickname");
+                NicknameText.text = characterData.Nickname?.Name ?? stringTable.GetValue("UITeamNoNickname");
             }
 
             if (DescriptionText != null)

@@ -24,8 +24,8 @@ namespace Fenratro.UI
                 if (controller != null)
                 {
                     controller.UpdateView -= UpdateView;
-                    controller.OnePageCount -= () => inventory.OnePageCount;
-                    controller.OneLineCount -= () => inventory.OneLineCount;
+                    controller.OnePageCount -= OnePageCount;
+                    controller.OneLineCount -= OneLineCount;
                     controller.ResetScroll -= ResetScroll;
 
                     inventory.OnUpdateCell -= controller.UpdateCell;
@@ -38,12 +38,12 @@ namespace Fenratro.UI
                     inventory.OnDragCell -= controller.DragItem;
                     inventory.OnEndDragCell -= controller.EndDragItem;
                 }
-                if (value == null) return;
                 controller = value as InventoryController;
+                if (controller == null) return;
 
                 controller.UpdateView += UpdateView;
-                controller.OnePageCount += () => inventory.OnePageCount;
-                controller.OneLineCount += () => inventory.OneLineCount;
+                controller.OnePageCount += OnePageCount;
+                controller.OneLineCount += OneLineCount;
                 controller.ResetScroll += ResetScroll;
 
                 inventory.OnUpdateCell += controller.UpdateCell;
@@ -63,8 +63,8 @@ namespace Fenratro.UI
             if (controller != null)
             {
                 controller.UpdateView -= UpdateView;
-                controller.OnePageCount -= () => inventory.OnePageCount;
-                controller.OneLineCount -= () => inventory.OneLineCount;
+                controller.OnePageCount -= OnePageCount;
+                controller.OneLineCount -= OneLineCount;
                 controller.ResetScroll -= ResetScroll;
 
                 inventory.OnUpdateCell -= controller.UpdateCell;
@@ -94,6 +94,10 @@ namespace Fenratro.UI
             inventory.totalCount = count;
             inventory.RefillCells();
         }
+
+        int OnePageCount() => inventory.OnePageCount;
+
+        int OneLineCount() => inventory.OneLineCount;
 
         void ResetScroll()
         {

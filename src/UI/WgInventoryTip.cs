@@ -231,7 +231,7 @@ namespace Fenratro.UI
                         }
                         else
                         {
-                            name = Game.EntityManager.GetComponent<CharacterData>(item2)?.Name;
+                            name = Game.EntityManager.GetComponent<CharacterData>(item2)?.Name ?? string.Empty;
                         }
 
                         if (!characterName.Contains(name))

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Fenratro.UI
 {
-    /// <summary>A panel listing rows of (icon, name, value) in its WgTipCell children; UpdtaeView starts a new list.</summary>
+    /// <summary>A panel listing rows of (icon, name, value) in its WgTipCell children; UpdtaeView starts a new list; SetCell shows its row and DisableCell hides the rest.</summary>
     public class WgPropertyTip : UIBlock
     {
         List<WgTipCell> cells = new List<WgTipCell>();
@@ -21,6 +21,7 @@ namespace Fenratro.UI
             if (used >= cells.Count)
                 return;
             WgTipCell cell = cells[used++];
+            cell.Show();
             cell.Image = icon;
             cell.Text_1 = name;
             cell.Text_2 = value;

@@ -52,8 +52,8 @@ namespace Fenratro.UI
 
         public void Remove()
         {
-            if (bookId == null) return;
-            Model.SkillTree[bookId].PropertyChanged -= LearnSkillPropertyChange;
+            if (skillTree == null) return;
+            skillTree.PropertyChanged -= LearnSkillPropertyChange;
         }
 
         public void ChangeTree(SkillTreeItem item)

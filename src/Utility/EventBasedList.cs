@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 
 namespace Fenratro.Utility
 {
-    /// <summary>A list raising ValueChanged(index, old item, new item) on every insert, set and removal.</summary>
+    /// <summary>A list raising ValueChanged(index, old item, new item) on every insert, set and removal (Clear removes each item).</summary>
     public class EventBasedList<T> : Collection<T>
     {
         public event Action<int, T, T> ValueChanged;
@@ -26,6 +26,12 @@ namespace Fenratro.Utility
             T last = this[index];
             base.RemoveItem(index);
             ValueChanged?.Invoke(index, last, default);
+        }
+
+        protected override void ClearItems()
+        {
+            while (Count > 0)
+                RemoveItem(Count - 1);
         }
     }
 }

@@ -143,7 +143,7 @@ namespace Fenratro.Tests
         }
 
         [Fact]
-        public void EventBasedDictionaryReportsLastAndCurrentAndLetsTheHandlerRemove()
+        public void EventBasedCollectionsReportLastAndCurrentAndLetsTheHandlerRemove()
         {
             var dict = new EventBasedDictionary<string, int>();
             var seen = new List<(string, int, int)>();
@@ -160,6 +160,12 @@ namespace Fenratro.Tests
 
             Assert.Equal(new[] { ("a", 0, 5), ("a", 5, 3), ("a", 3, 0), ("a", 0, 0) }, seen);
             Assert.False(dict.ContainsKey("a"));
+
+            var list = new EventBasedList<string> { "x", "y" };
+            var removed = new List<(int, string, string)>();
+            list.ValueChanged += (index, last, current) => removed.Add((index, last, current));
+            list.Clear();
+            Assert.Equal(new[] { (1, "y", (string)null), (0, "x", null) }, removed);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Fenratro.Data;
 using Fenratro.Data.Converter;
+using Fenratro.Features.Wearing;
 using Fenratro.Flow;
 using Fenratro.Resource;
 using Fenratro.Utility;
@@ -55,10 +56,17 @@ namespace Fenratro.Tests
             Assert.True(t1.Condition.GetValue<bool>());
             Assert.Null(t1.NextFalseDialog);
             Assert.Equal(3, data.Get<NpcTalkItem>().Count);
+            Assert.Equal(3, t1.GetAllTalkItem().Count);
 
             Assert.Equal(21, data.Get<FormulaItem>("fm_test").Evaluate(("price", 10)));
             Assert.Equal("Hi {0}", data.GetString("hello"));
             Assert.Null(data.Get<StringTableItem>("missing"));
+
+            Assert.Contains(("UseItem", "use01"), new AnimationMappingItem { UseItem = "use01" });
+            var wear = new WearItem { Head_F = "hat1" };
+            Assert.Equal("hat1", wear.WearParams[AttachPointType.ha_Head_F]);
+            wear.Head_F = "hat2";
+            Assert.Equal("hat2", wear.WearParams[AttachPointType.ha_Head_F]);
         }
 
         [Fact]
@@ -70,9 +78,7 @@ namespace Fenratro.Tests
             Assert.Equal("old", data.GetString("a"));
 
             WriteTable("StringTableItem", "ID\tStringValue", "a\tnew");
-            data.ResetAsync<StringTableItem>(provider);
-            for (int i = 0; i < 200 && data.GetString("a") != "new"; i++)
-                await Task.Delay(10);
+            await data.ResetAsync<StringTableItem>(provider);
             Assert.Equal("new", data.GetString("a"));
         }
 

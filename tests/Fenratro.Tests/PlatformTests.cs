@@ -217,6 +217,13 @@ namespace Fenratro.Tests
             other.UID = 999;
             Assert.False(Run(platform.UpdateModAsync(other, false)));
             Assert.Equal(999UL, other.UID);
+
+            // the platform answers the upload with a failure: no id is kept or written
+            var failed = WriteMod(Path.Combine(root, "failed"), "1.0");
+            rail.RailCallBackHelper.Instance.RegisterCallback(rail.RAILEventID.kRailEventUserSpaceSyncResult, (id, e) => e.result = rail.RailResult.kFailure);
+            Assert.False(Run(platform.UpdateModAsync(failed, true)));
+            Assert.Equal(0UL, failed.UID);
+            Assert.Equal(0UL, JsonConvert.DeserializeObject<ModInfo>(File.ReadAllText(Path.Combine(failed.FolderPath, ModInfo.FileName))).UID);
         }
     }
 }
