@@ -157,6 +157,11 @@ namespace Fenratro.Tests
             scroll.ClickCell(0);
             Assert.Equal("a01", Player.Equip[EquipType.Cloth].ItemId);
             Assert.Equal("-", Icon(scroll.Cells[0]));
+
+            // the grid moves to another controller: the old one keeps nothing of it
+            new PlayerInventoryController(Bag, view);
+            Assert.Null(controller.OnePageCount);
+            Assert.Null(controller.OneLineCount);
         }
 
         // job 17
@@ -172,7 +177,7 @@ namespace Fenratro.Tests
             var (view, scroll) = Grid<WgInventoryCell>();
             var used = new List<string>();
             bool allowed = false;
-            var controller = new BattleInventoryController(Bag, view);
+            var controller = new BattleInventoryController(view);
             controller.UseDrug += i => used.Add("drug " + i.ItemId);
             controller.UseNormalItem += i => used.Add("item " + i.ItemId);
             controller.UseEquip += i => used.Add("equip " + i.ItemId);
@@ -212,6 +217,11 @@ namespace Fenratro.Tests
             Assert.Equal("b01", Player.Equip[EquipType.Book].ItemId);
             Assert.Equal("b01", Player.SkillTree.CurrentSkillTreeId);
             Assert.Equal(new[] { "b02 2", "b03 1", "b04 1" }, Stacks(Bag));
+
+            // the other book picker shows the books in the grid it is built with
+            var (bookView, bookScroll) = Grid<WgDecomposeInventoryCell>();
+            new BookInventoryController(Bag, bookView);
+            Assert.Equal(new[] { "名b03", "名b04", "名b02" }, bookScroll.Cells.Take(3).Select(c => c.GetComponentsInChildren<Text>(true)[1].text));
         }
 
         // The blacksmith's decompose screen as the host builds it.
@@ -248,6 +258,10 @@ namespace Fenratro.Tests
             Item<NormalInventoryItem>("steel", InventoryType.Cutting);
             Put(Bag, "w01");
             Bag.Add(new InventoryEx { ItemId = "w02", ForgeMaterials = new Dictionary<string, int> { { "steel", 4 } } }, 1);
+            // a decompose list built with its grid shows in it
+            var (bound, boundScroll) = Grid<WgDecomposeInventoryCell>();
+            new DecomposeInventoryController(Bag, bound);
+            Assert.Equal("w01 w02 - - - - - -", Shown(boundScroll));
             var (form, scroll, panel) = DecomposeScreen();
 
             Assert.Equal("1000", Text(panel, "haveMoneyText"));
@@ -263,6 +277,9 @@ namespace Fenratro.Tests
             Assert.Contains("DecomposeFinish", SoundEffect.Played);
             var shown = Game.UI.Get<UIOverlay>().GetComponentInChildren<WgDecomposeResult>();
             Assert.Equal(new[] { "x2", "x2" }, shown.GetComponentsInChildren<WgTipCell>().Select(c => c.Text_2));
+            // the same result panel shown again with more rows shows them all
+            shown.UpdtaeView("again", Bag.Concat(new[] { new InventoryEx { ItemId = "w01" } }).ToDictionary(i => i, i => 1));
+            Assert.Equal(new[] { "x1", "x1", "x1" }, shown.GetComponentsInChildren<WgTipCell>().Select(c => c.Text_2));
             Assert.Equal("- - - - - - - -", Shown(scroll));
         }
 

@@ -146,6 +146,11 @@ namespace Fenratro.Tests
             Assert.True(overlayClosed);
             Assert.False(Game.Data.Get<NicknameItem>("nn_hero").isNew);
             Assert.False(ui.gameObject.activeSelf);
+
+            // a character with no title to choose from shows an empty title
+            string title = null;
+            new NicknameController(new Character()) { UpdateNameTitle = t => title = t }.SetDefaultSelected();
+            Assert.Equal("", title);
         }
 
         // ---- job 25: skill tree ----
