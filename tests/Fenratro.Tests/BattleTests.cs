@@ -27,7 +27,7 @@ namespace Fenratro.Tests
             Name = name, Selector = Selector(selector), ActionPointCost = ap, BasicAttack = attack, HurtType = hurt
         };
 
-        // job 10: a selector read from its table cell collects the units in its area
+        // A selector read from its table cell collects the units in its area
         [Theory]
         [InlineData("circle,1,3", 0f, 1f, new float[] { 0.3f, 0, 2, 0, 0, 3.4f, 4, 0, 2.5f, 2.5f }, "01100")]
         [InlineData("segment,0,4,0,90", 0f, 2f, new float[] { 0, 3, 1.5f, 1.2f, 3, 0.5f, 0, -2, -3, 0.5f }, "11000")]
@@ -74,7 +74,7 @@ namespace Fenratro.Tests
             Assert.Throws<FileHelpers.ConvertException>(() => Selector(cell));
         }
 
-        // job 11: an AI among enemies and allies attacks, moves or rests
+        // An AI among enemies and allies attacks, moves or rests
         [Fact]
         public void AiDecidesToAttackMoveOrRest()
         {
@@ -174,7 +174,7 @@ namespace Fenratro.Tests
             Assert.DoesNotContain(ally, ai.GetEnemys());
         }
 
-        // job 12: a flow graph of sequence and priority nodes run on the battle's events
+        // A flow graph of sequence and priority nodes run on the battle's events
         class Step : BattleNode, IUndo
         {
             public readonly List<string> Log;
@@ -222,7 +222,7 @@ namespace Fenratro.Tests
             Assert.Equal(new[] { "a", "b", "undo b", "undo c", "x" }, log);
         }
 
-        // job 13: a skill's Lua changes its range and buffers on a copy shown to the player; the buffer ticks a unit's stats
+        // A skill's Lua changes its range and buffers on a copy shown to the player; the buffer ticks a unit's stats
         [Fact]
         public void SkillLuaChangesRangeAndBuffersAndTheBufferTicksTheTarget()
         {

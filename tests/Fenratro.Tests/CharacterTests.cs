@@ -56,7 +56,6 @@ namespace Fenratro.Tests
             return data;
         }
 
-        // job 3
         [Fact]
         public void CreatePlayerBindsThePlayerWhoseChangesSendHintsSetFlagsAndStartTeammateTalks()
         {
@@ -94,7 +93,6 @@ namespace Fenratro.Tests
             Assert.Equal(("mate", "talk1"), Game.PlayData.PendingTalkItemId.Dequeue());
         }
 
-        // job 4
         [Fact]
         public void FoodBufferAddsItsBonusEachTriggerAndTakesItBackWhenItExpires()
         {
@@ -117,7 +115,7 @@ namespace Fenratro.Tests
             Assert.Equal((HintType.FoodBufferDisappeared, "李逍遙", "烤魚"), (hint.Type, hint.StringName, hint.Value));
         }
 
-        // job 4: a replaced buffer, skipped hours and a leaving teammate each take back just what the food gave
+        // A replaced buffer, skipped hours and a leaving teammate each take back just what the food gave
         [Fact]
         public void SkippedHoursCountFoodBuffersDownAndALeavingTeammateLosesHis()
         {
@@ -145,7 +143,7 @@ namespace Fenratro.Tests
             Assert.Equal(HintType.FoodBufferDisappeared, Assert.Single(hints).Type);
         }
 
-        // job 5 (with the Lua of job 4: the title's script runs on each learned talent)
+        // The title's Lua script also runs on each learned talent.
         [Fact]
         public void AutoLearnNodeLearnsTheNextTalentAndTheNodeItOpens()
         {
@@ -173,7 +171,6 @@ namespace Fenratro.Tests
             Assert.Equal(1, Game.Achievement.GetEntry<int>(GameConfig.AchievementTitle + "TalentType1"));
         }
 
-        // job 6
         [Fact]
         public void AchievementUnlocksWhenItsFlagReachesItsValue()
         {
@@ -193,7 +190,6 @@ namespace Fenratro.Tests
             Assert.Equal(15, Game.Blackboard.GetEntry<int>(AttackFlag));
         }
 
-        // job 7
         [Theory]
         [InlineData("Property", "Attack", "10", "Equal", true)]
         [InlineData("Property", "Attack", "9", "LessThen", false)]
@@ -216,7 +212,6 @@ namespace Fenratro.Tests
             Assert.Equal(expected, condition.IsOK);
         }
 
-        // job 8
         [Fact]
         public void EventScriptHelpersAskSkillsAndTeachFormulasAndQuests()
         {
@@ -240,7 +235,6 @@ namespace Fenratro.Tests
             Assert.Equal(QuestEventType.Given, Game.PlayData.Quest["q1"]);
         }
 
-        // job 9
         [Fact]
         public void TeleporterMovesThePlayerOnceItIsAvailable()
         {

@@ -35,7 +35,7 @@ namespace Fenratro.Tests
             return clock;
         }
 
-        // job 29: the start run on the Unity stand-in as example/ does it
+        // The start run on the Unity stand-in as example/ does it
         [Fact]
         public void StartCreatesTheServicesLoadsTheTablesAndBeginsANewGame()
         {

@@ -23,7 +23,7 @@ namespace Fenratro.Tests
         // a table as UTF-8 with its byte order mark
         private void WriteTable(string name, params string[] lines) => folder.Write("Config/TextFiles/" + name + ".txt", "\uFEFF" + string.Join("\n", lines));
 
-        // Job 1: the tables a run writes, read by the real AsyncDataManager through the file provider.
+        // The tables a run writes, read by the real AsyncDataManager through the file provider.
         [Fact]
         public async Task LoadsTablesLinksThemAndRunsAfterParse()
         {

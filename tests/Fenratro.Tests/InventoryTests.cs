@@ -114,7 +114,6 @@ namespace Fenratro.Tests
             return tip;
         }
 
-        // job 16
         [Fact]
         public void TheBagShowsATabSortedAndPaddedAndUsesEquipsAndTipsItsItems()
         {
@@ -164,7 +163,6 @@ namespace Fenratro.Tests
             Assert.Null(controller.OneLineCount);
         }
 
-        // job 17
         [Fact]
         public void InBattleOnlyDrugsWeaponsAndBattleItemsAreListedAndUsedWhenTheConditionAllows()
         {
@@ -193,7 +191,6 @@ namespace Fenratro.Tests
             Assert.Equal(new[] { "drug d01", "item m02", "equip w01" }, used);
         }
 
-        // job 18
         [Fact]
         public void ChoosingABookOfTheOpenKindEquipsItAndGivesTheOldOneBack()
         {
@@ -247,7 +244,6 @@ namespace Fenratro.Tests
         static string Text(Component panel, string name) => panel.transform.Find(name).GetComponent<Text>().text;
         static void PressDecompose(WgDecompose panel) => panel.GetComponentInChildren<WgButton>().Confrim.DownEvent.Invoke();
 
-        // job 19
         [Fact]
         public void DecomposingTheChosenPiecesGivesHalfTheirMaterialsForMoneyAndFriendliness()
         {
@@ -303,7 +299,6 @@ namespace Fenratro.Tests
             Assert.Null(Game.UI.CurrentDialog);
         }
 
-        // job 20
         [Fact]
         public void RepairChargesWhatTheChosenPiecesNeededThenRepairsAllIncludingThePartysGear()
         {
@@ -343,7 +338,6 @@ namespace Fenratro.Tests
             Assert.DoesNotContain(Bag, i => i.ItemId == "w03");
         }
 
-        // job 21
         [Fact]
         public void ThePickersOfReforgeForgeAndSmeltListTheirKindAndHandBackTheChoice()
         {
@@ -372,7 +366,6 @@ namespace Fenratro.Tests
             Assert.Equal(new[] { "w05", "x", "herb", "x", "jade", "x" }, picked);
         }
 
-        // job 22
         [Fact]
         public void StealingHidesUnlikelyItemsTakesASureOneAndNeverOneWithNoChance()
         {
@@ -425,7 +418,6 @@ namespace Fenratro.Tests
             return (store, basket, npc.Inventory, stall, cart);
         }
 
-        // job 23
         [Fact]
         public void TradingMovesGoodsAtRunningPricesSettlesTheMoneyAndRestocksLater()
         {

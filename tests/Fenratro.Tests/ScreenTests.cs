@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Fenratro.Tests
 {
-    // Jobs 24-28: titles, skill tree, talent tree view, character sheet, tabs.
+    // The screens: titles, skill tree, talent tree view, character sheet, tabs.
     [Collection("Game")]
     public class ScreenTests : IDisposable
     {
@@ -104,7 +104,7 @@ namespace Fenratro.Tests
 
         static StringTableItem Str(string id, string value) => new StringTableItem { Id = id, StringValue = value };
 
-        // ---- job 24: titles ----
+        // ---- titles ----
 
         [Fact]
         public void Titles_ChosenTitleIsCommittedToTheCharacter()
@@ -153,7 +153,7 @@ namespace Fenratro.Tests
             Assert.Equal("", title);
         }
 
-        // ---- job 25: skill tree ----
+        // ---- skill tree ----
 
         // The book "book1": sk1 -> sk2 (needs a herb), sk1 -> sk3 (needs 500 exp), on a bound player.
         Character SkillBook(int exp, int herbs, bool rootLearned)
@@ -278,7 +278,7 @@ namespace Fenratro.Tests
             Assert.Equal(0, player.Exp);
         }
 
-        // ---- job 26: talent tree view ----
+        // ---- talent tree view ----
 
         [Fact]
         public void TalentTree_WidgetsFollowTheLearnedNodes()
@@ -323,7 +323,7 @@ namespace Fenratro.Tests
             UnityEngine.Object.Destroy(flow.gameObject);
         }
 
-        // ---- job 27: character sheet ----
+        // ---- character sheet ----
 
         static readonly Type Overview = typeof(UIBlock).Assembly.GetType("Fenratro.UI.WgCharacterOverview");
 
@@ -384,7 +384,7 @@ namespace Fenratro.Tests
             Assert.Equal("Hero", Label("NicknameText"));
         }
 
-        // ---- job 28: tabs ----
+        // ---- tabs ----
 
         [Fact]
         public void Tabs_ConfirmSwitchesAnEnabledTabAndShowsHints()
