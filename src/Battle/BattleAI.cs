@@ -252,7 +252,7 @@ namespace Fenratro.Battle
                     {
                         //計算是否需要消耗大量的行動力
                         dis = path.corners.HorizontalMagnitude();
-                        int costAP = Mathf.CeilToInt(dis / ((unit.MoveRangePerAP) * 1f));
+                        int costAP = Mathf.CeilToInt(dis / unit.MoveRangePerAP);
 
                         dis = raycastHit.point.HorizontalDistance(target.Position);
 

@@ -302,19 +302,19 @@ namespace Fenratro.Data
                 Icon = res.Load<Sprite>(string.Format(GameConfig.BufferIconPath, IconName));
             }
 
-            var str = string.Empty;
+            var scriptId = string.Empty;
             if (LuafileId.IsNullOrEmpty())
             {
-                str = Id;
+                scriptId = Id;
             }
             else if (!LuafileId.Equals("0"))
             {
-                str = LuafileId;
+                scriptId = LuafileId;
             }
 
-            if (!str.IsNullOrEmpty())
+            if (!scriptId.IsNullOrEmpty())
             {
-                LuaCode = res.LoadString(GameConfig.BattleBuffScriptPath + str + ".txt");
+                LuaCode = res.LoadString(GameConfig.BattleBuffScriptPath + scriptId + ".txt");
             }
 
             if (Property == null)

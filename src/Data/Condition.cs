@@ -44,15 +44,15 @@ namespace Fenratro.Data
         {
             get
             {
-                string OperatorString = string.Empty;
+                string symbol = string.Empty;
                 switch (Operator)
                 {
-                    case Operator.GreaterThen: OperatorString = "≧"; break;
-                    case Operator.Equal: OperatorString = "="; break;
-                    case Operator.LessThen: OperatorString = "≦"; break;
-                    case Operator.NotEqual: OperatorString = "!="; break;
+                    case Operator.GreaterThen: symbol = "≧"; break;
+                    case Operator.Equal: symbol = "="; break;
+                    case Operator.LessThen: symbol = "≦"; break;
+                    case Operator.NotEqual: symbol = "!="; break;
                 }
-                return OperatorString;
+                return symbol;
             }
         }
 
@@ -111,9 +111,9 @@ namespace Fenratro.Data
             }
             else if (Type == ConditionType.InventoryItem)
             {
-                var data= Game.PlayData.PlayerInventory;
-                List<InventoryEx> InventoryItem = data.FindAll(x => x.ItemId == Value1);
-                int count = data.CheckCount(InventoryItem);
+                var inventory = Game.PlayData.PlayerInventory;
+                List<InventoryEx> items = inventory.FindAll(x => x.ItemId == Value1);
+                int count = inventory.CheckCount(items);
                 int.TryParse(Value2, out int needCount);
                 IsOK = GetCheck(count, needCount);
             }

@@ -192,7 +192,7 @@ namespace Fenratro.Data
             IsPendingSaveGame = false;
 
             buffer = new BattleBufferDictionary(luaEvent);
-            NormalBuffers = new EventBasedDictionary<string, (string itemId, int num, bool isFavorite)>();
+            NormalBuffers = new EventBasedDictionary<string, (string itemId, int triggerCount, bool isFavorite)>();
         }
 
         public void OnEvent(BattleEventType type, params object[] args) { luaEvent[BufferOrder.Zero].OnEvent(type, args); }
@@ -295,8 +295,8 @@ namespace Fenratro.Data
             {
                 animator.runtimeAnimatorController = playerAnimOverride;
 
-                PlayerAnimationComponent component2 = new PlayerAnimationComponent(animator);
-                entity.AddComponent(component2);
+                PlayerAnimationComponent animationComponent = new PlayerAnimationComponent(animator);
+                entity.AddComponent(animationComponent);
 
                 animator.gameObject.AddComponentIfNotExist<AnimatorEventPlayer>();
             }
@@ -377,9 +377,9 @@ namespace Fenratro.Data
 
                 foreach (string key in tempRemoveKey)
                 {
-                    var kvp = NormalBuffers[key];
+                    var entry = NormalBuffers[key];
 
-                    NormalBuffers[key] = (kvp.itemId, 0, kvp.isFavorite);
+                    NormalBuffers[key] = (entry.itemId, 0, entry.isFavorite);
                 }
                 foreach (var pair in tempSetTriggerCount)
                 {
@@ -495,11 +495,11 @@ namespace Fenratro.Data
                         var range = character.GetExpDistrubuteRange();
                         if (SkillExpDistributionLevel == 1)
                         {
-                            SkillExpDistributionRate = range.Item1;
+                            SkillExpDistributionRate = range.min;
                         }
                         else
                         {
-                            SkillExpDistributionRate = range.Item2;
+                            SkillExpDistributionRate = range.max;
                         }
                     }
 
@@ -710,8 +710,8 @@ namespace Fenratro.Data
             
             foreach (var kvp in data.Data)
             {
-                bool isAchievementFlag = (int)kvp.Key >= 301
-                    && (int)kvp.Key <= 310;
+                bool isAchievementFlag = kvp.Key >= CharacterProperty.Speed
+                    && kvp.Key <= CharacterProperty.Defence;
 
                 if (isAchievementFlag)
                 {
@@ -743,35 +743,35 @@ namespace Fenratro.Data
 
         private void PropertyAchivementHandler(string goodFlagName, string badFlagName, int propertyValue)
         {
-            int goodOrBad = Game.Blackboard.GetEntry<int>(goodFlagName);
-            int badOrGood = Game.Blackboard.GetEntry<int>(badFlagName);
+            int goodBegin = Game.Blackboard.GetEntry<int>(goodFlagName);
+            int badBegin = Game.Blackboard.GetEntry<int>(badFlagName);
             if (propertyValue > 0)
             {
-                int propertyChanage = propertyValue - goodOrBad;
+                int propertyChanage = propertyValue - goodBegin;
                 Game.Achievement.SetFlag(AchievementMode.OneGame, goodFlagName, propertyChanage);
-                if (badOrGood != 0)
+                if (badBegin != 0)
                 {
-                    Game.Achievement.SetFlag(AchievementMode.OneGame, badFlagName, -badOrGood);
+                    Game.Achievement.SetFlag(AchievementMode.OneGame, badFlagName, -badBegin);
                 }
             }
             else if (propertyValue < 0)
             {
-                int propertyChanage = -propertyValue - badOrGood;
+                int propertyChanage = -propertyValue - badBegin;
                 Game.Achievement.SetFlag(AchievementMode.OneGame, badFlagName, propertyChanage);
-                if (goodOrBad != 0)
+                if (goodBegin != 0)
                 {
-                    Game.Achievement.SetFlag(AchievementMode.OneGame, goodFlagName, -goodOrBad);
+                    Game.Achievement.SetFlag(AchievementMode.OneGame, goodFlagName, -goodBegin);
                 }
             }
             else if (propertyValue == 0)
             {
-                if (goodOrBad != 0)
+                if (goodBegin != 0)
                 {
-                    Game.Achievement.SetFlag(AchievementMode.OneGame, goodFlagName, -goodOrBad);
+                    Game.Achievement.SetFlag(AchievementMode.OneGame, goodFlagName, -goodBegin);
                 }
-                if (badOrGood != 0)
+                if (badBegin != 0)
                 {
-                    Game.Achievement.SetFlag(AchievementMode.OneGame, badFlagName, -badOrGood);
+                    Game.Achievement.SetFlag(AchievementMode.OneGame, badFlagName, -badBegin);
                 }
             }
         }

@@ -450,16 +450,16 @@ namespace Fenratro.Data
                 AttackFormula = data.Get<FormulaItem>(AttackFormulaId);
             }
 
-            var str = string.Empty;
+            var scriptId = string.Empty;
             if (luaFileId.IsNullOrEmpty()) {
-                str = Id;
+                scriptId = Id;
             }
             else if (!luaFileId.Equals("0")) {
-                str = luaFileId;
+                scriptId = luaFileId;
             }
-            if (!str.IsNullOrEmpty())
+            if (!scriptId.IsNullOrEmpty())
             {
-                LuaCode = res.LoadString(GameConfig.SkillScriptPath + str + ".txt");
+                LuaCode = res.LoadString(GameConfig.SkillScriptPath + scriptId + ".txt");
             }
             if (!IconName.IsNullOrEmpty())
             {
@@ -469,17 +469,17 @@ namespace Fenratro.Data
 
         public object Clone()
         {
-            SkillNodeItem obj = new SkillNodeItem();
-            this.CopyMemberTo(obj);
-            obj.Icon = this.Icon;
-            obj.Id = this.Id;
-            obj.LuaCode = this.LuaCode;
+            SkillNodeItem clone = new SkillNodeItem();
+            this.CopyMemberTo(clone);
+            clone.Icon = this.Icon;
+            clone.Id = this.Id;
+            clone.LuaCode = this.LuaCode;
             if (buffer.HasData())
             {
-                obj.buffer = new List<BufferItem>(this.buffer);
+                clone.buffer = new List<BufferItem>(this.buffer);
             }
-            obj.data = this.data;
-            return obj;
+            clone.data = this.data;
+            return clone;
         }
 
         public List<Condition> GetLearn(ConditionType type)
@@ -532,11 +532,10 @@ namespace Fenratro.Data
             }
             else if (buffer.HasData())
             {
-                int num = buffer.FindIndex(buff => buff.Id == buffId);
-                bool flag = num >= 0;
-                if (flag)
+                int index = buffer.FindIndex(buff => buff.Id == buffId);
+                if (index >= 0)
                 {
-                    buffer.RemoveAt(num);
+                    buffer.RemoveAt(index);
                     Logger.Log($"移除 BuffId = {buffId}");
                 }
             }

@@ -44,8 +44,8 @@ namespace Fenratro.Data
         public bool IsTreeNodeAllLearned(TalentType type)
         {
             var path = "Talent/" + type + "_TalentTree";
-            var engine = new TalentTreeSerializerSettings(Game.Data);
-            var tree = GameBidirectionalTree<TalentNode>.Load(path, engine);
+            var settings = new TalentTreeSerializerSettings(Game.Data);
+            var tree = GameBidirectionalTree<TalentNode>.Load(path, settings);
             var treeCount = tree.Vertices.Count();
             return GetNodeCount(type) == treeCount;
         }
@@ -64,10 +64,10 @@ namespace Fenratro.Data
         public void AutoLearnNode(Character character, TalentType type)
         {
             var path = "Talent/" + type + "_TalentTree";
-            var engine = new TalentTreeSerializerSettings(Game.Data);
-            var Graph = GameBidirectionalTree<TalentNode>.Load(path, engine);
+            var settings = new TalentTreeSerializerSettings(Game.Data);
+            var Graph = GameBidirectionalTree<TalentNode>.Load(path, settings);
             //基礎版本
-            Func<TalentNode, bool> func = talentNode =>
+            Func<TalentNode, bool> tryLearn = talentNode =>
             {
                 if (ClickedNodes.Exists(id => id == talentNode.Item.Id)) return false;
 
@@ -90,9 +90,9 @@ namespace Fenratro.Data
                 {
                     var typeNext = (TalentType) int.Parse(talentNode.Item.OpenNextId.Substring(0, 1));
                     var pathNext = "Talent/" + typeNext + "_TalentTree";
-                    var engineNext = new TalentTreeSerializerSettings(Game.Data);
+                    var settingsNext = new TalentTreeSerializerSettings(Game.Data);
                     var talentNodeNext = GameBidirectionalTree<TalentNode>
-                        .Load(pathNext, engineNext)
+                        .Load(pathNext, settingsNext)
                         .Vertices.Where(n => n.Item.Id == talentNode.Item.OpenNextId)
                         .FirstOrDefault();
                     if (talentNodeNext != null && !ClickedNodes.Contains(talentNodeNext.Item.Id))
@@ -164,7 +164,7 @@ namespace Fenratro.Data
                 var item = Queue.Dequeue();
                 records.Add(item.Item.Id);
 
-                if (func(item))
+                if (tryLearn(item))
                 {
                     learned = true;
                     return;
@@ -180,9 +180,9 @@ namespace Fenratro.Data
                         }
                     }
 
-                var parent = parentF(item);
-                if (parent != null)
-                    foreach (var p in parent)
+                var parents = parentF(item);
+                if (parents != null)
+                    foreach (var p in parents)
                     {
                         if (!records.Exists(id => id == p.Item.Id))
                         {

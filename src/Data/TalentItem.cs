@@ -136,8 +136,8 @@ namespace Fenratro.Data
                 {
                     if (item.Type == ConditionType.Talent)
                     {
-                        var temp = data.Get<TalentItem>(item.Value2);
-                        item.SetItem(temp);
+                        var talent = data.Get<TalentItem>(item.Value2);
+                        item.SetItem(talent);
                     }
 
                 }
