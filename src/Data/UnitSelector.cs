@@ -103,19 +103,19 @@ namespace Fenratro.Data
         }
 
         protected virtual int Collect(Vector3 center, Vector3 hitPoint, IList<BattleUnit> units, 
-            IBattleComponent[] overlaps, (float min, float max) range)
+            IBattleComponent[] overlaps, (float max, float min) range)
         {
             int count = 0;
             for (int i = 0; i < units.Count; i++)
             {
-                float radiue = units[i].Radius + range.min;
+                float maxDist = units[i].Radius + range.max;
                 // 判斷是否在 攻擊座標.y + 2 以外
                 if (Math.Abs(units[i].Position.y - center.y) > 2)
                     continue;
 
                 var dist = units[i].Position.HorizontalDistance(center);
-                float minDist = range.max - units[i].Radius;
-                if (dist <= radiue && dist > minDist)
+                float minDist = range.min - units[i].Radius;
+                if (dist <= maxDist && dist > minDist)
                 {
                     overlaps[count] = units[i];
                     count++;

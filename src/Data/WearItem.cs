@@ -56,8 +56,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.desc, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.desc, value, StringComparison.Ordinal))
                 {
                     this.desc = value;
                     this.OnPropertyChanged("Desc");
@@ -76,8 +75,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = this.beard == value;
-                if (!flag)
+                if (this.beard != value)
                 {
                     this.beard = value;
                     this.OnPropertyChanged("Beard");
@@ -95,8 +93,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.headF, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.headF, value, StringComparison.Ordinal))
                 {
                     this.headF = value;
                     this.OnPropertyChanged("Head_F");
@@ -114,8 +111,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.headL, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.headL, value, StringComparison.Ordinal))
                 {
                     this.headL = value;
                     this.OnPropertyChanged("Head_L");
@@ -133,8 +129,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.headR, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.headR, value, StringComparison.Ordinal))
                 {
                     this.headR = value;
                     this.OnPropertyChanged("Head_R");
@@ -152,8 +147,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.handL, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.handL, value, StringComparison.Ordinal))
                 {
                     this.handL = value;
                     this.OnPropertyChanged("Hand_L");
@@ -171,8 +165,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.handR, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.handR, value, StringComparison.Ordinal))
                 {
                     this.handR = value;
                     this.OnPropertyChanged("Hand_R");
@@ -190,8 +183,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.forearmL, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.forearmL, value, StringComparison.Ordinal))
                 {
                     this.forearmL = value;
                     this.OnPropertyChanged("Forearm_L");
@@ -209,8 +201,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.forearmR, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.forearmR, value, StringComparison.Ordinal))
                 {
                     this.forearmR = value;
                     this.OnPropertyChanged("Forearm_R");
@@ -228,8 +219,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.upperArmL, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.upperArmL, value, StringComparison.Ordinal))
                 {
                     this.upperArmL = value;
                     this.OnPropertyChanged("UpperArm_L");
@@ -247,8 +237,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.upperArmR, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.upperArmR, value, StringComparison.Ordinal))
                 {
                     this.upperArmR = value;
                     this.OnPropertyChanged("UpperArm_R");
@@ -266,8 +255,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.spine1F, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.spine1F, value, StringComparison.Ordinal))
                 {
                     this.spine1F = value;
                     this.OnPropertyChanged("Spine1_F");
@@ -285,8 +273,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.spine1B, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.spine1B, value, StringComparison.Ordinal))
                 {
                     this.spine1B = value;
                     this.OnPropertyChanged("Spine1_B");
@@ -304,8 +291,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.spine1BL, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.spine1BL, value, StringComparison.Ordinal))
                 {
                     this.spine1BL = value;
                     this.OnPropertyChanged("Spine1_BL");
@@ -323,8 +309,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.spine1BR, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.spine1BR, value, StringComparison.Ordinal))
                 {
                     this.spine1BR = value;
                     this.OnPropertyChanged("Spine1_BR");
@@ -342,8 +327,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.pelvisF, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.pelvisF, value, StringComparison.Ordinal))
                 {
                     this.pelvisF = value;
                     this.OnPropertyChanged("Pelvis_F");
@@ -361,8 +345,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.pelvisL, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.pelvisL, value, StringComparison.Ordinal))
                 {
                     this.pelvisL = value;
                     this.OnPropertyChanged("Pelvis_L");
@@ -380,8 +363,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.pelvisR, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.pelvisR, value, StringComparison.Ordinal))
                 {
                     this.pelvisR = value;
                     this.OnPropertyChanged("Pelvis_R");
@@ -399,8 +381,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.pelvisB, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.pelvisB, value, StringComparison.Ordinal))
                 {
                     this.pelvisB = value;
                     this.OnPropertyChanged("Pelvis_B");
@@ -418,8 +399,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.pelvisBL, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.pelvisBL, value, StringComparison.Ordinal))
                 {
                     this.pelvisBL = value;
                     this.OnPropertyChanged("Pelvis_BL");
@@ -437,8 +417,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.pelvisBR, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.pelvisBR, value, StringComparison.Ordinal))
                 {
                     this.pelvisBR = value;
                     this.OnPropertyChanged("Pelvis_BR");
@@ -456,8 +435,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.clavicleL, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.clavicleL, value, StringComparison.Ordinal))
                 {
                     this.clavicleL = value;
                     this.OnPropertyChanged("Clavicle_L");
@@ -475,8 +453,7 @@ namespace Fenratro.Data
             }
             set
             {
-                bool flag = string.Equals(this.clavicleR, value, StringComparison.Ordinal);
-                if (!flag)
+                if (!string.Equals(this.clavicleR, value, StringComparison.Ordinal))
                 {
                     this.clavicleR = value;
                     this.OnPropertyChanged("Clavicle_R");
@@ -489,31 +466,24 @@ namespace Fenratro.Data
         {
             get
             {
-                bool flag = this._wearParams == null;
-                if (flag)
+                if (this._wearParams == null)
                 {
                     this._wearParams = new Dictionary<AttachPointType, string>();
-                    Type type = base.GetType();
-                    System.Reflection.PropertyInfo[] properties = type.GetProperties();
-                    foreach (System.Reflection.PropertyInfo p in properties)
+                    foreach (System.Reflection.PropertyInfo p in GetType().GetProperties())
                     {
-                        bool flag2 = p.PropertyType != typeof(string);
-                        if (flag2)
+                        if (p.PropertyType != typeof(string))
                         {
                             continue;
                         }
-                        bool flag3 = p.Name == "Desc";
-                        if (flag3)
+                        if (p.Name == "Desc")
                         {
                             continue;
                         }
-                        bool flag4 = p.Name == "Id";
-                        if (flag4)
+                        if (p.Name == "Id")
                         {
                             continue;
                         }
-                        bool flag5 = p.Name == "Beard";
-                        if (flag5)
+                        if (p.Name == "Beard")
                         {
                             continue;
                         }
