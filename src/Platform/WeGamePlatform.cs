@@ -457,7 +457,7 @@ namespace Fenratro.Platform
 
         private async void UpdateMod(ModInfo info, bool create = false, Action<bool> callback = null)
         {
-            if (!File.Exists(Path.Combine(info.FolderPath, "Mod.config")))
+            if (!File.Exists(Path.Combine(info.FolderPath, ModInfo.FileName)))
             {
                 callback?.Invoke(false);
                 return;
@@ -477,7 +477,7 @@ namespace Fenratro.Platform
                 var hasPreview = File.Exists(Path.Combine(info.FolderPath, "preview.png"));
                 await Task.Factory.StartNew(() =>
                 {
-                    File.Copy(Path.Combine(info.FolderPath, "Mod.config"), Path.Combine(tempPath, "Mod.config"));
+                    File.Copy(Path.Combine(info.FolderPath, ModInfo.FileName), Path.Combine(tempPath, ModInfo.FileName));
                     if (hasPreview)
                         File.Copy(Path.Combine(info.FolderPath, "preview.png"), Path.Combine(tempPath, "preview.png"));
                     // 壓縮為 Zip
@@ -517,10 +517,10 @@ namespace Fenratro.Platform
                         if (create)
                         {
                             info.UID = result.id.id_;
-                            var t = JsonConvert.SerializeObject(info, Formatting.Indented);
-                            var f = Path.Combine(info.FolderPath, "Mod.config");
+                            var json = JsonConvert.SerializeObject(info, Formatting.Indented);
+                            var configPath = Path.Combine(info.FolderPath, ModInfo.FileName);
                             Logger.Log(info);
-                            File.WriteAllText(f, t);
+                            File.WriteAllText(configPath, json);
                         }
                         callback?.Invoke(true);
                     }
@@ -619,7 +619,7 @@ namespace Fenratro.Platform
                 {
                     if (e is SyncSpaceWorkResult result)
                     {
-                        Logger.Log("Update SpaceWork ID = " + (object) result.id);
+                        Logger.Log("Update SpaceWork ID = " + result.id);
 
                         CloseWorkAndUpdateNext();
                     }
@@ -643,11 +643,11 @@ namespace Fenratro.Platform
                 }
             }
 
-            var _ = RailCallBackHelper.Instance.RegisterCallback(RAILEventID.kRailEventUserSpaceGetMySubscribedWorksResult,
+            RailCallBackHelper.Instance.RegisterCallback(RAILEventID.kRailEventUserSpaceGetMySubscribedWorksResult,
                     OnGetSubscribedWorksCallback);
-            _ = RailCallBackHelper.Instance.RegisterCallback(RAILEventID.kRailEventUserSpaceUpdateMetadataResult,
+            RailCallBackHelper.Instance.RegisterCallback(RAILEventID.kRailEventUserSpaceUpdateMetadataResult,
                     OnUpdateMetadataCallback);
-            _ = RailCallBackHelper.Instance.RegisterCallback(RAILEventID.kRailEventUserSpaceSyncResult,
+            RailCallBackHelper.Instance.RegisterCallback(RAILEventID.kRailEventUserSpaceSyncResult,
                     OnSyncResultCallback);
             if (helper.AsyncGetMySubscribedWorks(0, 100, EnumRailSpaceWorkType.kRailSpaceWorkTypeMod) != RailResult.kSuccess)
             {
@@ -677,7 +677,7 @@ namespace Fenratro.Platform
                 var info = query.spacework_descriptors[i];
                 var work = helper.OpenSpaceWork(info.id);
                 work.GetWorkLocalFolder(out var path);
-                var file = path + "Mod.config";
+                var file = path + ModInfo.FileName;
                 if (File.Exists(file))
                 {
                     var json = File.ReadAllText(file);

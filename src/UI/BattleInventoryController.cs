@@ -50,7 +50,7 @@ namespace Fenratro.UI
                     case Data.NormalInventoryItem normal
                     when normal.Type == Data.InventoryType.Drug_Medicine:
                     case Data.EquipInventoryItem equip
-                    when (int)equip.Type / 100 <= 2:
+                    when (int)equip.Type / 100 <= (int)Data.InventoryType.Armor:
                     case Data.NormalInventoryItem misc
                     when misc.UseTIme == Data.InventoryUseTime.Battle || misc.UseTIme == Data.InventoryUseTime.All:
                         return base.Filter(itemEx);
@@ -81,7 +81,7 @@ namespace Fenratro.UI
                         UseDrug?.Invoke(itemEx);
                         break;
                     case Data.EquipInventoryItem equip
-                    when (int)equip.Type / 100 <= 2:
+                    when (int)equip.Type / 100 <= (int)Data.InventoryType.Armor:
                         if (!condition) return;
                         UseEquip?.Invoke(itemEx);
                         break;

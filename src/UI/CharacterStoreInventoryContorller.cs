@@ -103,8 +103,8 @@ namespace Fenratro.UI
 			{
 				return true;
 			}
-			int i = (int)itemEx.Item.Type / 100;
-			if (favorites[(Data.InventoryType)i] > 0)
+			int category = (int)itemEx.Item.Type / 100;
+			if (favorites[(Data.InventoryType)category] > 0)
 			{
 				return true;
 			}

@@ -93,11 +93,11 @@ namespace Fenratro.UI
             if (SelectItems.Count <= 0)
             {
                 string title = stringTableController.GetValue("UIDecompose3");
-                string str = stringTableController.GetValue("UIDecomposeDialog3");
-                Action<bool> del = (confirm) =>
+                string message = stringTableController.GetValue("UIDecomposeDialog3");
+                Action<bool> onResult = (confirm) =>
                 {
                 };
-                Game.UI.ShowDialog(title, str, del);
+                Game.UI.ShowDialog(title, message, onResult);
                 return;
             }
 
@@ -105,30 +105,30 @@ namespace Fenratro.UI
             if (haveMoey < decomposeCost)
             {
                 string title = stringTableController.GetValue("UIDecompose3");
-                string str = string.Format(stringTableController.GetValue("UIDecomposeDialog2"), decomposeCost);
-                Action<bool> del = (confirm) =>
+                string message = string.Format(stringTableController.GetValue("UIDecomposeDialog2"), decomposeCost);
+                Action<bool> onResult = (confirm) =>
                 {
                 };
-                Game.UI.ShowDialog(title, str, del);
+                Game.UI.ShowDialog(title, message, onResult);
                 return;
             }
 
             // 確定要拆
             {
                 string title = stringTableController.GetValue("UIDecompose3");
-                string str = string.Format(stringTableController.GetValue("UIDecomposeDialog1"), decomposeCost);
-                Action<bool> del = (confirm) =>
+                string message = string.Format(stringTableController.GetValue("UIDecomposeDialog1"), decomposeCost);
+                Action<bool> onResult = (confirm) =>
                 {
                     if (confirm) { DecomposeEvent(); }
                 };
-                Game.UI.ShowDialog(title, str, del);
+                Game.UI.ShowDialog(title, message, onResult);
             }
         }
 
         private void DecomposeEvent()
         {
             // 把物品分解成材料
-            Dictionary<string, int> dic = new Dictionary<string, int>();
+            Dictionary<string, int> materialCounts = new Dictionary<string, int>();
             foreach (var item in SelectItems)
             {
                 if (item.Value.ForgeMaterials.Count > 0)
@@ -140,8 +140,8 @@ namespace Fenratro.UI
                         {
                             // 將分解材料數減半
                             int count = m.Value / 2 + m.Value % 2;
-                            if (!dic.ContainsKey(m.Key)) { dic.Add(m.Key, 0); }
-                            dic[m.Key] += count;
+                            if (!materialCounts.ContainsKey(m.Key)) { materialCounts.Add(m.Key, 0); }
+                            materialCounts[m.Key] += count;
                         }
                     }
                     continue;
@@ -163,8 +163,8 @@ namespace Fenratro.UI
                             if (!baseM.Key.IsNullOrEmpty())
                             {
                                 int baseCount = baseM.Value / 2 + baseM.Value % 2;
-                                if (!dic.ContainsKey(baseM.Key)) { dic.Add(baseM.Key, 0); }
-                                dic[baseM.Key] += baseCount;
+                                if (!materialCounts.ContainsKey(baseM.Key)) { materialCounts.Add(baseM.Key, 0); }
+                                materialCounts[baseM.Key] += baseCount;
                             }
                         }
                     }
@@ -196,7 +196,7 @@ namespace Fenratro.UI
             new Audio.SoundEffect("DecomposeFinish").PlayOnce();
 
             Dictionary<Data.InventoryEx, int> showDic = new Dictionary<Data.InventoryEx, int>();
-            foreach (var item in dic)
+            foreach (var item in materialCounts)
             {
                 Data.InventoryItem inventoryItem = Game.Data.Get<Data.InventoryItem>(item.Key);
                 if (inventoryItem != null)
@@ -212,7 +212,7 @@ namespace Fenratro.UI
             ShowDecomposeResult?.Invoke(showDic);
 
             // 清掉已經分解的資料
-            dic.Clear();
+            materialCounts.Clear();
             SelectItems.Clear();
 
             // 重新分類與排序身上道具，要不Null會跑前面僥倖保留下來
@@ -232,7 +232,7 @@ namespace Fenratro.UI
         protected override int MatchNewType(Data.InventoryItem item)
         {
             int type = (int)item.Type / 100;
-            if (type == 1 || type == 2)
+            if (type == (int)Data.InventoryType.Weapon || type == (int)Data.InventoryType.Armor)
             {
                 if (item.Type == Data.InventoryType.Jewelry_Armor || item.Type == Data.InventoryType.Fashion_Armor)
                 {
@@ -244,9 +244,9 @@ namespace Fenratro.UI
             return -1;
         }
 
-        private void ComputeDecomposeCosts(Dictionary<int, Data.InventoryEx> dic)
+        private void ComputeDecomposeCosts(Dictionary<int, Data.InventoryEx> selectedItems)
         {
-            List<Data.InventoryEx> list = dic.Values.ToList();
+            List<Data.InventoryEx> list = selectedItems.Values.ToList();
             decomposeCost = ComputeDecomposeCosts(list);
             UpdateTotalCost?.Invoke(decomposeCost);
 
@@ -303,7 +303,7 @@ namespace Fenratro.UI
         /// </summary>
         public override void DoOrder()
         {
-            List<Data.InventoryEx> equipListSell = new List<Data.InventoryEx>();
+            List<Data.InventoryEx> newEquipList = new List<Data.InventoryEx>();
             List<Data.InventoryEx> equipList = new List<Data.InventoryEx>();
 
             foreach (var item in filterInventory)
@@ -313,7 +313,7 @@ namespace Fenratro.UI
                 // 做分類
                 if (item.IsNew == true)
                 {
-                    equipListSell.Add(item);
+                    newEquipList.Add(item);
                 }
                 else
                 {
@@ -324,9 +324,9 @@ namespace Fenratro.UI
             // 清除背包道具
             filterInventory.Clear();
 
-            if (equipListSell.Count > 0)
+            if (newEquipList.Count > 0)
             {
-                equipListSell.OrderByDescending(x => x.Durability).ForEach(item => filterInventory.Add(item, 1));
+                newEquipList.OrderByDescending(x => x.Durability).ForEach(item => filterInventory.Add(item, 1));
             }
 
             if (equipList.Count > 0)
