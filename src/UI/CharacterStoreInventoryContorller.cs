@@ -103,8 +103,8 @@ namespace Fenratro.UI
 			{
 				return true;
 			}
-			int category = (int)itemEx.Item.Type / 100;
-			if (favorites[(Data.InventoryType)category] > 0)
+			int parentType = (int)itemEx.Item.Type / 100;
+			if (favorites[(Data.InventoryType)parentType] > 0)
 			{
 				return true;
 			}

@@ -28,8 +28,8 @@ namespace Fenratro.UI
 			for (int i = 0; i < materials.Count; i++)
 			{
 				InventoryType type = itemEx.Item.Type;
-				int ty = (int)type / 100;
-				if (type == materials[i] || ty == (int)materials[i])
+				int parentType = (int)type / 100;
+				if (type == materials[i] || parentType == (int)materials[i])
 				{
 					return true;
 				}

@@ -49,8 +49,8 @@ namespace Fenratro.UI
 				}
 				else
 				{
-					int i = (int)itemEx.Item.Type / 100;
-					if (favorites[(InventoryType)i] >= 3)
+					int parentType = (int)itemEx.Item.Type / 100;
+					if (favorites[(InventoryType)parentType] >= 3)
 					{
 						return false;
 					}

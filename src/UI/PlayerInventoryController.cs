@@ -56,8 +56,8 @@ namespace Fenratro.UI
 
             this.inventoryEx = itemEx;
             InventoryType type = this.inventoryEx.Item.Type;
-            InventoryType parinrType = (InventoryType)((int)type / 100);
-            switch (parinrType)
+            InventoryType parentType = (InventoryType)((int)type / 100);
+            switch (parentType)
             {
                 case InventoryType.Weapon:
                     this.OpenOverlay?.Invoke(
@@ -81,7 +81,6 @@ namespace Fenratro.UI
                     this.UseItem(armorType);
                     break;
                 case InventoryType.Book:
-                    string b = string.Empty;
                     string msg = string.Format(this.stringTableController.GetValue("InventoryDialogText2"), this.inventoryEx.Item.Name);
                     Action<bool> onResult = (bool confirm) =>
                     {
@@ -94,7 +93,7 @@ namespace Fenratro.UI
                             this.inventoryEx = null;
                         }
                     };
-                    Game.UI.ShowDialog(b, msg, onResult);
+                    Game.UI.ShowDialog(string.Empty, msg, onResult);
                     break;
 
                 case InventoryType.Food:
@@ -107,9 +106,8 @@ namespace Fenratro.UI
                         }
                     }
 
-                    string a = string.Empty;
-                    string msgmaterial = this.stringTableController.GetValue("InventoryDialogText") + this.inventoryEx.Item.Name;
-                    Action<bool> onResultMaterial = (bool confirm) =>
+                    string useMsg = this.stringTableController.GetValue("InventoryDialogText") + this.inventoryEx.Item.Name;
+                    Action<bool> onUseResult = (bool confirm) =>
                     {
                         if (confirm)
                         {
@@ -125,7 +123,7 @@ namespace Fenratro.UI
                             this.inventoryEx = null;
                         }
                     };
-                    Game.UI.ShowDialog(a, msgmaterial, onResultMaterial);
+                    Game.UI.ShowDialog(string.Empty, useMsg, onUseResult);
                     break;
 
                 default:
@@ -246,7 +244,7 @@ namespace Fenratro.UI
 
         protected override int MatchNewType(InventoryItem item)
         {
-            if((int)item.Type / 100 != 3)
+            if((int)item.Type / 100 != (int)InventoryType.Book)
             {
                 return -1;
             }
@@ -555,7 +553,7 @@ namespace Fenratro.UI
 
         protected override int MatchNewType(InventoryItem item)
         {
-            if ((int)item.Type / 100 != 3)
+            if ((int)item.Type / 100 != (int)InventoryType.Book)
             {
                 return -1;
             }

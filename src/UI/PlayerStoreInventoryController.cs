@@ -48,8 +48,8 @@ namespace Fenratro.UI
 				{
 					return true;
 				}
-				int i = (int)itemEx.Item.Type / 100;
-				if (favorites[(InventoryType)i] > 0)
+				int parentType = (int)itemEx.Item.Type / 100;
+				if (favorites[(InventoryType)parentType] > 0)
 				{
 					return true;
 				}

@@ -19,7 +19,7 @@ namespace Fenratro.UI
 
         override protected int MatchNewType(InventoryItem item)
         {
-            if ((int)item.Type / 100 == 1)
+            if ((int)item.Type / 100 == (int)InventoryType.Weapon)
             {
                 if (item.Level == InventoryLevel.Special)
                 {

@@ -115,9 +115,9 @@ namespace Fenratro.UI
                 hasDurabilityToFix = item.Durability < item.MaxDurability;
             }
 
-            object[] objs = new object[] { img, name, isNew, isSelected, isWearing, hasDurabilityToFix };
+            object[] args = new object[] { img, name, isNew, isSelected, isWearing, hasDurabilityToFix };
 
-            cell.SetCellView(objs);
+            cell.SetCellView(args);
         }
 
         // 修理選取的物品
@@ -274,9 +274,9 @@ namespace Fenratro.UI
 
         protected override int MatchNewType(InventoryItem item)
         {
-            int type = (int)item.Type / 100;
-            if (type == 1 ||
-               type == 2)
+            int parentType = (int)item.Type / 100;
+            if (parentType == (int)InventoryType.Weapon ||
+               parentType == (int)InventoryType.Armor)
             {
                 if (item.Type == InventoryType.Jewelry_Armor || item.Type == InventoryType.Fashion_Armor)
                 {
@@ -309,10 +309,10 @@ namespace Fenratro.UI
                 int price = itemEx.Item.SellPrice;
                 int maxDurability = itemEx.MaxDurability;
                 int durability = itemEx.Durability;
-                float repairCost = GetFormulaValue(price, maxDurability, durability);
-                repairCost = PriceOff(repairCost);
+                float itemCost = GetFormulaValue(price, maxDurability, durability);
+                itemCost = PriceOff(itemCost);
 
-                cost += repairCost;
+                cost += itemCost;
             }
             return Mathf.RoundToInt(cost);
         }
@@ -321,14 +321,14 @@ namespace Fenratro.UI
         {
             float price = value;
             //成就影響
-            string title = GameConfig.AchievementTitle + "Area" + 101 + "_80";
+            string title = GameConfig.AchievementTitle + "Area" + (int)Area.鐵匠舖 + "_80";
             if (Game.Blackboard.GetEntry<int>(title) == 1)
             {
                 price *= 0.8f;
             }
             else
             {
-                title = GameConfig.AchievementTitle + "Area" + 101 + "_90";
+                title = GameConfig.AchievementTitle + "Area" + (int)Area.鐵匠舖 + "_90";
                 if (Game.Blackboard.GetEntry<int>(title) == 1)
                 {
                     price *= 0.9f;
@@ -396,7 +396,7 @@ namespace Fenratro.UI
                 for (int i = 0; i < character.Equip.Count; i++)
                 {
                     InventoryEx itemEx = character.Equip[i];
-                    if (itemEx == null || (int)itemEx.Item.Type >= 202)
+                    if (itemEx == null || (int)itemEx.Item.Type >= (int)InventoryType.Jewelry_Armor)
                         continue;
 
                     if (itemEx.Id.IsNullOrEmpty())
@@ -428,13 +428,13 @@ namespace Fenratro.UI
             int durability // 目前耐久度
             )
         {
-            var item = Game.Data.Get<FormulaItem>("fm_repair");
+            var formulaItem = Game.Data.Get<FormulaItem>("fm_repair");
 
             float value = 0;
-            if (item != null)
+            if (formulaItem != null)
             {
 
-                value = item.Evaluate(new Dictionary<string, int>(){
+                value = formulaItem.Evaluate(new Dictionary<string, int>(){
                 { "price", price },
                 { "maxDurability", maxDurability },
                 { "durability", durability }});

@@ -48,10 +48,10 @@ namespace Fenratro.UI
 			int probability = probabilitys[index];
 			System.Guid guid = Guid.NewGuid();
 			UnityEngine.Random.InitState(guid.GetHashCode());
-			int i = UnityEngine.Random.Range(0, 100);
+			int roll = UnityEngine.Random.Range(0, 100);
 
 			//不確定的話這裡自己處理就好
-			if (i < probability)
+			if (roll < probability)
 			{
 				SuccessSteal?.Invoke(index);
 			}

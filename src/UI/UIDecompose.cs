@@ -41,9 +41,9 @@ namespace Fenratro.UI
             controller.AddView(wgInventory);
             wgInventory.EnterBlock += EnterInventory;
             wgDecompose.EnterBlock += EnterDecompose;
-            SetInput(1, wgInventory.InputSelectable);
-            SetInput(2, wgDecompose.InputSelectable);
-            EnterState(1);
+            SetInput((int)State.Inventory, wgInventory.InputSelectable);
+            SetInput((int)State.Button, wgDecompose.InputSelectable);
+            EnterState((int)State.Inventory);
             controller.IniMoney();
             wgDecompose.SetUITText(
                 stringTable["UIDecompose0"],
@@ -63,12 +63,12 @@ namespace Fenratro.UI
 
         private void EnterInventory()
         {
-            EnterState(1);
+            EnterState((int)State.Inventory);
         }
 
         private void EnterDecompose()
         {
-            EnterState(2);
+            EnterState((int)State.Button);
         }
 
         private void InitializeController()
@@ -118,16 +118,16 @@ namespace Fenratro.UI
         {
             var ui = Game.UI.Open<UIOverlay>();
             var prefab = Game.Resource.Load<WgDecomposeResult>("UI/Widget/Decompose/WgDecomposeResult.prefab");
-            var obj = ui.CreateWidget<WgDecomposeResult>(prefab);
+            var resultWidget = ui.CreateWidget<WgDecomposeResult>(prefab);
 
-            obj.onClose += delegate ()
+            resultWidget.onClose += delegate ()
             {
                 controller.IniMoney();
                 ui.Close();
             };
             var result = stringTable["UIDecomposeResult"];
-            obj.UpdtaeView(result, dic);
-            var block = obj.GetComponent<UIBlock>();
+            resultWidget.UpdtaeView(result, dic);
+            var block = resultWidget.GetComponent<UIBlock>();
             ui.Init(
                 new List<GameInput.UIInputSelectable>
                 {

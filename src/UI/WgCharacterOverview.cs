@@ -261,7 +261,7 @@ namespace Fenratro.UI
             }
         }
 
-        private void OnPropertyChanged(object obj, PropertyChangedEventArgs arg)
+        private void OnPropertyChanged(object sender, PropertyChangedEventArgs arg)
         {
             switch (arg.PropertyName)
             {
@@ -477,7 +477,7 @@ namespace Fenratro.UI
 
             int wounded = characterData.Data[CharacterProperty.Wounded].Value;
             int injured = characterData.Data[CharacterProperty.Injured].Value;
-            int ppisoned = characterData.Data[CharacterProperty.Poisoned].Value;
+            int poisoned = characterData.Data[CharacterProperty.Poisoned].Value;
 
             buffer.UpdtaeView(new object[]
             {
@@ -485,7 +485,7 @@ namespace Fenratro.UI
                 {
                     { CharacterProperty.Wounded, wounded },
                     { CharacterProperty.Injured, injured },
-                    { CharacterProperty.Poisoned, ppisoned }
+                    { CharacterProperty.Poisoned, poisoned }
                 }
             });
         }
