@@ -46,9 +46,9 @@ namespace Fenratro.UI
 
         }
 
-        public void SetUITText(string totalTitle, string haveTitle, string moneyUnit, string repairSelected)
+        public void SetUITText(string totalTitle, string haveTitle, string moneyUnit, string decomposeButtonText)
         {
-            btnDecompose.GetComponentInChildren<Text>().text = repairSelected;
+            btnDecompose.GetComponentInChildren<Text>().text = decomposeButtonText;
             totalMoneyTitle.text = totalTitle;
             haveMoneyTitle.text = haveTitle;
             totalMoneyUnit.text = moneyUnit;

@@ -32,22 +32,22 @@ namespace Fenratro.UI
 
             switch (datas[1])
             {
-                case string item:
-                    text.text = item;
+                case string itemName:
+                    text.text = itemName;
                     break;
             }
 
             switch (datas[2])
             {
-                case bool item:
-                    newIcon.SetActive(item);
+                case bool isNew:
+                    newIcon.SetActive(isNew);
                     break;
             }
 
             switch (datas[3])
             {
-                case bool item:
-                    SelectedImage.gameObject.SetActive(item);
+                case bool isSelected:
+                    SelectedImage.gameObject.SetActive(isSelected);
                     break;
             }
 

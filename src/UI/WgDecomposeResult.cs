@@ -29,8 +29,8 @@ namespace Fenratro.UI
             {
                 switch (data[0])
                 {
-                    case string item:
-                        title.text = item;
+                    case string titleText:
+                        title.text = titleText;
                         break;
                 }
 

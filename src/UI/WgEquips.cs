@@ -24,13 +24,13 @@ namespace Fenratro.UI
         protected override void Start()
         {
             base.Start();
-            var texts = cellPareant
+            var equips = cellPareant
               .GetComponentsInChildren<WgEquip>(true)
               .ToList();
 
-            for (int i = 0; i < texts.Count; i++)
+            for (int i = 0; i < equips.Count; i++)
             {
-                texts[i]
+                equips[i]
                   .GetComponentInChildren<Text>()
                   .text = stringTable["UITeamEquipColumn" + i] ?? string.Empty;
             }

@@ -46,10 +46,8 @@ namespace Fenratro.UI
 
             InventoryItem item = itemEx.Item;
 
-            var qualityTitle = itemEx.QualityTitle == string.Empty ? string.Empty : itemEx.QualityTitle;
-
             SetColor(itemEx.LevelColor, Color.white);
-            SetCell(null, qualityTitle + item.Name, item.Description);
+            SetCell(null, itemEx.QualityTitle + item.Name, item.Description);
             SetColor(itemEx.LevelColor, Color.white);
             SetCell(null, StringTable($"InventoryLevel{(int)itemEx.Level}"), string.Empty);
 
@@ -64,9 +62,7 @@ namespace Fenratro.UI
                     {
                         if (hurt.Value != 0)
                         {
-                            var (a,d) = itemEx.GetHurt(hurt.Key);
-                            var attack = a;
-                            var defence = d;
+                            var (attack, defence) = itemEx.GetHurt(hurt.Key);
 
                             SetColor(Color.yellow, Color.magenta);
                             SetCell(null, StringTable($"Hurt{(int)hurt.Key}"), $"{attack}-{defence}");
@@ -85,16 +81,16 @@ namespace Fenratro.UI
                     {
                         if (property.Value != 0)
                         {
-                            string a = "+";
+                            string valueText = "+";
                             if (property.Value > 0)
                             {
-                                a = "+" + property.Value;
+                                valueText = "+" + property.Value;
                             }
                             else
                             {
-                                a = "-" + Mathf.Abs(property.Value);
+                                valueText = "-" + Mathf.Abs(property.Value);
                             }
-                            SetCell(null, StringTable($"CharacterProperty{(int)property.Key}"), a);
+                            SetCell(null, StringTable($"CharacterProperty{(int)property.Key}"), valueText);
                             emptyCell++;
                             hasProperty = true;
                         }
@@ -222,16 +218,16 @@ namespace Fenratro.UI
                 if (skillTreeItem.CharacterOnlyList.HasData())
                 {
                     string characterName = StringTable("InventoryTip99");
-                    foreach (var item2 in skillTreeItem.CharacterOnlyList)
+                    foreach (var characterId in skillTreeItem.CharacterOnlyList)
                     {
                         string name = string.Empty;
-                        if (item2.Equals(GameConfig.PlayerTag, System.StringComparison.OrdinalIgnoreCase))
+                        if (characterId.Equals(GameConfig.PlayerTag, System.StringComparison.OrdinalIgnoreCase))
                         {
                             name = Game.PlayData.Player.SurName + Game.PlayData.Player.Name;                            
                         }
                         else
                         {
-                            name = Game.EntityManager.GetComponent<CharacterData>(item2)?.Name ?? string.Empty;
+                            name = Game.EntityManager.GetComponent<CharacterData>(characterId)?.Name ?? string.Empty;
                         }
 
                         if (!characterName.Contains(name))
@@ -273,12 +269,12 @@ namespace Fenratro.UI
             cells[idx].Color_2 = color2;
         }
 
-        void SetCell(Sprite sprite, string str1, string str2)
+        void SetCell(Sprite sprite, string text1, string text2)
         {
             if (cells.Count <= idx) return;
             cells[idx].Image = sprite;
-            cells[idx].Text_1 = str1;
-            cells[idx].Text_2 = str2;
+            cells[idx].Text_1 = text1;
+            cells[idx].Text_2 = text2;
             if (idx == 2) effectBlock.transform.GetChild(0).gameObject.SetActive(true);
             if (idx == 4) effectBlock.transform.GetChild(1).gameObject.SetActive(true);
             if (idx == 6) effectBlock.transform.GetChild(2).gameObject.SetActive(true);

@@ -156,10 +156,10 @@ namespace Fenratro.UI
             // 處理已解鎖的邊
             foreach (var item in Graph.Edges)
             {
-                bool cond1 = item.Target.CurrentState == eSkillNodeType.Clicked
+                bool isOpen = item.Target.CurrentState == eSkillNodeType.Clicked
                          && item.Source.CurrentState == eSkillNodeType.Clicked;
-                bool cond2 = Graph.Edges.Where(edge => edge.Id != item.Id && edge.Target.Id == item.Target.Id).Count() > 0;
-                object[] values = new object[] { item.Id, item.Source.Postion, item.Target.Postion, cond1, cond2 };
+                bool sharesTarget = Graph.Edges.Where(edge => edge.Id != item.Id && edge.Target.Id == item.Target.Id).Count() > 0;
+                object[] values = new object[] { item.Id, item.Source.Postion, item.Target.Postion, isOpen, sharesTarget };
                 CreateEdge?.Invoke(values);
             }
         }
@@ -178,8 +178,8 @@ namespace Fenratro.UI
         {
             if (CheckNodeCondition(node))
             {
-                string str = Game.Data.Get<StringTableItem>("UISkillNodeClickDialog")?.StringValue;
-                str = string.Format(str, node.Item.Name, node.Item.NeedExp);
+                string message = Game.Data.Get<StringTableItem>("UISkillNodeClickDialog")?.StringValue;
+                message = string.Format(message, node.Item.Name, node.Item.NeedExp);
                 Action<bool> close = (confirm) =>
                 {
                     if (confirm)
@@ -187,15 +187,15 @@ namespace Fenratro.UI
                         node.CurrentState = eSkillNodeType.Clicked;
                         skillPoint -= node.Item.NeedExp;
                         //扣除道具
-                        List<Condition> items = node?.Item?.LearningCondition?.FindAll(c => c.Type == ConditionType.InventoryItem);
-                        if (items != null && items.Count > 0)
+                        List<Condition> itemConditions = node?.Item?.LearningCondition?.FindAll(c => c.Type == ConditionType.InventoryItem);
+                        if (itemConditions != null && itemConditions.Count > 0)
                         {
-                            foreach (var item in items)
+                            foreach (var condition in itemConditions)
                             {
-                                int.TryParse(item.Value2, out int itemCount);
+                                int.TryParse(condition.Value2, out int itemCount);
                                 _ = new Flow.InventoryAction()
                                 {
-                                    inventoryId = item.Value1,
+                                    inventoryId = condition.Value1,
                                     count = itemCount == 0 ? 1 : itemCount,
                                     state = Flow.SetFlagAction.Method.Sub
                                 }.GetValue();
@@ -214,9 +214,9 @@ namespace Fenratro.UI
                         }
 
                         //更新大師資質
-                        int count = node.Item.Parent.GetNodes().Count();
-                        int count1 = Model.SkillTree[bookId].ClickedNodes.Count();
-                        Model.SkillTree[bookId].IsExpert = count == count1;
+                        int nodeCount = node.Item.Parent.GetNodes().Count();
+                        int clickedNodeCount = Model.SkillTree[bookId].ClickedNodes.Count();
+                        Model.SkillTree[bookId].IsExpert = nodeCount == clickedNodeCount;
                         
                         ShowBookExpertText?.Invoke(Model.SkillTree[bookId].IsExpert);
                         ShowLearnedEffect?.Invoke();
@@ -236,7 +236,7 @@ namespace Fenratro.UI
                         }
                     }
                 };
-                var box = Game.UI.ShowDialog(string.Empty, str, close, false);
+                var box = Game.UI.ShowDialog(string.Empty, message, close, false);
                 box.buttonConfirm.ConfrimSoundEffect = new SoundEffect(GameConfig.MuteSoundID);
             }
         }
@@ -358,20 +358,20 @@ namespace Fenratro.UI
 
         public void TransferExp()
         {
-            string str = string.Empty;
+            string message = string.Empty;
             Action<bool> close = null;
             bool cancel = false;
 
             if (skillPoint <= 0)
             {
-                str = Game.Data.GetString("UISkillTransferNoExp");
+                message = Game.Data.GetString("UISkillTransferNoExp");
                 cancel = true;
             }
             else
             {
                 //有點數
-                str = Game.Data.GetString("UISkillTransferExp");
-                str = string.Format(str, skillPoint);
+                message = Game.Data.GetString("UISkillTransferExp");
+                message = string.Format(message, skillPoint);
                 cancel = false;
                 close = (confirm) =>
                 {
@@ -392,7 +392,7 @@ namespace Fenratro.UI
                     }
                 };
             }
-            Game.UI.ShowDialog(string.Empty, str, close, cancel);
+            Game.UI.ShowDialog(string.Empty, message, close, cancel);
         }
 
 

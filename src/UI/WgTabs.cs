@@ -30,9 +30,8 @@ namespace Fenratro.UI
 
             Buttons = GetComponentsInChildren<UIButton>().ToList();
 
-            foreach (var t in Buttons)
+            foreach (var button in Buttons)
             {
-                var button = t;
                 button.OnClickEvent.AddListener(() => SelectButton(button));
                 button.OnClickEvent.AddListener(() => InputSelectable.SetCurrentInputNavigation(button));
                 button.OnSelectEvent.AddListener(() =>
@@ -70,9 +69,8 @@ namespace Fenratro.UI
 
         protected override void OnDestroy()
         {
-            foreach (var t in Buttons)
+            foreach (var button in Buttons)
             {
-                var button = t;
                 button.OnClickEvent.RemoveListener(() => SelectButton(button));
                 button.OnClickEvent.RemoveListener(() => InputSelectable.SetCurrentInputNavigation(button));
                 button.OnSelectEvent.RemoveListener(() => SelectButton(button));
@@ -90,7 +88,7 @@ namespace Fenratro.UI
         public void SelectButton(UIButton selectButton)
         {
             int i = 0;
-            int lastIndex = Buttons.IndexOf(selectButton);
+            int selectedIndex = Buttons.IndexOf(selectButton);
             foreach (var button in Buttons)
             {
                 bool isSelect = button == selectButton;
@@ -104,7 +102,7 @@ namespace Fenratro.UI
                 i++;
             }
             SelectTween(selectButton);
-            OnSelectButton?.Invoke(lastIndex);
+            OnSelectButton?.Invoke(selectedIndex);
 
             PointEnterButton(selectButton);
         }
@@ -147,9 +145,9 @@ namespace Fenratro.UI
             sprite.transform.SetAsFirstSibling();
         }
 
-        public void SetTabState(int index, bool isEffect)
+        public void SetTabState(int index, bool noEffect)
         {
-            Buttons[index].NoEffect = isEffect;
+            Buttons[index].NoEffect = noEffect;
         }
     }
 }
