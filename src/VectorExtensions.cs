@@ -48,10 +48,10 @@ namespace Fenratro
         public static Vector3 ToEdge(this Vector3 c, Vector3 i, Vector3 j)
         {
             float ex = j.x - i.x, ey = j.y - i.y, ez = j.z - i.z;
-            float len = ex * ex + ey * ey + ez * ez;
-            if (len <= 0f)
+            float lengthSquared = ex * ex + ey * ey + ez * ez;
+            if (lengthSquared <= 0f)
                 return i;
-            float t = ((c.x - i.x) * ex + (c.y - i.y) * ey + (c.z - i.z) * ez) / len;
+            float t = ((c.x - i.x) * ex + (c.y - i.y) * ey + (c.z - i.z) * ez) / lengthSquared;
             t = System.Math.Clamp(t, 0f, 1f);
             return new Vector3(i.x + ex * t, i.y + ey * t, i.z + ez * t);
         }

@@ -228,7 +228,7 @@ public class Transform : Component, IEnumerable
         set => m_LocalRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value;
     }
 
-    public Vector3 forward => rotation * new Vector3(0, 0, 1);
+    public Vector3 forward => rotation * Vector3.forward;
 
     private static Vector3 Inverse(Vector3 s) => new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
 

@@ -405,11 +405,11 @@ namespace Fenratro.Tests
             var entity = Game.EntityManager.Create("npc");
             entity.AddComponent(new NpcObjectComponent { Npc = new NpcItem { Id = "npc", FavoriteLevel = likes, Area = areas } });
             entity.AddComponent(new CharacterData(npc) { ReplenushInterval = 24 });
-            var (v1, stall) = Grid<WgInventoryCell>();
-            var (v2, cart) = Grid<WgInventoryCell>();
-            var store = new NpcStoreInventoryController(entity, npc.Inventory, v1);
+            var (stallView, stall) = Grid<WgInventoryCell>();
+            var (cartView, cart) = Grid<WgInventoryCell>();
+            var store = new NpcStoreInventoryController(entity, npc.Inventory, stallView);
             var cartGoods = new Inventory();
-            var basket = new NpcSelectInventoryController("npc", cartGoods, v2) { AddItemToOpposite = npc.Inventory.Add, AddToOtherSide = Bag.Add };
+            var basket = new NpcSelectInventoryController("npc", cartGoods, cartView) { AddItemToOpposite = npc.Inventory.Add, AddToOtherSide = Bag.Add };
             basket.OpenOverlay = item => basket.RemoveCell(item, 1);
             store.AddItemToOpposite = cartGoods.Add;
             store.OnOppositeMoneyChange = v => basket.Money += v;
